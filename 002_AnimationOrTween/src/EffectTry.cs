@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EffectTry : MonoBehaviour {
+
+	public GameObject light;
+
+	void Update () {
+		light.transform.Rotate(new Vector3(0,3,2));
+	}
+
+}

@@ -1,0 +1,121 @@
+using System.IO;
+using System.Xml.Serialization;
+using System.Collections;
+using UnityEngine;
+
+
+public class LoadStaicLua : Task
+{
+	private string key = "LuaData";
+	public LoadStaicLua ()
+	{
+	}
+
+	public override void run(){
+
+
+		VersionManager.LoadFrom from = Singleton<VersionManager>.Instance.needUpdate (key);
+		switch (from) {
+		case VersionManager.LoadFrom.SERVER:
+			loadFromServer();
+			break;
+		case VersionManager.LoadFrom.LOCAL:
+			loadFromLocal();
+			break;
+		case VersionManager.LoadFrom.PACKAGE:
+			loadFromPackage();
+			break;
+		}
+
+	}
+	private string Path() {
+		string path =SaveManager.basePath + "/"+key+".txt";
+		return path;
+	}
+	private void loadFromLocal(){
+
+		try {
+			string text = SaveManager.DecryptAndRead (Path());
+			string md5 = SaveManager.md5 (text);
+				if (Singleton<VersionManager>.Instance.getMd5(key+"Md5") == md5) {
+
+				StaticData.loadLua (text);
+				
+				UnityEngine.Debug.LogError("====lua readFromLocal");
+				complete ();
+
+
+			} else {
+
+				loadFromServer ();
+			}
+		} catch {
+
+			loadFromServer();
+		}
+
+
+	}
+
+	private void loadFromServer(){
+
+
+		string fileUrl = SaveManager.baseUrl + key + "_" + Singleton<VersionManager>.Instance.AppVersion+".txt";
+
+		LoadFileCommand cmd = new LoadFileCommand (fileUrl,
+			delegate(string text) {
+			if (SaveManager.md5 (text) != Singleton<VersionManager>.Instance.getMd5(key+"Md5")) {
+				UnityEngine.Debug.LogError("====lua readFromServer md5 mismatch");
+				error ();
+				return;
+			}
+
+			StaticData.loadLua(text);
+
+				SaveManager.EncryptAndSave(Path(), text);
+
+					UnityEngine.Debug.LogError("====lua readFromServer");
+					Singleton<VersionManager>.Instance.saveLocalVersion(key);
+					
+					complete();
+			},
+			delegate(string err_code,string err_msg,Hashtable datas){
+
+		});
+		
+		cmd.excute ();
+	}
+	
+	
+	private void loadFromPackage(){
+
+
+		try {
+
+
+					TextAsset text = Resources.Load ("staticData/"+key, typeof(TextAsset)) as TextAsset;
+
+				string md5 = SaveManager.md5 (text.text);
+
+				if (md5 == Singleton<VersionManager>.Instance.getMd5(key+"Md5")) {
+
+					SaveManager.EncryptAndSave (Path(), text.text);
+
+			StaticData.loadLua (text.text);
+
+						Singleton<VersionManager>.Instance.saveLocalVersion(key);
+						
+						UnityEngine.Debug.LogError("====lua readFromPackage");
+						complete ();
+				} else {
+							loadFromServer ();
+				}
+		} catch{
+
+			loadFromServer();
+		}
+		
+	}
+
+
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class MessageDetailCell : DetailCell
+{
+
+    public SysFontText msgName;
+
+    public SysFontText desc;
+
+    public GameObject noticeLabel;
+    public GameObject battleLabel;
+    public GameObject rewardLabel;
+
+    public GameMessage message;
+
+
+    void Start()
+    {
+
+    }
+
+    public override void OnIn(object data)
+    {
+        message = (GameMessage)data;
+        msgName.text = message.title;
+
+        this.desc.text = message.desc;
+        if (message.use == GameMessage.Use.Null)
+        {
+            noticeLabel.transform.parent.gameObject.SetActive(false);
+          
+        }
+
+        if (message.use == GameMessage.Use.Battle)
+        {
+            battleLabel.SetActive(true);
+        }
+
+        if (message.use == GameMessage.Use.Reward)
+        {
+            rewardLabel.SetActive(true);
+        }
+        
+    }
+
+    public override void OnOut()
+    {
+
+    }
+
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NcDontActive : NcEffectBehaviour
+{
+	void Awake ()
+	{
+		Destroy( gameObject );
+	}
+
+	void OnEnable () {
+	}
+}

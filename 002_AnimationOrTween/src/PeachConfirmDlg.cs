@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PeachConfirmDlg : DlgBase {
+
+    public void onOkBtnClicked()
+    {
+        onClose();
+        Destroy(this.gameObject);
+    }
+}

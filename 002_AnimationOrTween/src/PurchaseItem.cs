@@ -1,0 +1,6 @@
+public class PurchaseItem
+{
+	public string typeid;
+	public int price;
+	public string name;
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class TestFuse : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () 
+	{
+		DlgManager.instance.ShowTrumpListDlg ();
+
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}

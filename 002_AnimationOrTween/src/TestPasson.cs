@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TestPasson : MonoBehaviour {
+
+
+	void Start () {
+		CharacterListDlg dlg = DlgManager.instance.ShowCharacterListDlg ();
+
+
+
+	}
+	
+	void Update () {
+	
+	}
+}
