@@ -19,7 +19,7 @@ public class AnnouncementDetailCell : DetailCell
 		msgTitle.text = message.title;
 		desc.text = message.desc;
 
-		if(message.use == GameMessage.Use.None)
+		if(message.use == GameMessage.Use.Notice)
 		{
 			purchaseBtn.SetActive(false);
 			goBtn.SetActive(false);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Muzzy;
 using System.Text.RegularExpressions; 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Muzzy;
 
 public class CharacterPracticeDlg : DlgBase 
 {

@@ -51,7 +51,7 @@ public class GameBonusDetailCell : DetailCell
 			priceText.text = ""+item.price;
 		}
 		
-		if(item.type == GameBonusItem.BonusType.Card)
+		if(item.type == GameBonusItem.BonusType.Character)
 		{
 			
 			if(item.isMind)

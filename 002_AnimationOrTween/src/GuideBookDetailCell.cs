@@ -23,7 +23,7 @@ public class GuideBookDetailCell : DetailCell {
 	{
 		item = (GuideBookItem)data;
 		
-		if(item.type == GuideBookItem.Type.Character)
+		if(item.type == GuideBookItem.Type.Char)
 		{
 			if(item.charDef.isOwned){
 				emptyObj.SetActive(false);
@@ -87,7 +87,7 @@ public class GuideBookDetailCell : DetailCell {
 	
 	public void OnIconClicked()
 	{
-		if(item.type == GuideBookItem.Type.Character)
+		if(item.type == GuideBookItem.Type.Char)
 		{
 			if(item.charDef.isOwned){
 			PreviewInfoDlg dlg = DlgManager.instance.showPreviewInfoDlg(item.charDef);

@@ -6,7 +6,6 @@
  * page back.
  */
 using UnityEngine;
-using Data;
 
 public class HomePageDlg : DlgBase
 {

@@ -85,7 +85,7 @@ public class LoadNotifyMsgCommand : Command {
 		};
 	}
 
-	private string unicodeUrlDecode(string s)
+	public static string unicodeUrlDecode(string s)
 	{
 		s = s.Replace("&#x", @"\u").Replace(";", string.Empty);
 		Regex r = new Regex(@"(?i)\\[uU]([0-9a-f]{4})");

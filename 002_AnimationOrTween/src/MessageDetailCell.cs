@@ -25,7 +25,7 @@ public class MessageDetailCell : DetailCell
         msgName.text = message.title;
 
         this.desc.text = message.desc;
-        if (message.use == GameMessage.Use.Null)
+        if (message.use == GameMessage.Use.Notice)
         {
             noticeLabel.transform.parent.gameObject.SetActive(false);
           

@@ -19,7 +19,7 @@ public class Parser
         League l = league;
         l.uid = player["uid"] as string; 
         l.zid =   ((int)(double)player["zid"]).ToString();
-        league.clan = ((int)(double)player["clan"]) == 1 ? Common.Clan.ORC : Common.Clan.HUMAN;
+        league.clan = ((int)(double)player["clan"]) == 1 ? Common.Clan.GODS : Common.Clan.DEVILS;
         league.cash = (int)(double)player["cash"];
         league.coins = (int)(double)player["coin"];
         league.energy = (int)(double)player["energy"];

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Boomlagoon.JSON;
 
 public class PreviewInfoDlg : DlgBase
 {

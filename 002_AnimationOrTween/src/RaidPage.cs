@@ -6,7 +6,6 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJSON;
 using UnityEngine;
 
 public class RaidPage : MonoBehaviour {

@@ -42,7 +42,7 @@ public class SaveManager : MonoBehaviour
     {
         get
         {
-            return "http://203.0.113.10/cardgame/def/";
+            return HTTPClientManager.serverUrl + "def/";
         }
     }
 

@@ -2,7 +2,6 @@
  * Plain data record for one store item, which the store cell reads for display and purchase.
  */
 using System;
-using SimpleJSON;
 using UnityEngine;
 public class StoreGoods
 {

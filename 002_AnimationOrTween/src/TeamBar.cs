@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class TeamBar : MonoBehaviour 
 {
@@ -6,7 +7,10 @@ public class TeamBar : MonoBehaviour
 	
 	public Character currentDisplayChar;
 	
-	DynamicGrid grid;
+	public DynamicGrid grid;
+	
+	public delegate void CharacterDelegate(Character character);
+	private CharacterDelegate onTeamBarCellClicked;
 	
 	void Awake()
 	{
@@ -26,6 +30,25 @@ public class TeamBar : MonoBehaviour
 	{		
 	}
 	
+	public void init(List<Character> list, CharacterDelegate onTeamBarCellClicked)
+	{
+		grid = GetComponent<DynamicGrid>();
+		grid.setData(list);
+		this.onTeamBarCellClicked = onTeamBarCellClicked;
+	}
+	
+	public Character getSelected()
+	{
+		List<object> list = grid.GetComponent<SelectableGrid>().getSelectedDataList();
+		return list.Count == 0 ? null : (Character)list[0];
+	}
+	
+	public int getSelectedIndex()
+	{
+		List<DynamicCell> cells = grid.GetComponent<SelectableGrid>().getSelectedCell();
+		return cells.Count == 0 ? -1 : cells[0].index;
+	}
+	
 	void setData()
 	{
 		grid.setData(Singleton<GameData>.Instance.myLeague.team);
@@ -35,13 +58,18 @@ public class TeamBar : MonoBehaviour
 	public void __OnTeamBarCellClicked(Character character)
 	{
 		currentDisplayChar = character;		
+		if (onTeamBarCellClicked != null)
+		{
+			onTeamBarCellClicked(character);
+			return;
+		}
 		
 		TeamInfoDlg teamInfoDlg = NGUITools.FindInParents<TeamInfoDlg>(gameObject);
-		teamInfoDlg.updateView(character);
+		teamInfoDlg.UpdateView(character);
 		
 		if (character == null)
 		{
-			teamInfoDlg.clearView();
+			teamInfoDlg.UpdateView(null);
 		}
 	}
 	

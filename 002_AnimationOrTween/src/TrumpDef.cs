@@ -51,8 +51,8 @@ public class TrumpDef {
 				td.skillAddDesc = tds["sad"] as string;
 			
 				td.skillName = tds["sn"] as string;
-				// An st of 0 gives SE; any other value gives PE.
-				td.skillType = (int)((double)tds["st"])== 0 ? Trump.SkillType.SE : Trump.SkillType.PE;
+				// An st of 0 gives ACTIVE; any other value gives PASSIVE.
+				td.skillType = (int)((double)tds["st"])== 0 ? Trump.SkillType.ACTIVE : Trump.SkillType.PASSIVE;
 				// When p, pa or pr is missing, the field becomes 0.
 				td.initialPower = tds["p"] == null ? 0 : (int)((double)tds["p"]);
 				td.pricePara = tds["pa"] == null ? 0 : (int)((double)tds["pa"]);

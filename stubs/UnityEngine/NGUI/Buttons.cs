@@ -1,0 +1,74 @@
+// Stand-in for NGUI (the UI library): its buttons (UIButtonColor, UIButton, UIImageButton, UIButtonMessage) and the
+// UIButtonPlayAnimation, UIButtonScale and UIDragObject scripts, written from the game's calls. UIButtonMessage answers
+// the OnClick that a touch sends by sending functionName to target (its own object when unset), with the clicked
+// object as argument for a handler that takes one. isEnabled also switches the object's collider, if it has one.
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+	public Color hover = Color.white;
+	public Color pressed = Color.white;
+}
+
+public class UIButton : UIButtonColor
+{
+	bool mEnabled = true;
+
+	public bool isEnabled {
+		get { Collider c = GetComponent<Collider>(); return c != null ? c.enabled : mEnabled; }
+		set { mEnabled = value; Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; }
+	}
+}
+
+public class UIImageButton : MonoBehaviour
+{
+	// True while a touch holds the button down (between OnPress(true) and OnPress(false)).
+	public bool isPressed;
+
+	bool mEnabled = true;
+
+	public bool isEnabled {
+		get { Collider c = GetComponent<Collider>(); return c != null ? c.enabled : mEnabled; }
+		set {
+			mEnabled = value;
+			Collider c = GetComponent<Collider>();
+			if (c != null) c.enabled = value;
+			if (!value) isPressed = false;
+		}
+	}
+
+	void OnPress (bool pressed)
+	{
+		isPressed = pressed && isEnabled;
+	}
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick ()
+	{
+		if (!enabled || string.IsNullOrEmpty(functionName)) return;
+		GameObject receiver = target != null ? target : gameObject;
+		receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+// Plays a press animation on a touch; the game only switches it on and off.
+public class UIButtonPlayAnimation : MonoBehaviour
+{
+}
+
+// Scales tweenTarget on a touch; the game only clears tweenTarget.
+public class UIButtonScale : MonoBehaviour
+{
+	public Transform tweenTarget;
+}
+
+// Drags target with a touch; the game only clears target.
+public class UIDragObject : MonoBehaviour
+{
+	public Transform target;
+}
