@@ -47,7 +47,10 @@ namespace UnityEngine
 			foreach (Component c in Runtime.SceneComponents (false))
 				if (type.IsInstanceOfType (c))
 					found.Add (c);
-			return found.ToArray ();
+			// The array is of the type asked for, so that the game's "as T[]" works as in Unity.
+			Object[] array = (Object[])Array.CreateInstance (type, found.Count);
+			found.CopyTo (array);
+			return array;
 		}
 
 		static bool IsNull (Object o) { return (object)o == null || o.destroyed; }
