@@ -2,8 +2,8 @@
  * A unit of start-up or event work on its own GameObject. Subclasses override run() and end it
  * with complete() or error(), either at once or later from a Command callback. A task given child
  * tasks with addTask runs them in the order added (SEQUENCY); it completes when the last child
- * completes and errors as soon as a child errors. The GameObject is left alone when a task ends;
- * a task that wants it gone destroys it itself.
+ * completes and errors as soon as a child errors. A child's GameObject is put under its parent's;
+ * no GameObject is destroyed when a task ends: a task that wants its own gone destroys it itself.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,6 +32,7 @@ public class Task : MonoBehaviour
 	public void addTask (Task task)
 	{
 		task.parent = this;
+		task.transform.parent = transform;
 		tasks.Add (task);
 	}
 
