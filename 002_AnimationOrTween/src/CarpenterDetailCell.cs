@@ -60,7 +60,7 @@ public class CarpenterDetailCell : DetailCell
 			}
 			else if(cpdata.cp.forgeType == CarpenterData.ForgeType.TwoEquipMat_OneCrystal)
 			{
-				if(cpdata.tempMat1 != null && cpdata.tempMat2 != null && EquipClips.getCountByType(cpdata.cp.mat4_crystalTypeid) >= cpdata.cp.mat4_crystalCount)
+				if(cpdata.tempMat1 != null && cpdata.tempMat2 != null && EquipClips.getCountByType(cpdata.cp.mat3_crystalTypeid) >= cpdata.cp.mat3_crystalCount)
 					Btn.isEnabled = true;
 				else
 					Btn.isEnabled = false;

@@ -122,7 +122,7 @@ public enum LAYER{ Default=0,
 
     }
 
-    void FixUpdate()
+    void FixedUpdate()
     {
         if (GameData.Instance.isEnterGame == true)
         {

@@ -3,12 +3,13 @@
 // An HttpListener on http://127.0.0.1:<port>/ that serves the static files from the game's Resources/staticData and
 // answers every General/<action> (anywhere in the path, params from the query or a form body) from an in-memory state.
 //
-// Usage: GameServer <port> [--resources <dir>] [--app <n>] [--new-tables]
+// Usage: GameServer <port> [--resources <dir>] [--app <n>] [--new-tables] [--time <hh:mm>]
 //   --resources <dir>  the game's Resources folder. Default: the first folder named Resources that holds staticData,
 //                      looking in the current directory and then in each parent.
 //   --app <n>          the app version serverVersion.txt announces (default: "app" of Resources/staticData/version.txt).
 //   --new-tables       announce table versions unlike the package's ("server-" + its version), so the client loads them
 //                      from here (def/<Key>_<app>.txt).
+//   --time <hh:mm>     the server's clock starts at that time of today (UTC) and runs on from there.
 global using Obj = System.Collections.Generic.Dictionary<string, object>;
 global using Arr = System.Collections.Generic.List<object>;
 using System;
@@ -40,6 +41,7 @@ public static class Program
 			if (args [i] == "--new-tables") newTables = true;
 			else if (args [i] == "--resources" && i + 1 < args.Length) resources = args [++i];
 			else if (args [i] == "--app" && i + 1 < args.Length) app = args [++i];
+			else if (args [i] == "--time" && i + 1 < args.Length) State.Shift = State.Today + (long)TimeSpan.Parse (args [++i]).TotalSeconds - State.Now;
 			else return Usage ("unknown option " + args [i]);
 		}
 		for (DirectoryInfo d = new DirectoryInfo (Directory.GetCurrentDirectory ()); resources == null && d != null; d = d.Parent)
@@ -65,7 +67,7 @@ public static class Program
 
 	static int Usage (string problem)
 	{
-		Console.Error.WriteLine ("GameServer: " + problem + "\nusage: GameServer <port> [--resources <dir>] [--app <n>] [--new-tables]");
+		Console.Error.WriteLine ("GameServer: " + problem + "\nusage: GameServer <port> [--resources <dir>] [--app <n>] [--new-tables] [--time <hh:mm>]");
 		return 2;
 	}
 

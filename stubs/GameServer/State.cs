@@ -87,7 +87,8 @@ public static class State
 	static int lastUid = 10000;
 
 	public static string NewUid () { return (++lastUid).ToString (); }
-	public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds (); } }
+	public static long Shift;		// how far the server's clock runs ahead of this machine's (--time)
+	public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds () + Shift; } }
 	public static long Today { get { return Now - Now % 86400; } }		// the server's day is the UTC day
 	public static int Level (Player p) { return Tables.Level ("leagueXpLvDef", p.Xp); }
 

@@ -62,6 +62,10 @@ public static class GameRun
 		Host.Reset ();
 		Environment.SetEnvironmentVariable ("GAME_APPID", appId);
 		Environment.SetEnvironmentVariable ("GAME_DATA", dataFolder ?? NewFolder ());
+		LocalData.load ();		// a static: read afresh from this data folder, as a new process would
+		// the missions' progress and the chosen chapter are statics too: a new process starts without them
+		typeof (MissionManager).GetField ("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue (null, null);
+		MissionDlg.currentSesson = null;
 		GameStart.createScene ();
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for NGUI (the UI library): its buttons (UIButtonColor, UIButton, UIImageButton, UIButtonMessage) and the
-// UIButtonPlayAnimation, UIButtonScale and UIDragObject scripts, written from the game's calls. UIButtonMessage answers
+// UIButtonPlayAnimation, UIButtonScale and UIDragObject scripts, written from the game's calls and its prefabs' needs. UIButtonMessage answers
 // the OnClick that a touch sends by sending functionName to target (its own object when unset), with the clicked
 // object as argument for a handler that takes one. isEnabled also switches the object's collider, if it has one.
 using UnityEngine;
@@ -67,8 +67,13 @@ public class UIButtonScale : MonoBehaviour
 	public Transform tweenTarget;
 }
 
-// Drags target with a touch; the game only clears target.
+// Drags target with a touch: each move of the touch moves target as far.
 public class UIDragObject : MonoBehaviour
 {
 	public Transform target;
+
+	void OnDrag (Vector2 delta)
+	{
+		if (enabled && target != null) target.localPosition += new Vector3(delta.x, delta.y, 0f);
+	}
 }

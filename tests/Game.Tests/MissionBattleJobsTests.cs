@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The mission, battle and PvP jobs, played by the known account: two missions of chapter 1 done, rank 950.
+public class MissionBattleJobsTests
+{
+	const string Missions = "MissionDlgPrefab(Clone)/missionPanel/grid/";
+	const string Ranking = "LeaderBoardDlg(Clone)/leaderGo/grid/000/LeaderBoardCell(Clone)/challengeBtn";
+	const string Rewards = "LeaderBoardDlg(Clone)/exchangeGo/grid/";
+
+	// A fresh server; the player takes the daily reward, reads the notices and opens the missions or the ranking.
+	static void Open (string screen)
+	{
+		GameRun.StartServer ();
+		GameRun.Start ("1001");
+		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1\n"
+			+ (screen == "missions" ? "send MainMenu onMenuMissionClicked true" : "send HomePageDlgPrefab(Clone) onBtn4") + "\nwait 2");
+	}
+
+	// The actions the game sends during the commands, from its log.
+	static List<string> Sent (string commands)
+	{
+		List<string> sent = new List<string> ();
+		Action<string, string> log = (kind, text) => { if (text.Contains ("/General/")) sent.Add (text.Substring (text.IndexOf ("/General/") + 9)); };
+		Debug.logged += log;
+		try {
+			GameRun.Console (commands);
+		} finally {
+			Debug.logged -= log;
+		}
+		return sent;
+	}
+
+	static string Label (string path) { return GameRun.Find<UILabel> (path).text; }
+	static string Text (string path) { return GameRun.Find<SysFontText> (path).text; }
+	static MissionCell Cell (int i) { return GameRun.Find<MissionCell> (Missions + "00" + i + "/MissionCell(Clone)"); }
+	static League Me { get { return GameData.Instance.myLeague; } }
+
+	// Battle of mission cell i, played to the end (or skipped), result closed with OK.
+	static List<string> Fight (int i, bool skip = false)
+	{
+		return Sent ("click " + Missions + "00" + i + "/MissionCell(Clone)/battleBtn\nwait 1\n" + (skip ? "click BattleDlgPrefab(Clone)/SkipBtn\n" : "wait 60\n")
+			+ "click BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
+	}
+
+	static void Challenge ()
+	{
+		GameRun.Console ("click " + Ranking + "\nwait 1\nclick BattleDlgPrefab(Clone)/SkipBtn\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 1");
+	}
+
+	[Fact]
+	public void TheMissionScreenShowsTheOpenChaptersAndTheMissionsReachedPlusOneLockedAndACellOpensToItsDetails ()
+	{
+		Open ("missions");
+		SessonBarCell[] chapters = { GameRun.Find<SessonBarCell> ("MissionDlgPrefab(Clone)/sessonBar/grid/000/SessonBarCell(Clone)"),
+			GameRun.Find<SessonBarCell> ("MissionDlgPrefab(Clone)/sessonBar/grid/001/SessonBarCell(Clone)") };
+		GameRun.Console ("send " + Missions + "002/MissionCell(Clone) cellClicked\nwait 1");
+
+		Assert.True (chapters [0].sessonCellMsg.enabled);
+		Assert.False (chapters [1].sessonCellMsg.enabled);		// chapter 1 has a mission without stars
+		Assert.True (Cell (0).star3.enabled && Cell (1).star2.enabled && !Cell (1).star3.enabled && !Cell (2).star1.enabled);
+		Assert.True (Cell (2).battleBtn.isEnabled);
+		Assert.False (Cell (3).battleBtn.isEnabled);
+		Assert.Null (GameRun.Find<MissionCell> (Missions + "004/MissionCell(Clone)"));
+		Assert.True (Cell (2).tweenScale.activeSelf);
+		Assert.Equal (new[] { "Knight of Gloom", "4", "3", "40", "3", "/ 3" }, new[] { Cell (2).nameText.text, Cell (2).costEnergyText.text,
+			Cell (2).sugestedLv.text, Cell (2).bonusXp.text, Cell (2).remaiderCount.text, Cell (2).dailyMax.text });
+	}
+
+	[Fact]
+	public void AStageFoughtUpdatesStarsAttemptsAndLeagueAndOpensTheNextMissionThenTheNextChapter ()
+	{
+		Open ("missions");
+		List<string> sent = Fight (2);
+		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
+
+		Assert.Contains (sent, s => s.StartsWith ("mission?") && s.Contains ("s=1&e=3&p=0"));
+		Assert.Contains (sent, s => s.StartsWith ("loadPlayer?"));
+		Assert.Equal (3, Cell (2).mission.stars);
+		Assert.Equal ("2", Cell (2).remaiderCount.text);
+		Assert.True (Cell (3).battleBtn.isEnabled);
+		Assert.Equal ("26/30", Label ("LeagueInfo/energyText"));
+
+		Fight (3);
+		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
+		Assert.Equal (2, MissionDlg.currentSesson.se);
+		Assert.True (GameRun.Find<SessonBarCell> ("MissionDlgPrefab(Clone)/sessonBar/grid/001/SessonBarCell(Clone)").sessonCellMsg.enabled);
+		Assert.Equal ("Smoking Pass", Cell (0).nameText.text);
+		Assert.False (Cell (1).battleBtn.isEnabled);
+	}
+
+	[Fact]
+	public void WithNoEnergyThePotionPromptAndWithAnEmptyTeamTheTeamPromptComeAndNothingIsSent ()
+	{
+		Open ("missions");
+		Me.energy = 0;
+		List<string> sent = Sent ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
+		Assert.Equal ("Energy", Label ("PotionPromptDlg(Clone)/potionName"));
+
+		GameRun.Console ("send PotionPromptDlg(Clone) onOkBtnClicked");
+		Me.energy = 30;
+		for (int i = 0; i < Me.team.Count; i++) Me.team [i] = null;
+		sent.AddRange (Sent ("click " + Missions + "001/MissionCell(Clone)/battleBtn\nwait 1"));
+		Assert.Equal (Localization.Localize ("TeamNull"), Label ("PromptEventDlg(Clone)/desc"));
+		Assert.DoesNotContain (sent, s => s.StartsWith ("mission?"));
+	}
+
+	[Fact]
+	public void AHeaderMissionOutOfDailyAttemptsAsksForCashAndOkIsOffWhenCashIsShort ()
+	{
+		Open ("missions");
+		for (int i = 0; i < 3; i++) {
+			Fight (2, i > 0);
+			GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
+		}
+		Assert.Equal ("0", Cell (2).remaiderCount.text);
+		GameRun.Console ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
+		Assert.Equal ("5", Label ("MissionCostCashPromptDlg(Clone)/cashValue"));
+
+		List<string> sent = Sent ("click MissionCostCashPromptDlg(Clone)/okBtn\nwait 1\nclick BattleDlgPrefab(Clone)/SkipBtn\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2\n"
+			+ "send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1");
+		Assert.Contains (sent, s => s.StartsWith ("mission?") && s.Contains ("s=1&e=3&p=1"));
+		Assert.Equal ("495", Label ("LeagueInfo/cashText"));
+
+		Me.cash = 4;
+		GameRun.Console ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
+		Assert.False (GameRun.Find<MissionCostCashPromptDlg> ("MissionCostCashPromptDlg(Clone)").okBtn.isEnabled);
+	}
+
+	[Fact]
+	public void AfterTheBattleTheBonusTheEventsAndEachFirstTimeTipShowOnceAndAreSaved ()
+	{
+		Open ("missions");
+		GameData.Instance.setAchievement (GameData.FirstAchievement.FirstGrayCrystal, "1");
+		GameData.Instance.setAchievement (GameData.FirstAchievement.FirstCharacter, "1");
+		Fight (2);
+		Assert.False (GameRun.Find<GameBonusDetailCell> ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)").isMindObj.activeSelf);		// a new one
+		Assert.Equal ("Gloom Knight", Text ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText"));
+		Assert.Equal ("Gray Crystal", Text ("GameBonusDlg(Clone)/grid/001/GameBonusDetailCell(Clone)/nameText"));
+
+		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1");
+		Assert.Equal ("A travelling merchant", Label ("MissionRandomEventDlg(Clone)/title"));
+		List<string> tips = new List<string> ();
+		List<string> sent = Sent ("send MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
+		for (PromptEventDlg tip; (tip = GameRun.Find<PromptEventDlg> ("PromptEventDlg(Clone)")) != null; ) {
+			tips.Add (tip.desc.text);
+			sent.AddRange (Sent ("send PromptEventDlg(Clone) OnBgClicked\nwait 1"));
+		}
+		Assert.Equal (new[] { Localization.Localize ("FirstGrayCrystal"), Localization.Localize ("FirstGetCharacter") }, tips);
+		Assert.Equal ("saveProgress?u=" + Account.instance.uid + "&d=0,0,0,0,0,0,0,0,0,3,14,0,0,0,0", Uri.UnescapeDataString (sent [sent.Count - 1]));
+
+		Fight (3);		// a boss's first win brings a god-forge blueprint: the carpenter, whose GO leads to the tavern
+		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnGoClicked\nwait 1");
+		Assert.NotNull (GameRun.Find<IzakayaDlg> ("IzakayaDlg(Clone)"));
+		Assert.True (GameRun.Find<UICheckbox> ("MainMenu/Grid/Tab4").isChecked);
+	}
+
+	[Fact]
+	public void TheViewerChangesSpeedSkipsReplaysAndItsOkReloadsThePlayerAndReturns ()
+	{
+		Open ("missions");
+		GameRun.Console ("click " + Missions + "000/MissionCell(Clone)/battleBtn\nwait 1");
+		BattleDlg battle = GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)");
+		List<string> speeds = new List<string> ();
+		for (int i = 0; i < 4; i++) {
+			GameRun.Console ("send BattleDlgPrefab(Clone) onChangeSpeed");
+			speeds.Add (battle.curSpeed.spriteName + " " + Time.timeScale);
+		}
+		Assert.Equal (new[] { "Battle_sp_2 3.5", "Battle_sp_3 4.5", "Battle_sp_1 2.5", "Battle_sp_2 3.5" }, speeds);
+
+		GameRun.Console ("click BattleDlgPrefab(Clone)/SkipBtn");
+		BattleResultDlg result = GameRun.Find<BattleResultDlg> ("BattleResultDlgPrefab(Clone)");
+		Assert.Equal (new[] { "Icon_Battle_Win_Title", "100", "20" }, new[] { result.Title.spriteName, result.coin.text, result.xp.text });
+		Assert.True (result.star_3.activeSelf);
+
+		GameRun.Console ("send BattleResultDlgPrefab(Clone) onReplayClicked\nwait 1");
+		Assert.True (battle.gameObject.activeSelf);
+		Assert.Null (GameRun.Find<BattleResultDlg> ("BattleResultDlgPrefab(Clone)"));
+		List<string> sent = Sent ("wait 30\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
+		Assert.Contains (sent, s => s.StartsWith ("loadPlayer?"));
+		Assert.NotNull (GameRun.Find<MissionDlg> ("MissionDlgPrefab(Clone)"));
+		Assert.Null (GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)"));
+		Assert.Equal ("5400", Label ("LeagueInfo/coinsText"));
+	}
+
+	[Fact]
+	public void TheRankingShowsMyPlaceChallengesAndPointsAndAWonChallengeShowsTheGain ()
+	{
+		Open ("ranking");
+		Assert.Equal (new[] { "950", "5", "306" }, new[] { Label ("LeaderBoardDlg(Clone)/myRankText"),
+			Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"), Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+		Assert.Equal ("945", Text ("LeaderBoardDlg(Clone)/leaderGo/grid/000/LeaderBoardCell(Clone)/rankingText"));
+
+		List<string> sent = Sent ("click " + Ranking + "\nwait 1");
+		Assert.Contains (sent, s => s.StartsWith ("challenge?") && s.EndsWith ("&s=npc_945"));
+		Assert.NotNull (GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)"));
+		GameRun.Console ("click BattleDlgPrefab(Clone)/SkipBtn\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 1");
+
+		Assert.Contains ("(5)", Label ("CommonDlg(Clone)/descLab"));
+		Assert.Equal ("945", Label ("LeaderBoardDlg(Clone)/myRankText"));
+		Assert.Equal ("4", Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"));
+	}
+
+	[Fact]
+	public void WithNoChallengesLeftTheyAreBoughtBackAndTheNextLongFightEndsInTheTally ()
+	{
+		Open ("ranking");
+		for (int i = 0; i < 5; i++) {
+			Challenge ();
+			GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked");
+		}
+		List<string> sent = Sent ("click " + Ranking + "\nwait 1");
+		Assert.Equal ("Challenge", Label ("PotionPromptDlg(Clone)/potionName"));
+		Assert.DoesNotContain (sent, s => s.StartsWith ("challenge?"));
+
+		sent = Sent ("send PotionPromptDlg(Clone) onOkBtnClicked\nsend LeaderBoardDlg(Clone) OnSupplyChallengeTimesClicked\nwait 1\n"
+			+ "click PotionSupplyDlg(Clone)/okBtn\nwait 1");
+		Assert.Contains (sent, s => s.StartsWith ("use?") && s.EndsWith ("&t=0"));
+		Assert.Equal (5, Me.liDailyChallengeCount);
+		Assert.Equal (480, Me.cash);
+
+		GameRun.Console ("click " + Ranking);		// rank 920: ten rounds, and both sides stand
+		CompetitionDlg tally = null;
+		for (int s = 0; s < 120 && (tally = GameRun.Find<CompetitionDlg> ("CompetitionDlg(Clone)")) == null; s++) GameRun.Console ("wait 1");
+		Assert.True (int.Parse (tally.mySumText.text) > 0 && int.Parse (tally.enemySumText.text) > 0);
+		GameRun.Console ("wait 20");
+		Assert.Null (GameRun.Find<CompetitionDlg> ("CompetitionDlg(Clone)"));
+		Assert.Equal ("Icon_Battle_Win_Title", GameRun.Find<BattleResultDlg> ("BattleResultDlgPrefab(Clone)").Title.spriteName);
+	}
+
+	[Fact]
+	public void AnExchangeWithinReachAddsItsRewardAndTheClaimDialogRepeatsIt ()
+	{
+		Open ("ranking");
+		GameRun.Console ("click LeaderBoardDlg(Clone)/tabs/exchange\nwait 1");
+		Assert.False (GameRun.Find<ExchangeRewardsCell> (Rewards + "005/ExchangeRewardsCell(Clone)").exchangeBtn.isEnabled);		// 500 points
+
+		List<string> sent = Sent ("click " + Rewards + "002/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
+		Assert.Contains (sent, s => s.StartsWith ("redeemReputation?") && s.EndsWith ("&g=3"));
+		Assert.Equal (new[] { "Gray Crystal", "15", "226" }, new[] { Label ("ClaimRewardsDlg(Clone)/nameText"),
+			Label ("ClaimRewardsDlg(Clone)/countText"), Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+
+		GameRun.Console ("send ClaimRewardsDlg(Clone) onContinueExchangeBtnClicked\nwait 1");
+		Assert.Equal (new[] { "20", "146" }, new[] { Label ("ClaimRewardsDlg(Clone)/countText"), Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+	}
+
+	[Fact]
+	public void ARankRewardWithinMyRankAddsItsPotionsAndCashAndLeavesTheList ()
+	{
+		GameRun.StartServer ();
+		GameRun.Start ("1001");
+		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1");
+		GameData.Instance.setAchievement (GameData.FirstAchievement.LeaderBorderFirstMeetBonus, "1");
+		GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn4\nwait 2");
+		Assert.Equal (Localization.Localize ("LeaderBorderFirstMeetBonus"), Label ("PromptEventDlg(Clone)/desc"));
+		GameRun.Console ("send PromptEventDlg(Clone) OnBgClicked\nwait 1");		// it leads to the exchange tab
+		Assert.True (GameRun.Find<LeaderBoardDlg> ("LeaderBoardDlg(Clone)").exchangeGo.activeSelf);
+
+		Assert.Equal ("Top 1000 Reward", Text (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
+		Assert.False (GameRun.Find<ExchangeRewardsCell> (Rewards + "007/ExchangeRewardsCell(Clone)").clainBtn.isEnabled);		// rank 500
+		List<string> sent = Sent ("click " + Rewards + "006/ExchangeRewardsCell(Clone)/clainBtn\nwait 1");
+
+		Assert.Contains (sent, s => s.StartsWith ("redeemRankBonus?") && s.EndsWith ("&g=1000"));
+		Assert.Contains (sent, s => s.StartsWith ("getRankBonusList?"));
+		Assert.Equal (4, Me.practicePotion);
+		Assert.Equal ("Top 500 Reward", Text (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
+	}
+}
