@@ -73,10 +73,14 @@ namespace UnityEngine
 				if ((g = Resolve (rest)) == null) return "no object " + rest + "\n";
 				Collider col = g.GetComponent<Collider> ();
 				if (col != null && !col.enabled) return "disabled " + rest + "\n";
+				// A touch is held for one frame, then released.
 				Input.mouseDown = true;
 				g.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
-				g.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
-				g.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+				Wait (Time.step);
+				if (!g.destroyed) {
+					g.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+					g.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+				}
 				Wait (Time.step);
 				return "";
 			case "send":

@@ -48,8 +48,9 @@ namespace UnityEngine
 		{
 			string name = Path.GetFileName (path);
 			if (type == typeof (GameObject)) {
+				bool wasAsset = Runtime.creatingAsset;
 				Runtime.creatingAsset = true;
-				try { return new GameObject (name); } finally { Runtime.creatingAsset = false; }
+				try { return new GameObject (name); } finally { Runtime.creatingAsset = wasAsset; }
 			}
 			if (type == null || type.IsAssignableFrom (typeof (Texture2D)))
 				return new Texture2D (64, 64) { name = name };
