@@ -58,7 +58,7 @@ public class BuyRandomShopGoodCommand : Command
 					for (int i=0; i<list.Count; i++) {
 						var ht = list [i] as Hashtable;
 						var e1 = Parser.parseEquip (ht);
-						Singleton<GameData>.Instance.myLeague.equipHashtable.Add (e1.typeid, e1);
+						Singleton<GameData>.Instance.myLeague.equipHashtable.Add (e1.uid, e1);
 						foreach (var t1 in Singleton<GameData>.Instance.guideBookItems) {
 							if (EquipDef.all [e1.typeid] as EquipDef == t1.equipDef) {
 								t1.equipDef.isOwned = true;

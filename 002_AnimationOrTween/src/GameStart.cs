@@ -46,6 +46,11 @@ public class GameStart
 		Host.Fill (leagueInfo);
 		addChild (leagueInfo.energyAddBtn.gameObject, "Background").AddComponent<UISprite> ();
 		addChild (leagueInfo.rageAddBtn.gameObject, "Background").AddComponent<UISprite> ();
+		foreach (UIButton add in new[] { leagueInfo.energyAddBtn, leagueInfo.rageAddBtn }) {
+			UIButtonMessage message = add.gameObject.AddComponent<UIButtonMessage> ();
+			message.target = leagueInfo.gameObject;
+			message.functionName = add == leagueInfo.energyAddBtn ? "OnBtnSupplyEnergyClicked" : "OnBtnSupplyRageClicked";
+		}
 		Host.Fill (addChild (panel, "ServerMessage").AddComponent<ServerMessage> ());
 
 		new GameObject ("AndroidMessageReciver").AddComponent<AndroidMessageReciver> ();

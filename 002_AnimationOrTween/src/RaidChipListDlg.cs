@@ -26,7 +26,7 @@ public class RaidChipListDlg : DlgBase
         if (Singleton<GameData>.Instance.myLeague.rage < 1)
         {
             PotionPromptDlg potionPromptDlg = DlgManager.instance.showPotionPromptDlg(Localization.Localize("Rage"));
-            potionPromptDlg.onClose = (()=>{});
+            potionPromptDlg.onClose = (()=>{ Singleton<GameData>.Instance.isClicked = false; });
             return;
         }
         CommonMask.show();

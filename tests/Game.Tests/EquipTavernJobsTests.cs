@@ -246,7 +246,8 @@ public class EquipTavernJobsTests
 		Assert.Equal (Localization.Localize ("EquipListDlg_NULL"), Text (List + "/promptText"));
 
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1\nsend " + Tavern + "1.Pray OnPrayBtnClicked\nwait 2");
-		Assert.Equal (Localization.Localize ("PrayPrompt"), Text ("PromptEventDlg(Clone)/desc"));
+		// (the reminders of DlgManager.FixedUpdate show PromptEventDlg too)
+		Assert.Contains (Object.FindObjectsOfType (typeof (PromptEventDlg)), d => ((PromptEventDlg)d).desc.text == Localization.Localize ("PrayPrompt"));
 		Assert.Null (GameRun.Find<GameBonusDlg> ("GameBonusDlg(Clone)"));
 	}
 }

@@ -35,7 +35,7 @@ public static class GameRun
 		server.BeginErrorReadLine ();
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => StopServer ();
 		using (HttpClient client = new HttpClient ()) {
-			for (int i = 0; i < 100; i++) {
+			for (int i = 0; i < 600 && !server.HasExited; i++) {
 				try {
 					client.GetStringAsync ("http://127.0.0.1:" + port + "/cardgame/def/serverVersion.txt").Wait ();
 					return;

@@ -41,7 +41,7 @@ public class HomeJobsTests
 		GameRun.Console ("send ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
 		Assert.True (Shown ("AnnouncementDlg(Clone)"));
 		Assert.True (Shown ("HomePageDlgPrefab(Clone)"));
-		Assert.Equal ("5300", Label ("LeagueInfo/coinsText"));	// 5000 and 100 a day
+		Assert.Equal ("5300", Label ("LeagueInfo/coinsText"));	// 5000, and 100 for each day in a row
 	}
 
 	[Fact]
@@ -123,6 +123,7 @@ public class HomeJobsTests
 	{
 		GameRun.StartServer ();
 		EnterGame ();
+		Assert.True (Data.isEnterGame);
 		Assert.Null (TakePrompt ());	// all due at sign-in: no reminder
 		// the three free summons used, today's prayer made, no peach window open
 		League league = Data.myLeague;
@@ -153,14 +154,15 @@ public class HomeJobsTests
 		GameRun.Console ("click Tab1\nwait 1\nclick MissionCell(Clone)/battleBtn\nwait 60\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
 		Assert.Equal ("27/30", Label ("LeagueInfo/energyText"));
 		Assert.True (Shown ("LeagueInfo/energyAddBtn"));
-		GameRun.Console ("send LeagueInfo OnBtnSupplyEnergyClicked\nwait 1");
+		GameRun.Console ("click LeagueInfo/energyAddBtn\nwait 1");
 		Assert.True (Shown ("PotionSupplyDlg(Clone)/energyObj"));
 		GameRun.Console ("click PotionSupplyDlg(Clone)/okBtn\nwait 1");
 		Assert.Equal ("30/30", Label ("LeagueInfo/energyText"));
 		Assert.Equal ("480", Label ("LeagueInfo/cashText"));
 
-		Data.myLeague.cash = 19;	// short of cash: OK stays off
-		GameRun.Console ("send LeagueInfo OnBtnSupplyRageClicked\nwait 1");
+		Data.myLeague.cash = 19;	// rage spent, short of cash: OK stays off
+		Data.myLeague.rage = 5;
+		GameRun.Console ("wait 1\nclick LeagueInfo/rageAddBtn\nwait 1");
 		Assert.True (Shown ("PotionSupplyDlg(Clone)/rageObj"));
 		Assert.StartsWith ("disabled", GameRun.Console ("click PotionSupplyDlg(Clone)/okBtn"));
 	}

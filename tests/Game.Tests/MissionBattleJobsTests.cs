@@ -10,13 +10,13 @@ public class MissionBattleJobsTests
 	const string Ranking = "LeaderBoardDlg(Clone)/leaderGo/grid/000/LeaderBoardCell(Clone)/challengeBtn";
 	const string Rewards = "LeaderBoardDlg(Clone)/exchangeGo/grid/";
 
-	// A fresh server; the player takes the daily reward, reads the notices and opens the missions or the ranking.
+	// A fresh server; the player takes the daily reward, reads the notices and opens the missions or the ranking (or stays home).
 	static void Open (string screen)
 	{
 		GameRun.StartServer ();
 		GameRun.Start ("1001");
 		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1\n"
-			+ (screen == "missions" ? "send MainMenu onMenuMissionClicked true" : "send HomePageDlgPrefab(Clone) onBtn4") + "\nwait 2");
+			+ (screen == "missions" ? "send MainMenu onMenuMissionClicked true\nwait 2" : screen == "ranking" ? "send HomePageDlgPrefab(Clone) onBtn4\nwait 2" : ""));
 	}
 
 	// The actions the game sends during the commands, from its log.
@@ -249,9 +249,7 @@ public class MissionBattleJobsTests
 	[Fact]
 	public void ARankRewardWithinMyRankAddsItsPotionsAndCashAndLeavesTheList ()
 	{
-		GameRun.StartServer ();
-		GameRun.Start ("1001");
-		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1");
+		Open ("home");
 		GameData.Instance.setAchievement (GameData.FirstAchievement.LeaderBorderFirstMeetBonus, "1");
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn4\nwait 2");
 		Assert.Equal (Localization.Localize ("LeaderBorderFirstMeetBonus"), Label ("PromptEventDlg(Clone)/desc"));

@@ -9,8 +9,8 @@ using Xunit;
 
 public class ViewTests
 {
-	// Every dialog DlgManager shows, opened through its show method with the signed-in player's own data: the
-	// view loads, each serialized reference of the game's components in it is set, nothing throws, labels show text.
+	// Every dialog DlgManager shows, opened through its show method with the signed-in player's own data: the view
+	// loads, each serialized reference of the game's components in it is set, nothing throws; the main screens show text.
 	[Fact]
 	public void EveryDialogOpensFromThePlayersDataWithItsFieldsSet ()
 	{
@@ -30,7 +30,7 @@ public class ViewTests
 		Equip equip = league.equipHashtable.Values.Cast<Equip> ().First ();
 		Trump trump = league.trumpHashtable.Values.Cast<Trump> ().First ();
 		List<EnemyLeague> enemies = (List<EnemyLeague>)ranks ["enemyLeagues"];
-		battle ["character"] = character;
+		battle ["character"] = character;	// SummonSuccessDlg reads a summoned character from its table
 		battle ["isSp"] = false;
 		Dictionary<Type, object> data = new Dictionary<Type, object> {
 			{ typeof (Character), character }, { typeof (List<Character>), league.team }, { typeof (CharDef), CharDef.all [character.typeid] },
@@ -74,6 +74,7 @@ public class ViewTests
 					faults.Add (shown + ": " + e.InnerException);
 					continue;
 				}
+				if (dlg is TeamLayoutDlg) ((TeamLayoutDlg)dlg).init (league.team);	// as its caller, TeamInfoDlg, does
 				GameRun.Console ("wait 1");
 				if (dlg == null || !dlg.gameObject.activeInHierarchy) {
 					faults.Add (shown + ": no dialog shown");
@@ -101,14 +102,10 @@ public class ViewTests
 				if (!f.IsPublic && !f.IsDefined (typeof (SerializeField))) continue;
 				Type e = f.FieldType.IsArray ? f.FieldType.GetElementType () : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition () == typeof (List<>) ? f.FieldType.GetGenericArguments () [0] : f.FieldType;
 				if (!typeof (Component).IsAssignableFrom (e) && e != typeof (GameObject)) continue;
-				if (e == f.FieldType && f.GetValue (c) as UnityEngine.Object == null) yield return f.Name;
-				if (e != f.FieldType && f.GetValue (c) == null) yield return f.Name;
-				if (e != f.FieldType && f.GetValue (c) != null) {
-					int i = 0;
-					foreach (object o in (IList)f.GetValue (c))
-						if (o as UnityEngine.Object == null) yield return f.Name + "[" + i++ + "]";
-						else i++;
-				}
+				object v = f.GetValue (c);
+				IList list = v as IList ?? new object[] { v };
+				for (int i = 0; i < list.Count; i++)
+					if (list [i] as UnityEngine.Object == null) yield return f.Name + (v is IList ? "[" + i + "]" : "");
 			}
 	}
 }

@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The league, character and team jobs, played through the console by the known account: Lumen Squire, Brook Archer and
+// Dawn Acolyte (each with gear and a trump) in a team of three, Aurora Sage and Skyward Paladin on the bench.
+public class LeagueTeamJobsTests
+{
+	const string Bar = "TeamInfoDlg(Clone)/teamBarPanel/teamBar/";
+	const string Picker = "CharacterSingleSelectDlgPrefab(Clone)";
+	const string Layout = "TeamLayoutDlg(Clone)/positions/";
+
+	static League Me { get { return Singleton<GameData>.Instance.myLeague; } }
+
+	static bool Shown (string path) { return Host.Resolve (path) != null; }
+
+	static string Label (string path) { return GameRun.Find<UILabel> (path).text; }
+
+	// Signs in (on a fresh server unless reloading), takes the daily reward and closes the notices, then runs commands.
+	static void Play (string commands = "", bool reload = false)
+	{
+		if (!reload) GameRun.StartServer ();
+		GameRun.Start ("1001");
+		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1\n" + commands);
+	}
+
+	// The actions the game sends during the commands, from its log.
+	static List<string> Sent (string commands)
+	{
+		List<string> sent = new List<string> ();
+		Action<string, string> log = (kind, text) => { if (text.Contains ("/General/")) sent.Add (text.Substring (text.IndexOf ("/General/") + 9)); };
+		Debug.logged += log;
+		try {
+			GameRun.Console (commands);
+		} finally {
+			Debug.logged -= log;
+		}
+		return sent;
+	}
+
+	static List<string> Team () { return Me.team.ConvertAll (c => c == null ? null : c.name).GetRange (0, 3); }
+
+	// The path of the list's cell (of a DynamicGrid under that path) whose item passes the test.
+	static string CellOf<T> (string grid, Predicate<T> test) where T : DetailCell
+	{
+		foreach (T c in GameRun.Find<DynamicGrid> (grid).GetComponentsInChildren<T> ())
+			if (test (c)) return grid + "/" + c.transform.parent.name + "/" + c.name;
+		return null;
+	}
+
+	static string Pick (int cell) { return "send " + Picker + "/panel/grid/00" + cell + "/CharacterDetailCell(Clone) cellClicked\nsend " + Picker + " onOK\nwait 1"; }
+
+	[Fact]
+	public void TheLeagueProfileShowsThePlayerAndItsSkillsAndTheTabsSwitch ()
+	{
+		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1");
+		string[] labels = { "uid", "accountName", "titleName", "lv", "xp", "cash", "coins", "energy", "engRestoreTime", "rage", "charactersInBattle" };
+		Assert.Equal (new[] { Account.instance.uid, "Alder", "Gods", "3", "350", "500", "5300", "30/30", "00:00:00", "10/10", "3/3" },
+			Array.ConvertAll (labels, l => Label ("LeagueDlg(Clone)/" + l)));
+		Assert.Equal ("1", GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHpLv").text);
+		Assert.Equal ("+20", GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHp").text);
+
+		GameRun.Console ("click LeagueDlg(Clone)/tabs/msg");
+		Assert.True (Shown ("LeagueDlg(Clone)/msgDlg") && !Shown ("LeagueDlg(Clone)/skillDlg"));
+		Assert.Equal ("Border_fill1", GameRun.Find<UISprite> ("LeagueDlg(Clone)/tag2").spriteName);
+		GameRun.Console ("click LeagueDlg(Clone)/tabs/skill");
+		Assert.True (Shown ("LeagueDlg(Clone)/skillDlg") && !Shown ("LeagueDlg(Clone)/msgDlg"));
+	}
+
+	[Fact]
+	public void ASkillLevelUpCostsItsCoinsAndRaisesLevelAndBonusWhichAReloadKeeps ()
+	{
+		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1\nclick LeagueDlg(Clone)/hpLvUpBtn\nwait 1");
+		Assert.Equal ("100", Label ("LeagueSkillLevelUpDlg(Clone)/castCoinsText"));
+		List<string> sent = Sent ("click LeagueSkillLevelUpDlg(Clone)/okBtn\nwait 2");
+
+		Assert.Contains (sent, s => s.StartsWith ("skillup?") && s.Contains ("t=hp"));
+		Assert.False (Shown ("LeagueSkillLevelUpDlg(Clone)"));
+		Assert.Equal (new[] { "5200", "2", "+40" }, new[] { Label ("LeagueDlg(Clone)/coins"),
+			GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHpLv").text, GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHp").text });
+		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1", true);
+		Assert.Equal ("2", GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHpLv").text);
+		Assert.Equal ("5200", Label ("LeagueDlg(Clone)/coins"));
+	}
+
+	[Fact]
+	public void AtTheLevelLimitTheSkillButtonIsOffAndShortOfCoinsOkIsOff ()
+	{
+		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1");
+		for (int lv = 1; lv < 7; lv++)		// the limit is the league level (3) + 4
+			GameRun.Console ("click LeagueDlg(Clone)/hpLvUpBtn\nwait 1\nclick LeagueSkillLevelUpDlg(Clone)/okBtn\nwait 2");
+		Assert.Equal (7, Me.leagueHpLv);
+		Assert.Equal ("disabled LeagueDlg(Clone)/hpLvUpBtn\n", GameRun.Console ("click LeagueDlg(Clone)/hpLvUpBtn"));
+
+		Me.coins = 99;
+		GameRun.Console ("click LeagueDlg(Clone)/atkLvUpBtn\nwait 1");
+		Assert.Equal ("disabled LeagueSkillLevelUpDlg(Clone)/okBtn\n", GameRun.Console ("click LeagueSkillLevelUpDlg(Clone)/okBtn"));
+	}
+
+	[Fact]
+	public void ALeagueLevelUpEarnedInAMissionShowsItsRewardWhenTheQueueResumesAndOkAddsCoinsAndCash ()
+	{
+		// 350 xp; level 4 at 600: three Knight of Gloom (40 xp) and six Broken Bridge (25 xp), all the energy
+		Play ("click MainMenu/Grid/Tab1\nwait 1");
+		foreach (int cell in new[] { 2, 2, 2, 1, 1, 1, 1, 1, 1 })
+			GameRun.Console ("click MissionDlgPrefab(Clone)/missionPanel/grid/00" + cell + "/MissionCell(Clone)/battleBtn\nwait 90\n"
+				+ "click BattleResultDlgPrefab(Clone)/okBtn\nwait 2\nsend GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
+
+		Assert.Equal (new[] { "4", "400", "10" }, new[] { Label ("LeagueSkillupRewardDlg(Clone)/lv"),
+			Label ("LeagueSkillupRewardDlg(Clone)/coin"), Label ("LeagueSkillupRewardDlg(Clone)/cash") });
+		int coins = Me.coins, cash = Me.cash;
+		GameRun.Console ("send LeagueSkillupRewardDlg(Clone) onOkBtnClicked\nwait 1");
+		Assert.False (Shown ("LeagueSkillupRewardDlg(Clone)"));
+		Assert.Equal (new[] { coins + 400, cash + 10 }, new[] { Me.coins, Me.cash });
+		Play ("", true);
+		Assert.Equal (4, Me.leagueXpLv);
+	}
+
+	[Fact]
+	public void TheCharacterListPutsTheTeamFirstSortsBothWaysAndFiltersByRarity ()
+	{
+		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1");
+		Func<List<string>> shown = () => {
+			List<string> names = new List<string> ();
+			foreach (CharacterDetailCell c in GameRun.Find<DynamicGrid> ("CharacterListDlg(Clone)/panel/grid").GetComponentsInChildren<CharacterDetailCell> ())
+				names.Add (c.charactor.name);
+			return names;
+		};
+		List<string> ds = shown ();
+		Assert.Equal (new[] { "Brook Archer", "Dawn Acolyte", "Lumen Squire" }, ds.GetRange (0, 3).OrderBy (n => n));	// the team first
+		Assert.Equal (new[] { "Aurora Sage", "Skyward Paladin" }, ds.GetRange (3, 2));		// the same level: rarity A first
+		GameRun.Console ("send CharacterListDlg(Clone) onSortAs");
+		ds.Reverse ();
+		Assert.Equal (ds, shown ());
+
+		GameRun.Console ("send CharacterListDlg(Clone) onBtnFilterClicked\nwait 1");
+		Assert.False (GameRun.Find<UICheckbox> ("FilterSettingDlg(Clone)/CRareGo/D/box").isChecked);	// none owned
+		GameRun.Console ("click FilterSettingDlg(Clone)/CRareGo/C/box\nclick FilterSettingDlg(Clone)/CSortingGo/RareDs/box\n"
+			+ "send FilterSettingDlg(Clone) onOKClicked\nwait 1");
+		Assert.Equal (new[] { "Aurora Sage", "Skyward Paladin" }, shown ());
+	}
+
+	[Fact]
+	public void AMembersCardChangesItForAPickedCharacterOrRemovesItAndAReloadKeepsTheTeam ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1");
+		Assert.Equal ("Lumen Squire", Label ("CharacterInfoDlgPrefab(Clone)/nameText"));
+		Assert.Equal ("554", Label ("CharacterInfoDlgPrefab(Clone)/hpText"));
+		List<string> sent = Sent ("send CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1\n" + Pick (0));
+
+		Assert.Contains (sent, s => s.StartsWith ("confteam?"));
+		Assert.False (Shown ("CharacterInfoDlgPrefab(Clone)"));
+		Assert.Equal (new[] { "Aurora Sage", "Brook Archer", "Dawn Acolyte" }, Team ());
+		Assert.Equal ("Aurora Sage", Label ("TeamInfoDlg(Clone)/cNameText"));
+
+		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
+			+ "send CharacterInfoDlgPrefab(Clone) OnBtnUnequipedClicked\nwait 1");
+		Assert.Equal (new[] { "Aurora Sage", null, "Dawn Acolyte" }, Team ());
+		Play ("", true);
+		Assert.Equal (new[] { "Aurora Sage", null, "Dawn Acolyte" }, Team ());
+	}
+
+	[Fact]
+	public void PassingOnWithAPotionFeedsThePickedCharacterIntoTheOtherWhichAReloadKeeps ()
+	{
+		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1\nsend CharacterListDlg(Clone)/panel/grid/000/CharacterDetailCell(Clone) OnBtnPassonClicked\nwait 1");
+		Assert.Equal ("disabled CharacterPassonDlgPrefab(Clone)/btnPasson\n", GameRun.Console ("click CharacterPassonDlgPrefab(Clone)/btnPasson"));
+		GameRun.Console ("send CharacterPassonDlgPrefab(Clone) onSelectCharacterClicked\nwait 1\n" + Pick (0)
+			+ "\nclick CharacterPassonDlgPrefab(Clone)/toggleSelectBtn\nwait 1\nsend PotionSelectDlg(Clone) OnBtnUseClicked\nwait 1");
+		CharacterPassonDlg dlg = GameRun.Find<CharacterPassonDlg> ("CharacterPassonDlgPrefab(Clone)");
+		Character fed = dlg.characterB, taker = dlg.characterA;
+		Assert.Equal ("Aurora Sage", fed.name);
+		string xp = Label ("CharacterPassonDlgPrefab(Clone)/exp_add"), mind = Label ("CharacterPassonDlgPrefab(Clone)/mindExp_add");
+
+		List<string> sent = Sent ("click CharacterPassonDlgPrefab(Clone)/btnPasson\nwait 10");
+		Assert.Contains (sent, s => s.StartsWith ("passon?") && s.Contains ("f=" + fed.seq) && s.EndsWith ("t=b"));
+		Assert.Equal (new[] { xp, mind }, new[] { Label ("PassonResultDlg(Clone)/xpText"), Label ("PassonResultDlg(Clone)/mindXpText") });
+		GameRun.Console ("send PassonResultDlg(Clone) onOkBtnClicked\nwait 1");
+		Assert.Equal ("4", Label ("CharacterPassonDlgPrefab(Clone)/AXpLvText"));		// 150 + 135 xp
+		Assert.False (Me.allCharacters.ContainsKey (fed.uid));
+		Assert.Equal (2, Me.xpPotion);
+		Play ("", true);
+		Assert.Equal (4, Me.readonlyCharacterList.Count);
+		Assert.Equal (285, ((Character)Me.allCharacters [taker.uid]).xp);
+	}
+
+	[Fact]
+	public void ThePickerListsNoForbiddenCharacterAndCancelReturnsNothing ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\nsend CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1");
+		Assert.Equal (2, GameRun.Find<DynamicGrid> (Picker + "/panel/grid").GetComponentsInChildren<CharacterDetailCell> ().Length);	// the bench only
+		List<string> sent = Sent ("send " + Picker + "/panel/grid/000/CharacterDetailCell(Clone) cellClicked\nsend " + Picker + " onCancel\nwait 1");
+
+		Assert.False (Shown (Picker));
+		Assert.True (Shown ("CharacterInfoDlgPrefab(Clone)"));
+		Assert.Empty (sent);
+		Assert.Equal ("Lumen Squire", Me.team [0].name);
+	}
+
+	[Fact]
+	public void PractiseProposesNewStatsByPotionOrCashThatAreKeptOrDropped ()
+	{
+		const string Dlg = "CharacterPracticeDlg(Clone)/attributesModel/baseHpText";
+		Func<string> dawn = () => CellOf<CharacterDetailCell> ("CharacterListDlg(Clone)/panel/grid", c => c.charactor.name == "Dawn Acolyte");
+		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1");
+		List<string> sent = Sent ("send " + dawn () + " OnBtnPracticeClicked\nwait 1\nclick CharacterPracticeDlg(Clone)/practiceBtn\nwait 1");
+		Assert.Equal ("488", Label ("PracticeConfirmDlg(Clone)/newAttributes/baseHpText"));		// hp +8
+		Assert.Equal ("480", Label (Dlg));
+		sent.AddRange (Sent ("send PracticeConfirmDlg(Clone) onAcceptBtnClicked\nwait 1"));
+		Assert.Equal (new[] { "488", "(8)", "2" }, new[] { Label (Dlg), Label ("CharacterPracticeDlg(Clone)/limitHp"),
+			Label ("CharacterPracticeDlg(Clone)/practicePotionText") });
+
+		sent.AddRange (Sent ("click CharacterPracticeDlg(Clone)/mode/byCash\nclick CharacterPracticeDlg(Clone)/practiceBtn\nwait 1\n"
+			+ "send PracticeConfirmDlg(Clone) onCancelBtnClicked\nwait 1"));
+		Assert.Equal (new[] { "488", "490" }, new[] { Label (Dlg), Label ("CharacterPracticeDlg(Clone)/curCashText") });
+		Assert.Equal (new[] { "loadCharBase", "practice", "practiceConfirm", "practice", "practiceConfirm" }, sent.ConvertAll (s => s.Split ('?') [0]));
+		Assert.True (sent [1].EndsWith ("t=a") && sent [2].EndsWith ("a=1") && sent [3].EndsWith ("t=b") && sent [4].EndsWith ("a=0"));
+
+		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1", true);
+		GameRun.Console ("send " + dawn () + " OnBtnPracticeClicked\nwait 1");
+		Assert.Equal ("488", Label (Dlg));
+	}
+
+	[Fact]
+	public void TheTeamViewShowsTheSelectedMemberAndItsItemsAndFollowsTheBar ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1");
+		string[] labels = { "cNameText", "cLvText", "cHpText", "cAtkText", "cDefText", "cSpText", "charLvBar/valueText", "equips0/label", "trumps1/label" };
+		Assert.Equal (new[] { "Lumen Squire", "3", "554", "113", "87", "50", "50/180", "Reed Spear", "Iron Bark" },
+			Array.ConvertAll (labels, l => Label ("TeamInfoDlg(Clone)/" + l)));
+		Assert.False (Shown ("TeamInfoDlg(Clone)/trumps2/label"));
+
+		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn");
+		Assert.Equal ("Brook Archer", Label ("TeamInfoDlg(Clone)/cNameText"));
+		Assert.Equal ("Ember Blade", Label ("TeamInfoDlg(Clone)/equips0/label"));
+		Assert.False (Shown ("TeamInfoDlg(Clone)/trumps1/label"));
+	}
+
+	[Fact]
+	public void AnEmptySlotOpensThePickerWhosePickJoinsTheTeamAndALockedSlotDoesNothing ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nclick " + Bar + "001/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
+			+ "send CharacterInfoDlgPrefab(Clone) OnBtnUnequipedClicked\nwait 1\nclick " + Bar + "005/TeamBarCell(Clone)/bgBtn\nwait 1");
+		Assert.False (Shown (Picker));
+		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn\nwait 1");
+		Assert.Equal (3, GameRun.Find<DynamicGrid> (Picker + "/panel/grid").GetComponentsInChildren<CharacterDetailCell> ().Length);
+		List<string> sent = Sent (Pick (0));
+
+		Assert.Contains (sent, s => s.StartsWith ("confteam?"));
+		Assert.Equal (new[] { "Lumen Squire", "Aurora Sage", "Dawn Acolyte" }, Team ());
+		Assert.Equal ("c005", GameRun.Find<UISprite> (Bar + "001/TeamBarCell(Clone)/avatarSp").spriteName);
+		Play ("", true);
+		Assert.Equal (new[] { "Lumen Squire", "Aurora Sage", "Dawn Acolyte" }, Team ());
+	}
+
+	[Fact]
+	public void AnEmptyGearSlotOpensThePickerWhoseEquipIsWornAndTakenOffItsLastWearer ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1");
+		Assert.Equal ("Reed Spear", Label ("EquipInfoDlg(Clone)/nameText"));
+		GameRun.Console ("send EquipInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1");
+		Assert.False (Shown ("TeamInfoDlg(Clone)/equips0/label"));
+		string cell = CellOf<EquipDetailCell> ("EquipSelectDlg(Clone)/panel/grid", c => c.equip.uid == Me.team [1].equipWeaponUid);
+		Equip blade = GameRun.Find<EquipDetailCell> (cell).equip;
+		List<string> sent = Sent ("send " + cell + " cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+
+		Assert.Equal (new[] { "equip", "equip" }, sent.ConvertAll (s => s.Split ('?') [0]));
+		Assert.Equal ("Ember Blade", Label ("TeamInfoDlg(Clone)/equips0/label"));
+		Play ("", true);
+		Assert.Equal (new[] { blade.uid, null }, new[] { Me.team [0].equipWeaponUid, Me.team [1].equipWeaponUid });
+	}
+
+	[Fact]
+	public void AnEmptyTrumpSlotTakesAPickedTrumpAndTheTrumpCardChangesOrUnequipsIt ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onTrump2Clicked\nwait 1");
+		const string First = "TrumpSelectDlg(Clone)/panel/grid/000/TrumpDetailCell(Clone)";
+		Assert.Equal ("Sun Mirror", GameRun.Find<TrumpDetailCell> (First).trump.name);		// worn by Dawn Acolyte
+		GameRun.Console ("send " + First + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		Assert.Equal ("Sun Mirror", Label ("TeamInfoDlg(Clone)/trumps2/label"));
+
+		GameRun.Console ("send TeamInfoDlg(Clone) onTrump0Clicked\nwait 1");
+		Assert.Equal ("Cinder Orb", Label ("TrumpInfoDlg(Clone)/nameText"));
+		GameRun.Console ("send TrumpInfoDlg(Clone) OnBtnChangeClicked\nwait 1\nsend " + First + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		Assert.Equal ("Thunder Drum", Label ("TeamInfoDlg(Clone)/trumps0/label"));
+		List<string> sent = Sent ("send TeamInfoDlg(Clone) onTrump1Clicked\nwait 1\nsend TrumpInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1");
+
+		Assert.True (sent.Count == 1 && sent [0].Contains ("t=4") && sent [0].EndsWith ("w=0"));
+		Assert.False (Shown ("TeamInfoDlg(Clone)/trumps1/label"));
+		Play ("", true);
+		Assert.Equal (new[] { "Thunder Drum", null, "Sun Mirror" }, Me.team [0].trumpsUidList.ConvertAll (t => t == null ? null : ((Trump)Me.trumpHashtable [t]).name));
+		Assert.True (Me.team [1].trumpsUidList.TrueForAll (t => t == null) && Me.team [2].trumpsUidList.TrueForAll (t => t == null));
+	}
+
+	[Fact]
+	public void DraggingAMemberOntoAnotherSwapsThemAndOkSendsTheNewOrder ()
+	{
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onLayOutBtnClick\nwait 1");
+		string cell = Layout + "pos0/TeamLayoutCell(Clone)";
+		GameRun.Console ("send " + cell + " OnMousePress\ndrag " + cell + "/btnPressed 10 0\nsend " + cell + " OnMouseRelease\nwait 1");
+		Assert.Equal ("Lumen Squire", GameRun.Find<TeamLayoutCell> (Layout + "pos0/TeamLayoutCell(Clone)").character.name);	// too short a move
+		GameRun.Console ("send " + cell + " OnMousePress\ndrag " + cell + "/btnPressed 190 -10\nsend " + cell + " OnMouseRelease\nwait 1");
+		Assert.Equal ("Brook Archer", GameRun.Find<TeamLayoutCell> (Layout + "pos0/TeamLayoutCell(Clone)").character.name);
+		List<string> sent = Sent ("send TeamLayoutDlg(Clone) OnOkBtnClicked\nwait 1");
+
+		Assert.Contains (sent, s => s.StartsWith ("confteam?"));
+		Assert.Equal (new[] { "Brook Archer", "Lumen Squire", "Dawn Acolyte" }, Team ());
+		Assert.Equal ("c002", GameRun.Find<UISprite> (Bar + "000/TeamBarCell(Clone)/avatarSp").spriteName);
+		Play ("", true);
+		Assert.Equal (new[] { "Brook Archer", "Lumen Squire", "Dawn Acolyte" }, Team ());
+	}
+}
