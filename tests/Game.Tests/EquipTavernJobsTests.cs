@@ -11,43 +11,27 @@ public class EquipTavernJobsTests
 
 	static League league { get { return Singleton<GameData>.Instance.myLeague; } }
 
-	static void SignIn (params string[] serverOptions)
-	{
-		GameRun.StartServer (serverOptions);
-		GameRun.Start ("1001");
-		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1");
-	}
-
-	// The items a grid shows, in its order.
-	static List<Equip> Shown (string grid)
-	{
-		Transform t = GameRun.Find<DynamicGrid> (grid).transform;
-		return Enumerable.Range (0, t.childCount).Select (i => (Equip)t.GetChild (i).GetComponent<DynamicCell> ().data).ToList ();
-	}
-
-	static string Text (string path) { return GameRun.Find<UILabel> (path).text; }
-
 	static bool On (string button) { return GameRun.Find<UIImageButton> (button).isEnabled; }
 
 	[Fact]
 	public void TheEquipmentListShowsATabSortsBothWaysAndFilters ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu3\nwait 1");
-		Assert.Equal (league.equipHashtable.Count, Shown (List + "/panel/grid").Count);
+		Assert.Equal (league.equipHashtable.Count, GameRun.ItemsShown<Equip> (List + "/panel/grid").Count);
 
 		GameRun.Console ("click " + List + "/tags/tagWeapon\nwait 1");
-		List<Equip> weapons = Shown (List + "/panel/grid");
+		List<Equip> weapons = GameRun.ItemsShown<Equip> (List + "/panel/grid");
 		Assert.Equal (league.readonlyEquipList.Count (e => e.use == Equip.Use.WEAPON), weapons.Count);
 		Assert.All (weapons, e => Assert.Equal (Equip.Use.WEAPON, e.use));
 		Assert.Equal ("Border_fill1", GameRun.Find<UISprite> (List + "/tag2").spriteName);
 
 		GameRun.Console ("send " + List + " onSortAs\nwait 1");
-		Assert.Equal (Enumerable.Reverse (weapons), Shown (List + "/panel/grid"));
+		Assert.Equal (Enumerable.Reverse (weapons), GameRun.ItemsShown<Equip> (List + "/panel/grid"));
 
 		GameRun.Console ("click " + List + "/tags/tagAmulet\nwait 1\nsend " + List + " OnBtnFilterClicked\nwait 1\n"
 			+ "click FilterSettingDlg(Clone)/CRareGo/D/box\nsend FilterSettingDlg(Clone) onOKClicked\nwait 1");
-		List<Equip> amulets = Shown (List + "/panel/grid");
+		List<Equip> amulets = GameRun.ItemsShown<Equip> (List + "/panel/grid");
 		Assert.Equal (league.readonlyEquipList.Count (e => e.use == Equip.Use.AMULET && e.rare == Common.Rare.C), amulets.Count);
 		Assert.All (amulets, e => Assert.Equal (Common.Rare.C, e.rare));
 	}
@@ -57,16 +41,16 @@ public class EquipTavernJobsTests
 	[Fact]
 	public void ForgingUpdatesTheItemInPlaceWithOrWithoutAPotionUntilCrystalsRunShort ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu3\nwait 1\nsend " + List + "/panel/grid/000/EquipDetailCell(Clone) OnBtnForgeClicked\nwait 1");
-		Equip vest = Shown (List + "/panel/grid") [0];
+		Equip vest = GameRun.ItemsShown<Equip> (List + "/panel/grid") [0];
 		int coins = league.coins, potions = league.forgePotion;
 		Assert.Equal (Common.Rare.B, vest.rare);
-		Assert.Equal ("300", Text ("EquipForgeDlg(Clone)/forgeNeedCoinsText"));
-		Assert.Equal ("(6/2)", Text ("EquipForgeDlg(Clone)/clip2/equipClip2"));
+		Assert.Equal ("300", GameRun.Label ("EquipForgeDlg(Clone)/forgeNeedCoinsText"));
+		Assert.Equal ("(6/2)", GameRun.Label ("EquipForgeDlg(Clone)/clip2/equipClip2"));
 
 		GameRun.Console ("click EquipForgeDlg(Clone)/forgeBtn\nwait 2");
-		Assert.Equal (new[] { "0", "1" }, new[] { Text ("ForgeResultDlg(Clone)/lastLv"), Text ("ForgeResultDlg(Clone)/curLvObj/curLv") });
+		Assert.Equal (new[] { "0", "1" }, new[] { GameRun.Label ("ForgeResultDlg(Clone)/lastLv"), GameRun.Label ("ForgeResultDlg(Clone)/curLvObj/curLv") });
 		Assert.Same (vest, league.equipHashtable [vest.uid]);
 		Assert.Equal (1, vest.forgeLv);
 
@@ -87,21 +71,21 @@ public class EquipTavernJobsTests
 	[Fact]
 	public void SellingTakesThePickedItemsOffTheListAndPaysTheirCoins ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu3\nwait 1\nsend " + List + " OnBtnSellClicked\nwait 1");
-		List<Equip> offered = Shown ("EquipSellDlg(Clone)/panel/grid");
+		List<Equip> offered = GameRun.ItemsShown<Equip> ("EquipSellDlg(Clone)/panel/grid");
 		Assert.Equal (3, offered.Count);
 		Assert.All (offered, e => Assert.DoesNotContain (e.uid, league.getUsingEquipUidList ()));
 
 		GameRun.Console ("send EquipSellDlg(Clone)/panel/grid/000/EquipDetailCell(Clone) cellClicked\n"
 			+ "send EquipSellDlg(Clone)/panel/grid/001/EquipDetailCell(Clone) cellClicked\nsend EquipSellDlg(Clone) OnBtnOKClicked\nwait 1");
 		int coins = league.coins, sold = offered.Take (2).Sum (e => 50 * (int)e.rare);		// getEquipSellCoin at level 0
-		Assert.Equal (sold.ToString (), Text ("EquipSellConfirmDlg(Clone)/coinText"));
+		Assert.Equal (sold.ToString (), GameRun.Label ("EquipSellConfirmDlg(Clone)/coinText"));
 
 		GameRun.Console ("send EquipSellConfirmDlg(Clone) OnBtnOkClicked\nwait 2");
 		Assert.Equal (coins + sold, league.coins);
 		Assert.Null (GameRun.Find<EquipSellDlg> ("EquipSellDlg(Clone)"));
-		List<string> left = Shown (List + "/panel/grid").Select (e => e.uid).ToList ();
+		List<string> left = GameRun.ItemsShown<Equip> (List + "/panel/grid").Select (e => e.uid).ToList ();
 		Assert.Equal (league.equipHashtable.Count, left.Count);
 		Assert.DoesNotContain (offered [0].uid, left);
 		Assert.DoesNotContain (offered [1].uid, left);
@@ -110,36 +94,36 @@ public class EquipTavernJobsTests
 	[Fact]
 	public void AWornItemIsShownChangedUnequippedAndForged ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		Character first = league.team [0];
 		Equip weapon = (Equip)league.equipHashtable [first.equipWeaponUid];
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1");
-		Assert.Equal (weapon.name, Text ("EquipInfoDlg(Clone)/nameText"));
-		Assert.Equal ("+" + weapon.power, Text ("EquipInfoDlg(Clone)/powerText"));
+		Assert.Equal (weapon.name, GameRun.Label ("EquipInfoDlg(Clone)/nameText"));
+		Assert.Equal ("+" + weapon.power, GameRun.Label ("EquipInfoDlg(Clone)/powerText"));
 
 		GameRun.Console ("send EquipInfoDlg(Clone) OnBtnChangeClicked\nwait 1");
-		List<Equip> offered = Shown ("EquipSelectDlg(Clone)/panel/grid");
+		List<Equip> offered = GameRun.ItemsShown<Equip> ("EquipSelectDlg(Clone)/panel/grid");
 		Assert.DoesNotContain (weapon, offered);
 		GameRun.Console ("send EquipSelectDlg(Clone)/panel/grid/000/EquipDetailCell(Clone) cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 2");
 		Assert.Equal (offered [0].uid, first.equipWeaponUid);
-		Assert.Equal (offered [0].name, Text ("TeamInfoDlg(Clone)/equips0/label"));
+		Assert.Equal (offered [0].name, GameRun.Label ("TeamInfoDlg(Clone)/equips0/label"));
 		Assert.Null (GameRun.Find<EquipInfoDlg> ("EquipInfoDlg(Clone)"));
 
-		string atk = Text ("TeamInfoDlg(Clone)/cAtkText");
+		string atk = GameRun.Label ("TeamInfoDlg(Clone)/cAtkText");
 		GameRun.Console ("send TeamInfoDlg(Clone) onEquip0Clicked\nwait 1\nsend EquipInfoDlg(Clone) OnBtnUnequipedClicked\nwait 2");
 		Assert.Null (first.equipWeaponUid);
 		Assert.False (GameRun.Find<Thumbnail> ("TeamInfoDlg(Clone)/equips0").label.gameObject.activeSelf);
-		Assert.NotEqual (atk, Text ("TeamInfoDlg(Clone)/cAtkText"));
+		Assert.NotEqual (atk, GameRun.Label ("TeamInfoDlg(Clone)/cAtkText"));
 
 		GameRun.Console ("send TeamInfoDlg(Clone) onEquip1Clicked\nwait 1\nsend EquipInfoDlg(Clone) OnBtnForgeClicked\nwait 1");
-		Assert.Equal (((Equip)league.equipHashtable [first.equipArmorUid]).name, Text ("EquipForgeDlg(Clone)/nameText"));
+		Assert.Equal (((Equip)league.equipHashtable [first.equipArmorUid]).name, GameRun.Label ("EquipForgeDlg(Clone)/nameText"));
 		Assert.Null (GameRun.Find<EquipInfoDlg> ("EquipInfoDlg(Clone)"));
 	}
 
 	[Fact]
 	public void TheTavernShowsItsEventPagesAndTappingAnEventJumpsToItsPage ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1");
 		UICenterOnChild pages = GameRun.Find<UICenterOnChild> (Tavern.TrimEnd ('/'));
 		DailyEventBar bar = GameRun.Find<DailyEventBar> ("IzakayaDlg(Clone)/dailyEventBar");
@@ -147,7 +131,7 @@ public class EquipTavernJobsTests
 		Assert.Equal ("Icon_Izakaya_3", GameRun.Find<UISprite> ("IzakayaDlg(Clone)/dailyEventBar/grid/002/DailyEventBarCell(Clone)/icon").spriteName);
 		Assert.Equal ("3.CarpenterHome(Clone)", pages.hotCellGo.name);
 		Assert.Equal (2, bar.GetSelectedIndex ());
-		Assert.Equal ("Stormcleaver", GameRun.Find<SysFontText> (Tavern + "3.CarpenterHome(Clone)/panel/grid/000/CarpenterDetailCell(Clone)/equipName").text);
+		Assert.Equal ("Stormcleaver", GameRun.Label (Tavern + "3.CarpenterHome(Clone)/panel/grid/000/CarpenterDetailCell(Clone)/equipName"));
 
 		GameRun.Console ("send IzakayaDlg(Clone)/dailyEventBar/grid/000/DailyEventBarCell(Clone) OnClicked\nwait 1");
 		Assert.Equal ("1.Pray", pages.hotCellGo.name);
@@ -158,11 +142,11 @@ public class EquipTavernJobsTests
 	[Fact]
 	public void GodForgeBuildsTheBlueprintOnceBothMaterialsArePicked ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		string cell = Tavern + "3.CarpenterHome(Clone)/panel/grid/000/CarpenterDetailCell(Clone)";
 		int owned = league.equipHashtable.Count;
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1\nsend " + cell + " OnBuildMaterialSprite1Clicked\nwait 1");
-		Assert.All (Shown ("EquipSelectDlg(Clone)/panel/grid"), e => Assert.Equal ("Reed Spear", e.name));
+		Assert.All (GameRun.ItemsShown<Equip> ("EquipSelectDlg(Clone)/panel/grid"), e => Assert.Equal ("Reed Spear", e.name));
 		GameRun.Console ("send EquipSelectDlg(Clone)/panel/grid/000/EquipDetailCell(Clone) cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1");
 		Assert.False (On (cell + "/Btn"));
 
@@ -171,8 +155,8 @@ public class EquipTavernJobsTests
 		Assert.True (On (cell + "/Btn"));
 
 		GameRun.Console ("click " + cell + "/Btn\nwait 2");
-		Assert.Equal (Localization.Localize ("CarpenterSuccess"), Text ("GameBonusDlg(Clone)/titleText"));
-		Assert.Equal ("Stormcleaver", GameRun.Find<SysFontText> ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText").text);
+		Assert.Equal (Localization.Localize ("CarpenterSuccess"), GameRun.Label ("GameBonusDlg(Clone)/titleText"));
+		Assert.Equal ("Stormcleaver", GameRun.Label ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText"));
 		Assert.Empty (Singleton<GameData>.Instance.carpenterList);
 		Assert.Equal (owned - 1, league.equipHashtable.Count);
 		Assert.Contains (league.readonlyEquipList, e => e.name == "Stormcleaver");
@@ -184,10 +168,10 @@ public class EquipTavernJobsTests
 	[Fact]
 	public void DeletingABlueprintAsksFirstAndKeepsItOnCancel ()
 	{
-		SignIn ();
+		GameRun.SignIn ();
 		string cell = Tavern + "3.CarpenterHome(Clone)/panel/grid/000/CarpenterDetailCell(Clone)";
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1\nsend " + cell + " onDeleteBtnClicked\nwait 1");
-		Assert.Equal (Localization.Localize ("DeleteCarpenterCell"), Text ("PromptEvent2Dlg(Clone)/desc"));
+		Assert.Equal (Localization.Localize ("DeleteCarpenterCell"), GameRun.Label ("PromptEvent2Dlg(Clone)/desc"));
 		GameRun.Console ("send PromptEvent2Dlg(Clone) OnBtnCancleClicked\nwait 1");
 		Assert.Single (Singleton<GameData>.Instance.carpenterList);
 
@@ -200,27 +184,27 @@ public class EquipTavernJobsTests
 	[Fact]
 	public void PrayingInTheDaysWindowBringsTheBonusAndShutsTheShrineTillTomorrow ()
 	{
-		SignIn ("--time", "12:00");
+		GameRun.SignIn ("1001", "--time", "12:00");
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1");
 		Assert.True (On (Tavern + "1.Pray/prayImgBtn"));
-		Assert.Equal (Localization.Localize ("PrayBonusToday"), Text (Tavern + "1.Pray/dayLeftLabel"));
+		Assert.Equal (Localization.Localize ("PrayBonusToday"), GameRun.Label (Tavern + "1.Pray/dayLeftLabel"));
 
 		GameRun.Console ("click " + Tavern + "1.Pray/prayImgBtn\nwait 2");
-		Assert.Equal (Localization.Localize ("PraySuccess"), Text ("GameBonusDlg(Clone)/titleText"));
+		Assert.Equal (Localization.Localize ("PraySuccess"), GameRun.Label ("GameBonusDlg(Clone)/titleText"));
 		Assert.NotNull (GameRun.Find<GameBonusDetailCell> ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)"));
 		Assert.Equal (3, league.liContiniousPrayCounter);
 		Assert.False (On (Tavern + "1.Pray/prayImgBtn"));
-		Assert.Contains (" 11:59:", Text (Tavern + "1.Pray/timeLeftLabel"));
+		Assert.Contains (" 11:59:", GameRun.Label (Tavern + "1.Pray/timeLeftLabel"));
 	}
 
 	// 11:00 opens the first peach window (till 13:00); the next one opens at 19:00.
 	[Fact]
 	public void APeachInItsWindowSetsTheEnergyAndTheNextWindowFollows ()
 	{
-		SignIn ("--time", "11:00");
+		GameRun.SignIn ("1001", "--time", "11:00");
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1");
 		Assert.True (On (Tavern + "2.Peach/peachImgBtn"));
-		Assert.StartsWith ("01:59:", Text (Tavern + "2.Peach/peachRemaindTime"));
+		Assert.StartsWith ("01:59:", GameRun.Label (Tavern + "2.Peach/peachRemaindTime"));
 		int energy = league.energy;
 
 		GameRun.Console ("click " + Tavern + "2.Peach/peachImgBtn\nwait 2");
@@ -229,8 +213,8 @@ public class EquipTavernJobsTests
 
 		GameRun.Console ("send PeachConfirmDlg(Clone) onOkBtnClicked\nwait 1");
 		Assert.False (On (Tavern + "2.Peach/peachImgBtn"));
-		Assert.Equal (Localization.Localize ("PeachTimeWindow_notin"), Text (Tavern + "2.Peach/peachRemaindLabel"));
-		Assert.StartsWith ("07:59:", Text (Tavern + "2.Peach/peachRemaindTime"));
+		Assert.Equal (Localization.Localize ("PeachTimeWindow_notin"), GameRun.Label (Tavern + "2.Peach/peachRemaindLabel"));
+		Assert.StartsWith ("07:59:", GameRun.Label (Tavern + "2.Peach/peachRemaindTime"));
 	}
 
 	// A new player owns no equipment, and its first prayer brings nothing.
@@ -243,7 +227,7 @@ public class EquipTavernJobsTests
 			+ "send GameIntroductionDlg(Clone) onBtnSkipClicked\nwait 1\nsend SelectClanDlg(Clone) onGodClanSelected true\nsend SelectClanDlg(Clone) onOkBtnClicked\nwait 1\n"
 			+ "send FirstCharacterSelectedDlg(Clone) onCell0Clicked true\nsend FirstCharacterSelectedDlg(Clone) onOkBtnClicked\nwait 8\n"
 			+ "send ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nsend HomePageDlgPrefab(Clone) onMenu3\nwait 1");
-		Assert.Equal (Localization.Localize ("EquipListDlg_NULL"), Text (List + "/promptText"));
+		Assert.Equal (Localization.Localize ("EquipListDlg_NULL"), GameRun.Label (List + "/promptText"));
 
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1\nsend " + Tavern + "1.Pray OnPrayBtnClicked\nwait 2");
 		// (the reminders of DlgManager.FixedUpdate show PromptEventDlg too)

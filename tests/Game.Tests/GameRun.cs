@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -69,6 +71,20 @@ public static class GameRun
 		GameStart.createScene ();
 	}
 
+	// A fresh server stand-in with its options, and the account signed in as EnterGame does.
+	public static void SignIn (string appId = "1001", params string[] serverOptions)
+	{
+		StartServer (serverOptions);
+		EnterGame (appId);
+	}
+
+	// On the running server the account signs in, takes the daily reward and closes the notices: the home page.
+	public static void EnterGame (string appId = "1001")
+	{
+		Start (appId);
+		Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1");
+	}
+
 	public static string NewFolder ()
 	{
 		string dir = Path.Combine (Path.GetTempPath (), "game-tests", Guid.NewGuid ().ToString ("N"));
@@ -89,5 +105,57 @@ public static class GameRun
 	{
 		GameObject go = Host.Resolve (path);
 		return go == null ? null : go.GetComponent<T> ();
+	}
+
+	// The actions the game sends during the commands (what follows /General/ in its log).
+	public static List<string> Sent (string commands)
+	{
+		return Logged (commands, text => text.Contains ("/General/") ? text.Substring (text.IndexOf ("/General/") + 9) : null);
+	}
+
+	// The URLs the game fetches during the commands, from its log.
+	public static List<string> Requests (string commands)
+	{
+		return Logged (commands, text => text.StartsWith ("WWW GET ") ? text.Substring (8) : null);
+	}
+
+	// What the pick takes (null: nothing) from each line the game logs during the commands.
+	static List<string> Logged (string commands, Func<string, string> pick)
+	{
+		List<string> taken = new List<string> ();
+		Action<string, string> log = (kind, text) => { string t = pick (text); if (t != null) taken.Add (t); };
+		UnityEngine.Debug.logged += log;
+		try {
+			Console (commands);
+		} finally {
+			UnityEngine.Debug.logged -= log;
+		}
+		return taken;
+	}
+
+	// The text of a UILabel or, where there is none, of a SysFontText.
+	public static string Label (string path)
+	{
+		UILabel label = Find<UILabel> (path);
+		return label != null ? label.text : Find<SysFontText> (path).text;
+	}
+
+	public static bool IsShown (string path) { return Host.Resolve (path) != null; }
+
+	// The items a DynamicGrid shows, in its order.
+	public static List<T> ItemsShown<T> (string grid)
+	{
+		Transform t = Find<DynamicGrid> (grid).transform;
+		return Enumerable.Range (0, t.childCount).Select (i => (T)t.GetChild (i).GetComponent<DynamicCell> ().data).ToList ();
+	}
+
+	// The path of the first cell of a DynamicGrid whose item matches (null when none does).
+	public static string CellOf<T> (string grid, Func<T, bool> match)
+	{
+		Transform t = Find<DynamicGrid> (grid).transform;
+		for (int i = 0; i < t.childCount; i++)
+			if (match ((T)t.GetChild (i).GetComponent<DynamicCell> ().data))
+				return grid + "/" + t.GetChild (i).name + "/" + t.GetChild (i).GetChild (0).name;
+		return null;
 	}
 }

@@ -6,13 +6,10 @@ using Xunit;
 // The home, main menu, tutorial and settings jobs, played through the console as the known player (or a new one).
 public class HomeJobsTests
 {
-	static bool Shown (string path) { return Host.Resolve (path) != null; }
-
-	static string Label (string path) { return GameRun.Find<UILabel> (path).text; }
-
 	static GameData Data { get { return Singleton<GameData>.Instance; } }
 
-	// The known player signs in, takes the daily reward and closes the announcements: the home page.
+	// The known player signs in, takes the daily reward and closes the announcements at once (GameRun.EnterGame waits a
+	// second between): the home page.
 	static void EnterGame (string dataFolder = null)
 	{
 		GameRun.Start ("1001", dataFolder);
@@ -37,11 +34,11 @@ public class HomeJobsTests
 
 		ContinueLoginRewardDlg reward = GameRun.Find<ContinueLoginRewardDlg> ("ContinueLoginRewardDlg(Clone)");
 		Assert.Equal (new[] { false, false, true, false, false }, reward.lightList.ConvertAll (l => l.activeSelf));	// the third day
-		Assert.False (Shown ("MainMenu"));
+		Assert.False (GameRun.IsShown ("MainMenu"));
 		GameRun.Console ("send ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
-		Assert.True (Shown ("AnnouncementDlg(Clone)"));
-		Assert.True (Shown ("HomePageDlgPrefab(Clone)"));
-		Assert.Equal ("5300", Label ("LeagueInfo/coinsText"));	// 5000, and 100 for each day in a row
+		Assert.True (GameRun.IsShown ("AnnouncementDlg(Clone)"));
+		Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"));
+		Assert.Equal ("5300", GameRun.Label ("LeagueInfo/coinsText"));	// 5000, and 100 for each day in a row
 	}
 
 	[Fact]
@@ -50,7 +47,7 @@ public class HomeJobsTests
 		GameRun.StartServer ();
 		EnterGame ();
 		Assert.True (Data.isEnterGame);
-		Assert.False (Shown ("Step1(Clone)"));
+		Assert.False (GameRun.IsShown ("Step1(Clone)"));
 		Data.setAchievement (GameData.FirstAchievement.SeenTutorial, "0");
 		Data.save ();
 		GameRun.Console ("wait 1");
@@ -62,7 +59,7 @@ public class HomeJobsTests
 		Assert.False (Data.isEnterGame);
 		GameRun.Console ("send AnnouncementDlg(Clone) onCloseClicked\nwait 1");
 		Assert.True (Data.isEnterGame);
-		Assert.True (Shown ("Step1(Clone)"));
+		Assert.True (GameRun.IsShown ("Step1(Clone)"));
 	}
 
 	[Fact]
@@ -75,17 +72,17 @@ public class HomeJobsTests
 			{ "onMenu4", "BpackDlg" } };
 		for (int i = 0; i < buttons.GetLength (0); i++) {
 			GameRun.Console ("send HomePageDlgPrefab(Clone) " + buttons [i, 0] + "\nwait 1");
-			Assert.True (Shown (buttons [i, 1] + "(Clone)"), buttons [i, 1]);
-			Assert.False (Shown ("HomePageDlgPrefab(Clone)"));
+			Assert.True (GameRun.IsShown (buttons [i, 1] + "(Clone)"), buttons [i, 1]);
+			Assert.False (GameRun.IsShown ("HomePageDlgPrefab(Clone)"));
 			GameRun.Console ("send " + buttons [i, 1] + "(Clone) OnBtnBackClicked\nwait 1");
-			Assert.True (Shown ("HomePageDlgPrefab(Clone)"), buttons [i, 1]);
+			Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"), buttons [i, 1]);
 		}
 
 		for (int i = 1; i >= 0; i--) {	// the bar is filled again with the same callback when the info closes
 			GameRun.Console ("click HomePageDlgPrefab(Clone)/teamBarPanel/teamBar/00" + i + "/TeamBarCell2(Clone)/bgBtn\nwait 1");
-			Assert.Equal (Data.myLeague.team [i].name, Label ("CharacterInfoDlgPrefab(Clone)/nameText"));
+			Assert.Equal (Data.myLeague.team [i].name, GameRun.Label ("CharacterInfoDlgPrefab(Clone)/nameText"));
 			GameRun.Console ("key Escape\nwait 1");
-			Assert.False (Shown ("CharacterInfoDlgPrefab(Clone)"));
+			Assert.False (GameRun.IsShown ("CharacterInfoDlgPrefab(Clone)"));
 		}
 	}
 
@@ -95,14 +92,14 @@ public class HomeJobsTests
 		GameRun.StartServer ();
 		GameRun.Start ("1001");
 		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nkey Escape\nwait 1");
-		Assert.True (Shown ("AnnouncementDlg(Clone)"));	// not in the game yet
+		Assert.True (GameRun.IsShown ("AnnouncementDlg(Clone)"));	// not in the game yet
 		GameRun.Console ("send AnnouncementDlg(Clone) onCloseClicked\nsend HomePageDlgPrefab(Clone) onBtn1\nwait 1\nkey Home\nwait 1");
-		Assert.False (Shown ("LeagueDlg(Clone)"));
-		Assert.True (Shown ("HomePageDlgPrefab(Clone)"));
+		Assert.False (GameRun.IsShown ("LeagueDlg(Clone)"));
+		Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"));
 
 		GameRun.Console ("click Tab1\nwait 1\nclick MissionCell(Clone)/battleBtn\nwait 2\nkey Escape\nwait 1");
 		Assert.True (DlgManager.instance.lockHomeKey);	// during a mission battle
-		Assert.True (Shown ("BattleDlgPrefab(Clone)"));
+		Assert.True (GameRun.IsShown ("BattleDlgPrefab(Clone)"));
 	}
 
 	[Fact]
@@ -111,10 +108,10 @@ public class HomeJobsTests
 		GameRun.StartServer ();
 		EnterGame ();
 		GameRun.Console ("click Tab1\nwait 895");
-		Assert.True (Shown ("MissionDlgPrefab(Clone)"));
+		Assert.True (GameRun.IsShown ("MissionDlgPrefab(Clone)"));
 		GameRun.Console ("wait 10");
-		Assert.False (Shown ("MissionDlgPrefab(Clone)"));
-		Assert.True (Shown ("HomePageDlgPrefab(Clone)"));
+		Assert.False (GameRun.IsShown ("MissionDlgPrefab(Clone)"));
+		Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"));
 		Assert.True (GameRun.Find<UICheckbox> ("Tab0").isChecked);
 	}
 
@@ -147,23 +144,23 @@ public class HomeJobsTests
 	{
 		GameRun.StartServer ();
 		EnterGame ();
-		Assert.Equal (new[] { "5300", "500", "3", "50/300", "30/30", "10/10" }, new[] { Label ("LeagueInfo/coinsText"), Label ("LeagueInfo/cashText"),
-			Label ("LeagueInfo/lvText"), Label ("LeagueInfo/xpBar/valueText"), Label ("LeagueInfo/energyText"), Label ("LeagueInfo/rageText") });
-		Assert.False (Shown ("LeagueInfo/energyAddBtn"));
+		Assert.Equal (new[] { "5300", "500", "3", "50/300", "30/30", "10/10" }, new[] { GameRun.Label ("LeagueInfo/coinsText"), GameRun.Label ("LeagueInfo/cashText"),
+			GameRun.Label ("LeagueInfo/lvText"), GameRun.Label ("LeagueInfo/xpBar/valueText"), GameRun.Label ("LeagueInfo/energyText"), GameRun.Label ("LeagueInfo/rageText") });
+		Assert.False (GameRun.IsShown ("LeagueInfo/energyAddBtn"));
 
 		GameRun.Console ("click Tab1\nwait 1\nclick MissionCell(Clone)/battleBtn\nwait 60\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
-		Assert.Equal ("27/30", Label ("LeagueInfo/energyText"));
-		Assert.True (Shown ("LeagueInfo/energyAddBtn"));
+		Assert.Equal ("27/30", GameRun.Label ("LeagueInfo/energyText"));
+		Assert.True (GameRun.IsShown ("LeagueInfo/energyAddBtn"));
 		GameRun.Console ("click LeagueInfo/energyAddBtn\nwait 1");
-		Assert.True (Shown ("PotionSupplyDlg(Clone)/energyObj"));
+		Assert.True (GameRun.IsShown ("PotionSupplyDlg(Clone)/energyObj"));
 		GameRun.Console ("click PotionSupplyDlg(Clone)/okBtn\nwait 1");
-		Assert.Equal ("30/30", Label ("LeagueInfo/energyText"));
-		Assert.Equal ("480", Label ("LeagueInfo/cashText"));
+		Assert.Equal ("30/30", GameRun.Label ("LeagueInfo/energyText"));
+		Assert.Equal ("480", GameRun.Label ("LeagueInfo/cashText"));
 
 		Data.myLeague.cash = 19;	// rage spent, short of cash: OK stays off
 		Data.myLeague.rage = 5;
 		GameRun.Console ("wait 1\nclick LeagueInfo/rageAddBtn\nwait 1");
-		Assert.True (Shown ("PotionSupplyDlg(Clone)/rageObj"));
+		Assert.True (GameRun.IsShown ("PotionSupplyDlg(Clone)/rageObj"));
 		Assert.StartsWith ("disabled", GameRun.Console ("click PotionSupplyDlg(Clone)/okBtn"));
 	}
 
@@ -176,7 +173,7 @@ public class HomeJobsTests
 		foreach (int tab in new[] { 1, 2, 3, 4, 5, 0 }) {
 			GameRun.Console ("click Tab" + tab + "\nwait 1");
 			foreach (string screen in screens)
-				Assert.Equal (screen == screens [tab], Shown (screen + "(Clone)"));
+				Assert.Equal (screen == screens [tab], GameRun.IsShown (screen + "(Clone)"));
 		}
 	}
 
@@ -186,7 +183,7 @@ public class HomeJobsTests
 		GameRun.StartServer ();
 		GameRun.Start ("3001");
 		Action<int> step = n => {
-			Assert.True (Shown ("Step" + n + "(Clone)"), "step " + n);
+			Assert.True (GameRun.IsShown ("Step" + n + "(Clone)"), "step " + n);
 			Assert.True (Data.getAchievement (GameData.FirstAchievement.SeenTutorial, n.ToString ()), "saved " + n);
 		};
 		GameRun.Console ("wait 8\ntype BootDlg(Clone)/accountInput Rookie\nsend BootDlg(Clone) onLoginBtnClicked\nwait 60\n" +
@@ -220,8 +217,8 @@ public class HomeJobsTests
 		GameRun.Console ("click Step13(Clone)\nwait 1");
 		step (14);
 		GameRun.Console ("click Tab1\nwait 1");
-		Assert.False (Shown ("Step14(Clone)"));
-		Assert.True (Shown ("MissionDlgPrefab(Clone)"));
+		Assert.False (GameRun.IsShown ("Step14(Clone)"));
+		Assert.True (GameRun.IsShown ("MissionDlgPrefab(Clone)"));
 
 		GameRun.Start ("3001");
 		GameRun.Console ("wait 8");
@@ -241,8 +238,8 @@ public class HomeJobsTests
 		try {
 			EnterGame (data);
 			GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn3\nwait 1");
-			Assert.True (Shown ("SetDlg(Clone)/musicOnBtn") && Shown ("SetDlg(Clone)/soundOnBtn"));
-			Assert.False (Shown ("SetDlg(Clone)/musicOffBtn") || Shown ("SetDlg(Clone)/soundOffBtn"));
+			Assert.True (GameRun.IsShown ("SetDlg(Clone)/musicOnBtn") && GameRun.IsShown ("SetDlg(Clone)/soundOnBtn"));
+			Assert.False (GameRun.IsShown ("SetDlg(Clone)/musicOffBtn") || GameRun.IsShown ("SetDlg(Clone)/soundOffBtn"));
 			Assert.DoesNotContain (log, line => line.StartsWith ("playMusic"));
 
 			string[] tabs = { "Notice", "Battle", "Reward" };
@@ -258,7 +255,7 @@ public class HomeJobsTests
 			Debug.logged -= logged;
 		}
 		GameRun.Console ("send SetDlg(Clone) OnBtnQuitClicked\nwait 1");
-		Assert.Equal (Localization.Localize ("Quit"), Label ("PromptEvent2Dlg(Clone)/desc"));
+		Assert.Equal (Localization.Localize ("Quit"), GameRun.Label ("PromptEvent2Dlg(Clone)/desc"));
 		GameRun.Console ("send PromptEvent2Dlg(Clone) OnBtnOkClicked");
 		Assert.True (Host.quit);
 	}

@@ -14,41 +14,15 @@ public class LeagueTeamJobsTests
 
 	static League Me { get { return Singleton<GameData>.Instance.myLeague; } }
 
-	static bool Shown (string path) { return Host.Resolve (path) != null; }
-
-	static string Label (string path) { return GameRun.Find<UILabel> (path).text; }
-
 	// Signs in (on a fresh server unless reloading), takes the daily reward and closes the notices, then runs commands.
 	static void Play (string commands = "", bool reload = false)
 	{
-		if (!reload) GameRun.StartServer ();
-		GameRun.Start ("1001");
-		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1\n" + commands);
-	}
-
-	// The actions the game sends during the commands, from its log.
-	static List<string> Sent (string commands)
-	{
-		List<string> sent = new List<string> ();
-		Action<string, string> log = (kind, text) => { if (text.Contains ("/General/")) sent.Add (text.Substring (text.IndexOf ("/General/") + 9)); };
-		Debug.logged += log;
-		try {
-			GameRun.Console (commands);
-		} finally {
-			Debug.logged -= log;
-		}
-		return sent;
+		if (reload) GameRun.EnterGame ();
+		else GameRun.SignIn ();
+		GameRun.Console (commands);
 	}
 
 	static List<string> Team () { return Me.team.ConvertAll (c => c == null ? null : c.name).GetRange (0, 3); }
-
-	// The path of the list's cell (of a DynamicGrid under that path) whose item passes the test.
-	static string CellOf<T> (string grid, Predicate<T> test) where T : DetailCell
-	{
-		foreach (T c in GameRun.Find<DynamicGrid> (grid).GetComponentsInChildren<T> ())
-			if (test (c)) return grid + "/" + c.transform.parent.name + "/" + c.name;
-		return null;
-	}
 
 	static string Pick (int cell) { return "send " + Picker + "/panel/grid/00" + cell + "/CharacterDetailCell(Clone) cellClicked\nsend " + Picker + " onOK\nwait 1"; }
 
@@ -58,31 +32,31 @@ public class LeagueTeamJobsTests
 		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1");
 		string[] labels = { "uid", "accountName", "titleName", "lv", "xp", "cash", "coins", "energy", "engRestoreTime", "rage", "charactersInBattle" };
 		Assert.Equal (new[] { Account.instance.uid, "Alder", "Gods", "3", "350", "500", "5300", "30/30", "00:00:00", "10/10", "3/3" },
-			Array.ConvertAll (labels, l => Label ("LeagueDlg(Clone)/" + l)));
-		Assert.Equal ("1", GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHpLv").text);
-		Assert.Equal ("+20", GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHp").text);
+			Array.ConvertAll (labels, l => GameRun.Label ("LeagueDlg(Clone)/" + l)));
+		Assert.Equal ("1", GameRun.Label ("LeagueDlg(Clone)/leagueHpLv"));
+		Assert.Equal ("+20", GameRun.Label ("LeagueDlg(Clone)/leagueHp"));
 
 		GameRun.Console ("click LeagueDlg(Clone)/tabs/msg");
-		Assert.True (Shown ("LeagueDlg(Clone)/msgDlg") && !Shown ("LeagueDlg(Clone)/skillDlg"));
+		Assert.True (GameRun.IsShown ("LeagueDlg(Clone)/msgDlg") && !GameRun.IsShown ("LeagueDlg(Clone)/skillDlg"));
 		Assert.Equal ("Border_fill1", GameRun.Find<UISprite> ("LeagueDlg(Clone)/tag2").spriteName);
 		GameRun.Console ("click LeagueDlg(Clone)/tabs/skill");
-		Assert.True (Shown ("LeagueDlg(Clone)/skillDlg") && !Shown ("LeagueDlg(Clone)/msgDlg"));
+		Assert.True (GameRun.IsShown ("LeagueDlg(Clone)/skillDlg") && !GameRun.IsShown ("LeagueDlg(Clone)/msgDlg"));
 	}
 
 	[Fact]
 	public void ASkillLevelUpCostsItsCoinsAndRaisesLevelAndBonusWhichAReloadKeeps ()
 	{
 		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1\nclick LeagueDlg(Clone)/hpLvUpBtn\nwait 1");
-		Assert.Equal ("100", Label ("LeagueSkillLevelUpDlg(Clone)/castCoinsText"));
-		List<string> sent = Sent ("click LeagueSkillLevelUpDlg(Clone)/okBtn\nwait 2");
+		Assert.Equal ("100", GameRun.Label ("LeagueSkillLevelUpDlg(Clone)/castCoinsText"));
+		List<string> sent = GameRun.Sent ("click LeagueSkillLevelUpDlg(Clone)/okBtn\nwait 2");
 
 		Assert.Contains (sent, s => s.StartsWith ("skillup?") && s.Contains ("t=hp"));
-		Assert.False (Shown ("LeagueSkillLevelUpDlg(Clone)"));
-		Assert.Equal (new[] { "5200", "2", "+40" }, new[] { Label ("LeagueDlg(Clone)/coins"),
-			GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHpLv").text, GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHp").text });
+		Assert.False (GameRun.IsShown ("LeagueSkillLevelUpDlg(Clone)"));
+		Assert.Equal (new[] { "5200", "2", "+40" }, new[] { GameRun.Label ("LeagueDlg(Clone)/coins"),
+			GameRun.Label ("LeagueDlg(Clone)/leagueHpLv"), GameRun.Label ("LeagueDlg(Clone)/leagueHp") });
 		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1", true);
-		Assert.Equal ("2", GameRun.Find<SysFontText> ("LeagueDlg(Clone)/leagueHpLv").text);
-		Assert.Equal ("5200", Label ("LeagueDlg(Clone)/coins"));
+		Assert.Equal ("2", GameRun.Label ("LeagueDlg(Clone)/leagueHpLv"));
+		Assert.Equal ("5200", GameRun.Label ("LeagueDlg(Clone)/coins"));
 	}
 
 	[Fact]
@@ -108,11 +82,11 @@ public class LeagueTeamJobsTests
 			GameRun.Console ("click MissionDlgPrefab(Clone)/missionPanel/grid/00" + cell + "/MissionCell(Clone)/battleBtn\nwait 90\n"
 				+ "click BattleResultDlgPrefab(Clone)/okBtn\nwait 2\nsend GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
 
-		Assert.Equal (new[] { "4", "400", "10" }, new[] { Label ("LeagueSkillupRewardDlg(Clone)/lv"),
-			Label ("LeagueSkillupRewardDlg(Clone)/coin"), Label ("LeagueSkillupRewardDlg(Clone)/cash") });
+		Assert.Equal (new[] { "4", "400", "10" }, new[] { GameRun.Label ("LeagueSkillupRewardDlg(Clone)/lv"),
+			GameRun.Label ("LeagueSkillupRewardDlg(Clone)/coin"), GameRun.Label ("LeagueSkillupRewardDlg(Clone)/cash") });
 		int coins = Me.coins, cash = Me.cash;
 		GameRun.Console ("send LeagueSkillupRewardDlg(Clone) onOkBtnClicked\nwait 1");
-		Assert.False (Shown ("LeagueSkillupRewardDlg(Clone)"));
+		Assert.False (GameRun.IsShown ("LeagueSkillupRewardDlg(Clone)"));
 		Assert.Equal (new[] { coins + 400, cash + 10 }, new[] { Me.coins, Me.cash });
 		Play ("", true);
 		Assert.Equal (4, Me.leagueXpLv);
@@ -146,14 +120,14 @@ public class LeagueTeamJobsTests
 	public void AMembersCardChangesItForAPickedCharacterOrRemovesItAndAReloadKeepsTheTeam ()
 	{
 		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1");
-		Assert.Equal ("Lumen Squire", Label ("CharacterInfoDlgPrefab(Clone)/nameText"));
-		Assert.Equal ("554", Label ("CharacterInfoDlgPrefab(Clone)/hpText"));
-		List<string> sent = Sent ("send CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1\n" + Pick (0));
+		Assert.Equal ("Lumen Squire", GameRun.Label ("CharacterInfoDlgPrefab(Clone)/nameText"));
+		Assert.Equal ("554", GameRun.Label ("CharacterInfoDlgPrefab(Clone)/hpText"));
+		List<string> sent = GameRun.Sent ("send CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1\n" + Pick (0));
 
 		Assert.Contains (sent, s => s.StartsWith ("confteam?"));
-		Assert.False (Shown ("CharacterInfoDlgPrefab(Clone)"));
+		Assert.False (GameRun.IsShown ("CharacterInfoDlgPrefab(Clone)"));
 		Assert.Equal (new[] { "Aurora Sage", "Brook Archer", "Dawn Acolyte" }, Team ());
-		Assert.Equal ("Aurora Sage", Label ("TeamInfoDlg(Clone)/cNameText"));
+		Assert.Equal ("Aurora Sage", GameRun.Label ("TeamInfoDlg(Clone)/cNameText"));
 
 		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
 			+ "send CharacterInfoDlgPrefab(Clone) OnBtnUnequipedClicked\nwait 1");
@@ -172,13 +146,13 @@ public class LeagueTeamJobsTests
 		CharacterPassonDlg dlg = GameRun.Find<CharacterPassonDlg> ("CharacterPassonDlgPrefab(Clone)");
 		Character fed = dlg.characterB, taker = dlg.characterA;
 		Assert.Equal ("Aurora Sage", fed.name);
-		string xp = Label ("CharacterPassonDlgPrefab(Clone)/exp_add"), mind = Label ("CharacterPassonDlgPrefab(Clone)/mindExp_add");
+		string xp = GameRun.Label ("CharacterPassonDlgPrefab(Clone)/exp_add"), mind = GameRun.Label ("CharacterPassonDlgPrefab(Clone)/mindExp_add");
 
-		List<string> sent = Sent ("click CharacterPassonDlgPrefab(Clone)/btnPasson\nwait 10");
+		List<string> sent = GameRun.Sent ("click CharacterPassonDlgPrefab(Clone)/btnPasson\nwait 10");
 		Assert.Contains (sent, s => s.StartsWith ("passon?") && s.Contains ("f=" + fed.seq) && s.EndsWith ("t=b"));
-		Assert.Equal (new[] { xp, mind }, new[] { Label ("PassonResultDlg(Clone)/xpText"), Label ("PassonResultDlg(Clone)/mindXpText") });
+		Assert.Equal (new[] { xp, mind }, new[] { GameRun.Label ("PassonResultDlg(Clone)/xpText"), GameRun.Label ("PassonResultDlg(Clone)/mindXpText") });
 		GameRun.Console ("send PassonResultDlg(Clone) onOkBtnClicked\nwait 1");
-		Assert.Equal ("4", Label ("CharacterPassonDlgPrefab(Clone)/AXpLvText"));		// 150 + 135 xp
+		Assert.Equal ("4", GameRun.Label ("CharacterPassonDlgPrefab(Clone)/AXpLvText"));		// 150 + 135 xp
 		Assert.False (Me.allCharacters.ContainsKey (fed.uid));
 		Assert.Equal (2, Me.xpPotion);
 		Play ("", true);
@@ -191,10 +165,10 @@ public class LeagueTeamJobsTests
 	{
 		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\nsend CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1");
 		Assert.Equal (2, GameRun.Find<DynamicGrid> (Picker + "/panel/grid").GetComponentsInChildren<CharacterDetailCell> ().Length);	// the bench only
-		List<string> sent = Sent ("send " + Picker + "/panel/grid/000/CharacterDetailCell(Clone) cellClicked\nsend " + Picker + " onCancel\nwait 1");
+		List<string> sent = GameRun.Sent ("send " + Picker + "/panel/grid/000/CharacterDetailCell(Clone) cellClicked\nsend " + Picker + " onCancel\nwait 1");
 
-		Assert.False (Shown (Picker));
-		Assert.True (Shown ("CharacterInfoDlgPrefab(Clone)"));
+		Assert.False (GameRun.IsShown (Picker));
+		Assert.True (GameRun.IsShown ("CharacterInfoDlgPrefab(Clone)"));
 		Assert.Empty (sent);
 		Assert.Equal ("Lumen Squire", Me.team [0].name);
 	}
@@ -203,24 +177,24 @@ public class LeagueTeamJobsTests
 	public void PractiseProposesNewStatsByPotionOrCashThatAreKeptOrDropped ()
 	{
 		const string Dlg = "CharacterPracticeDlg(Clone)/attributesModel/baseHpText";
-		Func<string> dawn = () => CellOf<CharacterDetailCell> ("CharacterListDlg(Clone)/panel/grid", c => c.charactor.name == "Dawn Acolyte");
+		Func<string> dawn = () => GameRun.CellOf<Character> ("CharacterListDlg(Clone)/panel/grid", c => c.name == "Dawn Acolyte");
 		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1");
-		List<string> sent = Sent ("send " + dawn () + " OnBtnPracticeClicked\nwait 1\nclick CharacterPracticeDlg(Clone)/practiceBtn\nwait 1");
-		Assert.Equal ("488", Label ("PracticeConfirmDlg(Clone)/newAttributes/baseHpText"));		// hp +8
-		Assert.Equal ("480", Label (Dlg));
-		sent.AddRange (Sent ("send PracticeConfirmDlg(Clone) onAcceptBtnClicked\nwait 1"));
-		Assert.Equal (new[] { "488", "(8)", "2" }, new[] { Label (Dlg), Label ("CharacterPracticeDlg(Clone)/limitHp"),
-			Label ("CharacterPracticeDlg(Clone)/practicePotionText") });
+		List<string> sent = GameRun.Sent ("send " + dawn () + " OnBtnPracticeClicked\nwait 1\nclick CharacterPracticeDlg(Clone)/practiceBtn\nwait 1");
+		Assert.Equal ("488", GameRun.Label ("PracticeConfirmDlg(Clone)/newAttributes/baseHpText"));		// hp +8
+		Assert.Equal ("480", GameRun.Label (Dlg));
+		sent.AddRange (GameRun.Sent ("send PracticeConfirmDlg(Clone) onAcceptBtnClicked\nwait 1"));
+		Assert.Equal (new[] { "488", "(8)", "2" }, new[] { GameRun.Label (Dlg), GameRun.Label ("CharacterPracticeDlg(Clone)/limitHp"),
+			GameRun.Label ("CharacterPracticeDlg(Clone)/practicePotionText") });
 
-		sent.AddRange (Sent ("click CharacterPracticeDlg(Clone)/mode/byCash\nclick CharacterPracticeDlg(Clone)/practiceBtn\nwait 1\n"
+		sent.AddRange (GameRun.Sent ("click CharacterPracticeDlg(Clone)/mode/byCash\nclick CharacterPracticeDlg(Clone)/practiceBtn\nwait 1\n"
 			+ "send PracticeConfirmDlg(Clone) onCancelBtnClicked\nwait 1"));
-		Assert.Equal (new[] { "488", "490" }, new[] { Label (Dlg), Label ("CharacterPracticeDlg(Clone)/curCashText") });
+		Assert.Equal (new[] { "488", "490" }, new[] { GameRun.Label (Dlg), GameRun.Label ("CharacterPracticeDlg(Clone)/curCashText") });
 		Assert.Equal (new[] { "loadCharBase", "practice", "practiceConfirm", "practice", "practiceConfirm" }, sent.ConvertAll (s => s.Split ('?') [0]));
 		Assert.True (sent [1].EndsWith ("t=a") && sent [2].EndsWith ("a=1") && sent [3].EndsWith ("t=b") && sent [4].EndsWith ("a=0"));
 
 		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1", true);
 		GameRun.Console ("send " + dawn () + " OnBtnPracticeClicked\nwait 1");
-		Assert.Equal ("488", Label (Dlg));
+		Assert.Equal ("488", GameRun.Label (Dlg));
 	}
 
 	[Fact]
@@ -229,13 +203,13 @@ public class LeagueTeamJobsTests
 		Play ("click MainMenu/Grid/Tab2\nwait 1");
 		string[] labels = { "cNameText", "cLvText", "cHpText", "cAtkText", "cDefText", "cSpText", "charLvBar/valueText", "equips0/label", "trumps1/label" };
 		Assert.Equal (new[] { "Lumen Squire", "3", "554", "113", "87", "50", "50/180", "Reed Spear", "Iron Bark" },
-			Array.ConvertAll (labels, l => Label ("TeamInfoDlg(Clone)/" + l)));
-		Assert.False (Shown ("TeamInfoDlg(Clone)/trumps2/label"));
+			Array.ConvertAll (labels, l => GameRun.Label ("TeamInfoDlg(Clone)/" + l)));
+		Assert.False (GameRun.IsShown ("TeamInfoDlg(Clone)/trumps2/label"));
 
 		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn");
-		Assert.Equal ("Brook Archer", Label ("TeamInfoDlg(Clone)/cNameText"));
-		Assert.Equal ("Ember Blade", Label ("TeamInfoDlg(Clone)/equips0/label"));
-		Assert.False (Shown ("TeamInfoDlg(Clone)/trumps1/label"));
+		Assert.Equal ("Brook Archer", GameRun.Label ("TeamInfoDlg(Clone)/cNameText"));
+		Assert.Equal ("Ember Blade", GameRun.Label ("TeamInfoDlg(Clone)/equips0/label"));
+		Assert.False (GameRun.IsShown ("TeamInfoDlg(Clone)/trumps1/label"));
 	}
 
 	[Fact]
@@ -243,10 +217,10 @@ public class LeagueTeamJobsTests
 	{
 		Play ("click MainMenu/Grid/Tab2\nwait 1\nclick " + Bar + "001/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
 			+ "send CharacterInfoDlgPrefab(Clone) OnBtnUnequipedClicked\nwait 1\nclick " + Bar + "005/TeamBarCell(Clone)/bgBtn\nwait 1");
-		Assert.False (Shown (Picker));
+		Assert.False (GameRun.IsShown (Picker));
 		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn\nwait 1");
 		Assert.Equal (3, GameRun.Find<DynamicGrid> (Picker + "/panel/grid").GetComponentsInChildren<CharacterDetailCell> ().Length);
-		List<string> sent = Sent (Pick (0));
+		List<string> sent = GameRun.Sent (Pick (0));
 
 		Assert.Contains (sent, s => s.StartsWith ("confteam?"));
 		Assert.Equal (new[] { "Lumen Squire", "Aurora Sage", "Dawn Acolyte" }, Team ());
@@ -259,15 +233,15 @@ public class LeagueTeamJobsTests
 	public void AnEmptyGearSlotOpensThePickerWhoseEquipIsWornAndTakenOffItsLastWearer ()
 	{
 		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1");
-		Assert.Equal ("Reed Spear", Label ("EquipInfoDlg(Clone)/nameText"));
+		Assert.Equal ("Reed Spear", GameRun.Label ("EquipInfoDlg(Clone)/nameText"));
 		GameRun.Console ("send EquipInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1");
-		Assert.False (Shown ("TeamInfoDlg(Clone)/equips0/label"));
-		string cell = CellOf<EquipDetailCell> ("EquipSelectDlg(Clone)/panel/grid", c => c.equip.uid == Me.team [1].equipWeaponUid);
+		Assert.False (GameRun.IsShown ("TeamInfoDlg(Clone)/equips0/label"));
+		string cell = GameRun.CellOf<Equip> ("EquipSelectDlg(Clone)/panel/grid", e => e.uid == Me.team [1].equipWeaponUid);
 		Equip blade = GameRun.Find<EquipDetailCell> (cell).equip;
-		List<string> sent = Sent ("send " + cell + " cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		List<string> sent = GameRun.Sent ("send " + cell + " cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1");
 
 		Assert.Equal (new[] { "equip", "equip" }, sent.ConvertAll (s => s.Split ('?') [0]));
-		Assert.Equal ("Ember Blade", Label ("TeamInfoDlg(Clone)/equips0/label"));
+		Assert.Equal ("Ember Blade", GameRun.Label ("TeamInfoDlg(Clone)/equips0/label"));
 		Play ("", true);
 		Assert.Equal (new[] { blade.uid, null }, new[] { Me.team [0].equipWeaponUid, Me.team [1].equipWeaponUid });
 	}
@@ -279,16 +253,16 @@ public class LeagueTeamJobsTests
 		const string First = "TrumpSelectDlg(Clone)/panel/grid/000/TrumpDetailCell(Clone)";
 		Assert.Equal ("Sun Mirror", GameRun.Find<TrumpDetailCell> (First).trump.name);		// worn by Dawn Acolyte
 		GameRun.Console ("send " + First + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1");
-		Assert.Equal ("Sun Mirror", Label ("TeamInfoDlg(Clone)/trumps2/label"));
+		Assert.Equal ("Sun Mirror", GameRun.Label ("TeamInfoDlg(Clone)/trumps2/label"));
 
 		GameRun.Console ("send TeamInfoDlg(Clone) onTrump0Clicked\nwait 1");
-		Assert.Equal ("Cinder Orb", Label ("TrumpInfoDlg(Clone)/nameText"));
+		Assert.Equal ("Cinder Orb", GameRun.Label ("TrumpInfoDlg(Clone)/nameText"));
 		GameRun.Console ("send TrumpInfoDlg(Clone) OnBtnChangeClicked\nwait 1\nsend " + First + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1");
-		Assert.Equal ("Thunder Drum", Label ("TeamInfoDlg(Clone)/trumps0/label"));
-		List<string> sent = Sent ("send TeamInfoDlg(Clone) onTrump1Clicked\nwait 1\nsend TrumpInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1");
+		Assert.Equal ("Thunder Drum", GameRun.Label ("TeamInfoDlg(Clone)/trumps0/label"));
+		List<string> sent = GameRun.Sent ("send TeamInfoDlg(Clone) onTrump1Clicked\nwait 1\nsend TrumpInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1");
 
 		Assert.True (sent.Count == 1 && sent [0].Contains ("t=4") && sent [0].EndsWith ("w=0"));
-		Assert.False (Shown ("TeamInfoDlg(Clone)/trumps1/label"));
+		Assert.False (GameRun.IsShown ("TeamInfoDlg(Clone)/trumps1/label"));
 		Play ("", true);
 		Assert.Equal (new[] { "Thunder Drum", null, "Sun Mirror" }, Me.team [0].trumpsUidList.ConvertAll (t => t == null ? null : ((Trump)Me.trumpHashtable [t]).name));
 		Assert.True (Me.team [1].trumpsUidList.TrueForAll (t => t == null) && Me.team [2].trumpsUidList.TrueForAll (t => t == null));
@@ -303,7 +277,7 @@ public class LeagueTeamJobsTests
 		Assert.Equal ("Lumen Squire", GameRun.Find<TeamLayoutCell> (Layout + "pos0/TeamLayoutCell(Clone)").character.name);	// too short a move
 		GameRun.Console ("send " + cell + " OnMousePress\ndrag " + cell + "/btnPressed 190 -10\nsend " + cell + " OnMouseRelease\nwait 1");
 		Assert.Equal ("Brook Archer", GameRun.Find<TeamLayoutCell> (Layout + "pos0/TeamLayoutCell(Clone)").character.name);
-		List<string> sent = Sent ("send TeamLayoutDlg(Clone) OnOkBtnClicked\nwait 1");
+		List<string> sent = GameRun.Sent ("send TeamLayoutDlg(Clone) OnOkBtnClicked\nwait 1");
 
 		Assert.Contains (sent, s => s.StartsWith ("confteam?"));
 		Assert.Equal (new[] { "Brook Archer", "Lumen Squire", "Dawn Acolyte" }, Team ());

@@ -13,35 +13,17 @@ public class MissionBattleJobsTests
 	// A fresh server; the player takes the daily reward, reads the notices and opens the missions or the ranking (or stays home).
 	static void Open (string screen)
 	{
-		GameRun.StartServer ();
-		GameRun.Start ("1001");
-		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1\n"
-			+ (screen == "missions" ? "send MainMenu onMenuMissionClicked true\nwait 2" : screen == "ranking" ? "send HomePageDlgPrefab(Clone) onBtn4\nwait 2" : ""));
+		GameRun.SignIn ();
+		GameRun.Console (screen == "missions" ? "send MainMenu onMenuMissionClicked true\nwait 2" : screen == "ranking" ? "send HomePageDlgPrefab(Clone) onBtn4\nwait 2" : "");
 	}
 
-	// The actions the game sends during the commands, from its log.
-	static List<string> Sent (string commands)
-	{
-		List<string> sent = new List<string> ();
-		Action<string, string> log = (kind, text) => { if (text.Contains ("/General/")) sent.Add (text.Substring (text.IndexOf ("/General/") + 9)); };
-		Debug.logged += log;
-		try {
-			GameRun.Console (commands);
-		} finally {
-			Debug.logged -= log;
-		}
-		return sent;
-	}
-
-	static string Label (string path) { return GameRun.Find<UILabel> (path).text; }
-	static string Text (string path) { return GameRun.Find<SysFontText> (path).text; }
 	static MissionCell Cell (int i) { return GameRun.Find<MissionCell> (Missions + "00" + i + "/MissionCell(Clone)"); }
 	static League Me { get { return GameData.Instance.myLeague; } }
 
 	// Battle of mission cell i, played to the end (or skipped), result closed with OK.
 	static List<string> Fight (int i, bool skip = false)
 	{
-		return Sent ("click " + Missions + "00" + i + "/MissionCell(Clone)/battleBtn\nwait 1\n" + (skip ? "click BattleDlgPrefab(Clone)/SkipBtn\n" : "wait 60\n")
+		return GameRun.Sent ("click " + Missions + "00" + i + "/MissionCell(Clone)/battleBtn\nwait 1\n" + (skip ? "click BattleDlgPrefab(Clone)/SkipBtn\n" : "wait 60\n")
 			+ "click BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
 	}
 
@@ -81,7 +63,7 @@ public class MissionBattleJobsTests
 		Assert.Equal (3, Cell (2).mission.stars);
 		Assert.Equal ("2", Cell (2).remaiderCount.text);
 		Assert.True (Cell (3).battleBtn.isEnabled);
-		Assert.Equal ("26/30", Label ("LeagueInfo/energyText"));
+		Assert.Equal ("26/30", GameRun.Label ("LeagueInfo/energyText"));
 
 		Fight (3);
 		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
@@ -96,14 +78,14 @@ public class MissionBattleJobsTests
 	{
 		Open ("missions");
 		Me.energy = 0;
-		List<string> sent = Sent ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
-		Assert.Equal ("Energy", Label ("PotionPromptDlg(Clone)/potionName"));
+		List<string> sent = GameRun.Sent ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
+		Assert.Equal ("Energy", GameRun.Label ("PotionPromptDlg(Clone)/potionName"));
 
 		GameRun.Console ("send PotionPromptDlg(Clone) onOkBtnClicked");
 		Me.energy = 30;
 		for (int i = 0; i < Me.team.Count; i++) Me.team [i] = null;
-		sent.AddRange (Sent ("click " + Missions + "001/MissionCell(Clone)/battleBtn\nwait 1"));
-		Assert.Equal (Localization.Localize ("TeamNull"), Label ("PromptEventDlg(Clone)/desc"));
+		sent.AddRange (GameRun.Sent ("click " + Missions + "001/MissionCell(Clone)/battleBtn\nwait 1"));
+		Assert.Equal (Localization.Localize ("TeamNull"), GameRun.Label ("PromptEventDlg(Clone)/desc"));
 		Assert.DoesNotContain (sent, s => s.StartsWith ("mission?"));
 	}
 
@@ -117,12 +99,12 @@ public class MissionBattleJobsTests
 		}
 		Assert.Equal ("0", Cell (2).remaiderCount.text);
 		GameRun.Console ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
-		Assert.Equal ("5", Label ("MissionCostCashPromptDlg(Clone)/cashValue"));
+		Assert.Equal ("5", GameRun.Label ("MissionCostCashPromptDlg(Clone)/cashValue"));
 
-		List<string> sent = Sent ("click MissionCostCashPromptDlg(Clone)/okBtn\nwait 1\nclick BattleDlgPrefab(Clone)/SkipBtn\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2\n"
+		List<string> sent = GameRun.Sent ("click MissionCostCashPromptDlg(Clone)/okBtn\nwait 1\nclick BattleDlgPrefab(Clone)/SkipBtn\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2\n"
 			+ "send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1");
 		Assert.Contains (sent, s => s.StartsWith ("mission?") && s.Contains ("s=1&e=3&p=1"));
-		Assert.Equal ("495", Label ("LeagueInfo/cashText"));
+		Assert.Equal ("495", GameRun.Label ("LeagueInfo/cashText"));
 
 		Me.cash = 4;
 		GameRun.Console ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
@@ -137,16 +119,16 @@ public class MissionBattleJobsTests
 		GameData.Instance.setAchievement (GameData.FirstAchievement.FirstCharacter, "1");
 		Fight (2);
 		Assert.False (GameRun.Find<GameBonusDetailCell> ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)").isMindObj.activeSelf);		// a new one
-		Assert.Equal ("Gloom Knight", Text ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText"));
-		Assert.Equal ("Gray Crystal", Text ("GameBonusDlg(Clone)/grid/001/GameBonusDetailCell(Clone)/nameText"));
+		Assert.Equal ("Gloom Knight", GameRun.Label ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText"));
+		Assert.Equal ("Gray Crystal", GameRun.Label ("GameBonusDlg(Clone)/grid/001/GameBonusDetailCell(Clone)/nameText"));
 
 		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1");
-		Assert.Equal ("A travelling merchant", Label ("MissionRandomEventDlg(Clone)/title"));
+		Assert.Equal ("A travelling merchant", GameRun.Label ("MissionRandomEventDlg(Clone)/title"));
 		List<string> tips = new List<string> ();
-		List<string> sent = Sent ("send MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
+		List<string> sent = GameRun.Sent ("send MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
 		for (PromptEventDlg tip; (tip = GameRun.Find<PromptEventDlg> ("PromptEventDlg(Clone)")) != null; ) {
 			tips.Add (tip.desc.text);
-			sent.AddRange (Sent ("send PromptEventDlg(Clone) OnBgClicked\nwait 1"));
+			sent.AddRange (GameRun.Sent ("send PromptEventDlg(Clone) OnBgClicked\nwait 1"));
 		}
 		Assert.Equal (new[] { Localization.Localize ("FirstGrayCrystal"), Localization.Localize ("FirstGetCharacter") }, tips);
 		Assert.Equal ("saveProgress?u=" + Account.instance.uid + "&d=0,0,0,0,0,0,0,0,0,3,14,0,0,0,0", Uri.UnescapeDataString (sent [sent.Count - 1]));
@@ -178,29 +160,29 @@ public class MissionBattleJobsTests
 		GameRun.Console ("send BattleResultDlgPrefab(Clone) onReplayClicked\nwait 1");
 		Assert.True (battle.gameObject.activeSelf);
 		Assert.Null (GameRun.Find<BattleResultDlg> ("BattleResultDlgPrefab(Clone)"));
-		List<string> sent = Sent ("wait 30\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
+		List<string> sent = GameRun.Sent ("wait 30\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 2");
 		Assert.Contains (sent, s => s.StartsWith ("loadPlayer?"));
 		Assert.NotNull (GameRun.Find<MissionDlg> ("MissionDlgPrefab(Clone)"));
 		Assert.Null (GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)"));
-		Assert.Equal ("5400", Label ("LeagueInfo/coinsText"));
+		Assert.Equal ("5400", GameRun.Label ("LeagueInfo/coinsText"));
 	}
 
 	[Fact]
 	public void TheRankingShowsMyPlaceChallengesAndPointsAndAWonChallengeShowsTheGain ()
 	{
 		Open ("ranking");
-		Assert.Equal (new[] { "950", "5", "306" }, new[] { Label ("LeaderBoardDlg(Clone)/myRankText"),
-			Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"), Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
-		Assert.Equal ("945", Text ("LeaderBoardDlg(Clone)/leaderGo/grid/000/LeaderBoardCell(Clone)/rankingText"));
+		Assert.Equal (new[] { "950", "5", "306" }, new[] { GameRun.Label ("LeaderBoardDlg(Clone)/myRankText"),
+			GameRun.Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+		Assert.Equal ("945", GameRun.Label ("LeaderBoardDlg(Clone)/leaderGo/grid/000/LeaderBoardCell(Clone)/rankingText"));
 
-		List<string> sent = Sent ("click " + Ranking + "\nwait 1");
+		List<string> sent = GameRun.Sent ("click " + Ranking + "\nwait 1");
 		Assert.Contains (sent, s => s.StartsWith ("challenge?") && s.EndsWith ("&s=npc_945"));
 		Assert.NotNull (GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)"));
 		GameRun.Console ("click BattleDlgPrefab(Clone)/SkipBtn\nclick BattleResultDlgPrefab(Clone)/okBtn\nwait 1");
 
-		Assert.Contains ("(5)", Label ("CommonDlg(Clone)/descLab"));
-		Assert.Equal ("945", Label ("LeaderBoardDlg(Clone)/myRankText"));
-		Assert.Equal ("4", Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"));
+		Assert.Contains ("(5)", GameRun.Label ("CommonDlg(Clone)/descLab"));
+		Assert.Equal ("945", GameRun.Label ("LeaderBoardDlg(Clone)/myRankText"));
+		Assert.Equal ("4", GameRun.Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"));
 	}
 
 	[Fact]
@@ -211,11 +193,11 @@ public class MissionBattleJobsTests
 			Challenge ();
 			GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked");
 		}
-		List<string> sent = Sent ("click " + Ranking + "\nwait 1");
-		Assert.Equal ("Challenge", Label ("PotionPromptDlg(Clone)/potionName"));
+		List<string> sent = GameRun.Sent ("click " + Ranking + "\nwait 1");
+		Assert.Equal ("Challenge", GameRun.Label ("PotionPromptDlg(Clone)/potionName"));
 		Assert.DoesNotContain (sent, s => s.StartsWith ("challenge?"));
 
-		sent = Sent ("send PotionPromptDlg(Clone) onOkBtnClicked\nsend LeaderBoardDlg(Clone) OnSupplyChallengeTimesClicked\nwait 1\n"
+		sent = GameRun.Sent ("send PotionPromptDlg(Clone) onOkBtnClicked\nsend LeaderBoardDlg(Clone) OnSupplyChallengeTimesClicked\nwait 1\n"
 			+ "click PotionSupplyDlg(Clone)/okBtn\nwait 1");
 		Assert.Contains (sent, s => s.StartsWith ("use?") && s.EndsWith ("&t=0"));
 		Assert.Equal (5, Me.liDailyChallengeCount);
@@ -237,13 +219,13 @@ public class MissionBattleJobsTests
 		GameRun.Console ("click LeaderBoardDlg(Clone)/tabs/exchange\nwait 1");
 		Assert.False (GameRun.Find<ExchangeRewardsCell> (Rewards + "005/ExchangeRewardsCell(Clone)").exchangeBtn.isEnabled);		// 500 points
 
-		List<string> sent = Sent ("click " + Rewards + "002/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
+		List<string> sent = GameRun.Sent ("click " + Rewards + "002/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
 		Assert.Contains (sent, s => s.StartsWith ("redeemReputation?") && s.EndsWith ("&g=3"));
-		Assert.Equal (new[] { "Gray Crystal", "15", "226" }, new[] { Label ("ClaimRewardsDlg(Clone)/nameText"),
-			Label ("ClaimRewardsDlg(Clone)/countText"), Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+		Assert.Equal (new[] { "Gray Crystal", "15", "226" }, new[] { GameRun.Label ("ClaimRewardsDlg(Clone)/nameText"),
+			GameRun.Label ("ClaimRewardsDlg(Clone)/countText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
 
 		GameRun.Console ("send ClaimRewardsDlg(Clone) onContinueExchangeBtnClicked\nwait 1");
-		Assert.Equal (new[] { "20", "146" }, new[] { Label ("ClaimRewardsDlg(Clone)/countText"), Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+		Assert.Equal (new[] { "20", "146" }, new[] { GameRun.Label ("ClaimRewardsDlg(Clone)/countText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
 	}
 
 	[Fact]
@@ -252,17 +234,17 @@ public class MissionBattleJobsTests
 		Open ("home");
 		GameData.Instance.setAchievement (GameData.FirstAchievement.LeaderBorderFirstMeetBonus, "1");
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn4\nwait 2");
-		Assert.Equal (Localization.Localize ("LeaderBorderFirstMeetBonus"), Label ("PromptEventDlg(Clone)/desc"));
+		Assert.Equal (Localization.Localize ("LeaderBorderFirstMeetBonus"), GameRun.Label ("PromptEventDlg(Clone)/desc"));
 		GameRun.Console ("send PromptEventDlg(Clone) OnBgClicked\nwait 1");		// it leads to the exchange tab
 		Assert.True (GameRun.Find<LeaderBoardDlg> ("LeaderBoardDlg(Clone)").exchangeGo.activeSelf);
 
-		Assert.Equal ("Top 1000 Reward", Text (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
+		Assert.Equal ("Top 1000 Reward", GameRun.Label (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
 		Assert.False (GameRun.Find<ExchangeRewardsCell> (Rewards + "007/ExchangeRewardsCell(Clone)").clainBtn.isEnabled);		// rank 500
-		List<string> sent = Sent ("click " + Rewards + "006/ExchangeRewardsCell(Clone)/clainBtn\nwait 1");
+		List<string> sent = GameRun.Sent ("click " + Rewards + "006/ExchangeRewardsCell(Clone)/clainBtn\nwait 1");
 
 		Assert.Contains (sent, s => s.StartsWith ("redeemRankBonus?") && s.EndsWith ("&g=1000"));
 		Assert.Contains (sent, s => s.StartsWith ("getRankBonusList?"));
 		Assert.Equal (4, Me.practicePotion);
-		Assert.Equal ("Top 500 Reward", Text (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
+		Assert.Equal ("Top 500 Reward", GameRun.Label (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
 	}
 }

@@ -9,22 +9,6 @@ using Xunit;
 // The start-up jobs: static tables, app update, sign-in, exit, the boot screen, the opening and the first player.
 public class StartUpJobsTests
 {
-	// The URLs the game fetches during the commands, from its log.
-	static List<string> Requests (string commands)
-	{
-		List<string> urls = new List<string> ();
-		Action<string, string> log = (kind, text) => { if (text.StartsWith ("WWW GET ")) urls.Add (text.Substring (8)); };
-		Debug.logged += log;
-		try {
-			GameRun.Console (commands);
-		} finally {
-			Debug.logged -= log;
-		}
-		return urls;
-	}
-
-	static string Label (string path) { return GameRun.Find<UILabel> (path).text; }
-
 	// A new app id reaches the boot screen, and the name typed there makes the account.
 	static void CreateAccount (string appId, string name)
 	{
@@ -38,14 +22,14 @@ public class StartUpJobsTests
 		GameRun.StartServer ("--new-tables");
 		string data = GameRun.NewFolder ();
 		GameRun.Start ("1001", data);
-		List<string> first = Requests ("wait 8");
+		List<string> first = GameRun.Requests ("wait 8");
 		GameRun.Start ("1001", data);
-		List<string> next = Requests ("wait 8");
+		List<string> next = GameRun.Requests ("wait 8");
 
 		Assert.Contains (first, url => url.EndsWith ("def/EquipData_1.txt"));
 		Assert.True (File.Exists (Path.Combine (data, "persistentData", "EquipData.txt")));
 		Assert.DoesNotContain (next, url => url.Contains ("Data_"));
-		Assert.Equal ("Alder", Label ("LeagueInfo/NameText"));
+		Assert.Equal ("Alder", GameRun.Label ("LeagueInfo/NameText"));
 	}
 
 	[Fact]
@@ -54,11 +38,11 @@ public class StartUpJobsTests
 		GameRun.StartServer ();
 		string data = GameRun.NewFolder ();
 		GameRun.Start ("1001", data);
-		Assert.DoesNotContain (Requests ("wait 8"), url => url.Contains ("Data_"));
+		Assert.DoesNotContain (GameRun.Requests ("wait 8"), url => url.Contains ("Data_"));
 		SaveManager.EncryptAndSave (Path.Combine (data, "persistentData", "CharData.txt"), "[]");
 		GameRun.Start ("1001", data);
 
-		Assert.Equal (new[] { "CharData_1.txt" }, Requests ("wait 8").FindAll (url => url.Contains ("Data_")).ConvertAll (Path.GetFileName));
+		Assert.Equal (new[] { "CharData_1.txt" }, GameRun.Requests ("wait 8").FindAll (url => url.Contains ("Data_")).ConvertAll (Path.GetFileName));
 		Assert.NotEqual ("[]", SaveManager.DecryptAndRead (Path.Combine (data, "persistentData", "CharData.txt")));
 	}
 
@@ -69,8 +53,8 @@ public class StartUpJobsTests
 		GameRun.Start ("1001");
 		GameRun.Console ("wait 3.5");
 
-		Assert.Equal ("2", GameRun.Find<SysFontText> ("VersionUpdateDlg(Clone)/version").text);
-		Assert.Matches ("^[1-9][0-9]*%$", Label ("VersionUpdateDlg(Clone)/updatePromptBar/valueText"));
+		Assert.Equal ("2", GameRun.Label ("VersionUpdateDlg(Clone)/version"));
+		Assert.Matches ("^[1-9][0-9]*%$", GameRun.Label ("VersionUpdateDlg(Clone)/updatePromptBar/valueText"));
 		GameRun.Console ("wait 12");
 		Assert.Null (Host.Resolve ("VersionUpdateDlg(Clone)"));
 		Assert.Null (Host.Resolve ("/UIRoot/Panel"));		// no sign-in during an update
@@ -84,8 +68,8 @@ public class StartUpJobsTests
 		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
 
 		GameData game = Singleton<GameData>.Instance;
-		Assert.Equal ("Alder", Label ("LeagueInfo/NameText"));
-		Assert.Equal ("Lumen Squire", Label ("HomePageDlgPrefab(Clone)/teamBarPanel/teamBar/000/TeamBarCell2(Clone)/nameText"));
+		Assert.Equal ("Alder", GameRun.Label ("LeagueInfo/NameText"));
+		Assert.Equal ("Lumen Squire", GameRun.Label ("HomePageDlgPrefab(Clone)/teamBarPanel/teamBar/000/TeamBarCell2(Clone)/nameText"));
 		Assert.Equal (3, game.myLeague.team.FindAll (c => c != null).Count);
 		Assert.NotEmpty (game.myLeague.equipHashtable);
 		Assert.NotEmpty (game.myLeague.trumpHashtable);
@@ -98,13 +82,13 @@ public class StartUpJobsTests
 	}
 
 	[Fact]
-	public void ThePlatformsExitCallbackQuits ()
+	public void LeavingThePlatformsSignInPageQuitsThroughItsExitCallback ()
 	{
 		GameRun.StartServer ();
 		GameRun.Start ("1001");
 		GameRun.Console ("wait 1\nsend DlgManager showCallbackMsg 101|other");
 		Assert.False (Host.quit);
-		GameRun.Console ("send DlgManager showCallbackMsg 100|exit");
+		GameRun.Console ("key Escape");
 		Assert.True (Host.quit);
 	}
 
@@ -118,18 +102,18 @@ public class StartUpJobsTests
 
 		// a space, then nine capitals (each counts two): the rule's dialog, and nothing is sent
 		foreach (string name in new[] { "my name", "ABCDEFGHI" }) {
-			List<string> sent = Requests ("type BootDlg(Clone)/accountInput " + name + "\nsend BootDlg(Clone) onLoginBtnClicked");
+			List<string> sent = GameRun.Requests ("type BootDlg(Clone)/accountInput " + name + "\nsend BootDlg(Clone) onLoginBtnClicked");
 			Assert.Empty (sent);
-			Assert.Equal (Localization.Localize ("UserNameRule"), Label ("CommonDlg(Clone)/descLab"));
+			Assert.Equal (Localization.Localize ("UserNameRule"), GameRun.Label ("CommonDlg(Clone)/descLab"));
 			GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 0.1");
 		}
 
 		GameRun.Console ("type BootDlg(Clone)/accountInput Alder\nsend BootDlg(Clone) onLoginBtnClicked\nwait 1");
-		Assert.Equal (Localization.Localize ("ExistUserNameDesc"), Label ("CommonDlg(Clone)/descLab"));
+		Assert.Equal (Localization.Localize ("ExistUserNameDesc"), GameRun.Label ("CommonDlg(Clone)/descLab"));
 		GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 0.1");
 		Assert.Equal (0f, GameRun.Find<BootDlg> ("BootDlg(Clone)").transform.localPosition.x);
 
-		List<string> created = Requests ("type BootDlg(Clone)/accountInput Birch\nsend BootDlg(Clone) onLoginBtnClicked\nwait 1");
+		List<string> created = GameRun.Requests ("type BootDlg(Clone)/accountInput Birch\nsend BootDlg(Clone) onLoginBtnClicked\nwait 1");
 		Assert.Contains (created, url => url.Contains ("General/createAccount?name=Birch&"));
 		Assert.NotNull (GameRun.Find<OpenBattleAnimDlg> ("OpenBattleAnimDlg(Clone)"));
 	}
@@ -145,10 +129,10 @@ public class StartUpJobsTests
 		GameRun.Console ("send SelectServerDlg(Clone)/grid/000/ServerCell(Clone) onClickBtn\nwait 0.1");
 
 		Assert.Null (Host.Resolve ("SelectServerDlg(Clone)"));
-		Assert.Equal (FakeData.Instance.servers [0], Label ("BootDlg(Clone)/serverArea/serverName"));
+		Assert.Equal (FakeData.Instance.servers [0], GameRun.Label ("BootDlg(Clone)/serverArea/serverName"));
 		GameRun.Start ("2002", data);
 		GameRun.Console ("wait 4\nsend BootDlg(Clone) onServerSelectedBtnClicked\nwait 0.1");
-		Assert.Equal (FakeData.Instance.servers [0], Label ("SelectServerDlg(Clone)/curServer/serverName"));
+		Assert.Equal (FakeData.Instance.servers [0], GameRun.Label ("SelectServerDlg(Clone)/curServer/serverName"));
 	}
 
 	[Fact]
@@ -159,7 +143,7 @@ public class StartUpJobsTests
 		GameRun.Start ("3003");
 		GameRun.Console ("wait 4");
 
-		Assert.Equal (Localization.Localize ("BattleDesc"), Label ("OpenBattleAnimDlg(Clone)/startText"));
+		Assert.Equal (Localization.Localize ("BattleDesc"), GameRun.Label ("OpenBattleAnimDlg(Clone)/startText"));
 		GameRun.Console ("wait 3");
 		Assert.Equal ("disabled BattleDlgPrefab(Clone)/SkipBtn\n", GameRun.Console ("click BattleDlgPrefab(Clone)/SkipBtn"));
 		GameRun.Console ("wait 40");
@@ -179,9 +163,9 @@ public class StartUpJobsTests
 			+ "send SelectClanDlg(Clone) onOkBtnClicked\nclick FirstCharacterSelectedDlg(Clone)/devilsGo/cell1\n"
 			+ "send FirstCharacterSelectedDlg(Clone) onOkBtnClicked\nwait 3\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
 
-		Assert.Equal ("Birch", Label ("LeagueInfo/NameText"));
+		Assert.Equal ("Birch", GameRun.Label ("LeagueInfo/NameText"));
 		Assert.Equal (Common.Clan.DEVILS, Singleton<GameData>.Instance.myLeague.clan);
-		Assert.Equal ("Mire Stalker", Label ("HomePageDlgPrefab(Clone)/teamBarPanel/teamBar/000/TeamBarCell2(Clone)/nameText"));
+		Assert.Equal ("Mire Stalker", GameRun.Label ("HomePageDlgPrefab(Clone)/teamBarPanel/teamBar/000/TeamBarCell2(Clone)/nameText"));
 	}
 
 	[Fact]
@@ -197,7 +181,7 @@ public class StartUpJobsTests
 		GameRun.Start ("4004");
 		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
 		Assert.True (Singleton<GameData>.Instance.getAchievement (GameData.FirstAchievement.SeenTutorial, "0"));
-		List<string> sent = Requests ("send AnnouncementDlg(Clone) onCloseClicked\nwait 1");
+		List<string> sent = GameRun.Requests ("send AnnouncementDlg(Clone) onCloseClicked\nwait 1");
 		Assert.NotNull (Host.Resolve ("Step1(Clone)"));
 		Assert.Contains (sent, url => url.Contains ("General/saveProgress"));
 

@@ -14,9 +14,7 @@ public class ViewTests
 	[Fact]
 	public void EveryDialogOpensFromThePlayersDataWithItsFieldsSet ()
 	{
-		GameRun.StartServer ();
-		GameRun.Start ("1001");
-		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1\nsend AnnouncementDlg(Clone) onCloseClicked\nwait 1");
+		GameRun.SignIn ();
 		Assert.Matches ("label=\"[^\"]+\"", GameRun.Console ("tree /UIRoot/Panel/LeagueInfo"));
 		Assert.Matches ("label=\"[^\"]+\"", GameRun.Console ("tree HomePageDlgPrefab(Clone)"));
 

@@ -2,7 +2,7 @@
 // written from the game's calls (StartUpLoadApp, PurchaseDlg, SetDlg; answers go to DlgManager, PurchaseDlg and
 // the "AndroidMessageReciver" object as UnitySendMessage calls, after some seconds of game time):
 // - the activity (UnityPlayer.currentActivity): Login (sign-in page: answers loginSuccessCallback("<appid>|"),
-//   app id from the setting GAME_APPID), initPaySDK (logs), startPay (billing: answers through the fail callback
+//   app id from the setting GAME_APPID, or the exit callback "100|exit" on the back key), initPaySDK (logs), startPay (billing: answers through the fail callback
 //   unless a test set AndroidJavaObject.paid), Open (password page: logs);
 // - com.CardGame.yyh.MyBinder.beginDownloadService(activity, url): the app download service, reporting
 //   setProgress("<percent>") and setState("downloading") each second, then setState("installed").
@@ -40,7 +40,7 @@ namespace UnityEngine
 			if (className == Activity) {
 				switch (methodName) {
 				case "Login":
-					JavaSide.Answer (2f, (string)args [0], AppId () + "|");
+					JavaSide.SignIn (2f, (string)args [0], (string)args [1], AppId () + "|");
 					return;
 				case "initPaySDK":
 					Debug.Log ("Java: initPaySDK");
@@ -89,6 +89,14 @@ namespace UnityEngine
 			side.StartCoroutine (side.AnswerLater (seconds, callback, message));
 		}
 
+		// The sign-in page: the player signs in after some seconds, or leaves the game with the back key on it, which
+		// the platform reports through the exit callback ("100|").
+		public static void SignIn (float seconds, string success, string exit, string message)
+		{
+			JavaSide side = Create ();
+			side.StartCoroutine (side.SignInPage (seconds, success, exit, message));
+		}
+
 		public static void Download (string url)
 		{
 			JavaSide side = Create ();
@@ -98,6 +106,23 @@ namespace UnityEngine
 		IEnumerator AnswerLater (float seconds, string callback, string message)
 		{
 			yield return new WaitForSeconds (seconds);
+			Answer (callback, message);
+		}
+
+		IEnumerator SignInPage (float seconds, string success, string exit, string message)
+		{
+			for (float t = 0; t < seconds; t += Time.deltaTime) {
+				if (Input.GetKey (KeyCode.Escape)) {
+					Answer (exit, "100|exit");
+					yield break;
+				}
+				yield return null;
+			}
+			Answer (success, message);
+		}
+
+		void Answer (string callback, string message)
+		{
 			int cut = callback.IndexOf ('#');
 			UnitySendMessage (callback.Substring (0, cut), callback.Substring (cut + 1), message);
 			Destroy (gameObject);
