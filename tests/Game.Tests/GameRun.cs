@@ -19,10 +19,19 @@ public static class GameRun
 	internal static void PointAtTheServer ()
 	{
 		Environment.SetEnvironmentVariable ("GAME_SERVER", "http://127.0.0.1:" + port + "/cardgame/");
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => StopServer ();
 	}
 
 	// A fresh server stand-in, with its command-line options.
 	public static void StartServer (params string[] options)
+	{
+		// A server that exits at once (its port not yet free) is started again.
+		for (int attempt = 0; attempt < 3; attempt++)
+			if (TryStartServer (options)) return;
+		throw new InvalidOperationException ("the server stand-in did not start");
+	}
+
+	static bool TryStartServer (string[] options)
 	{
 		StopServer ();
 		string dir = AppContext.BaseDirectory;
@@ -35,18 +44,18 @@ public static class GameRun
 		server = Process.Start (info);
 		server.ErrorDataReceived += (s, e) => { };
 		server.BeginErrorReadLine ();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => StopServer ();
 		using (HttpClient client = new HttpClient ()) {
 			for (int i = 0; i < 600 && !server.HasExited; i++) {
 				try {
 					client.GetStringAsync ("http://127.0.0.1:" + port + "/cardgame/def/serverVersion.txt").Wait ();
-					return;
+					return true;
 				} catch (AggregateException) {
 					Thread.Sleep (100);
 				}
 			}
 		}
-		throw new InvalidOperationException ("the server stand-in did not start");
+		Thread.Sleep (500);
+		return false;
 	}
 
 	public static void StopServer ()
