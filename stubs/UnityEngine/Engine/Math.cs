@@ -24,7 +24,6 @@ namespace UnityEngine
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Magnitude (Vector3 v) { return v.magnitude; }
 		public static float SqrMagnitude (Vector3 v) { return v.sqrMagnitude; }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -97,12 +96,6 @@ namespace UnityEngine
 		public static Color yellow { get { return new Color (1, 0.92f, 0.016f); } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
-		public static Color black { get { return new Color (0, 0, 0); } }
-		public static Color Lerp (Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			return new Color (x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
 		public static bool operator == (Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator != (Color x, Color y) { return !(x == y); }
 		public override bool Equals (object o) { return o is Color && this == (Color)o; }
@@ -121,7 +114,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
-		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Min (float a, float b) { return a < b ? a : b; }
@@ -129,11 +121,6 @@ namespace UnityEngine
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Clamp01 (float f) { return f < 0 ? 0 : (f > 1 ? 1 : f); }
-		public static float Clamp (float f, float min, float max) { return f < min ? min : (f > max ? max : f); }
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static float Sin (float f) { return (float)Math.Sin (f); }
-		public static float Cos (float f) { return (float)Math.Cos (f); }
-		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Exp (float f) { return (float)Math.Exp (f); }
 	}
 
@@ -142,6 +129,5 @@ namespace UnityEngine
 		static System.Random rnd = new System.Random (1);
 		public static int Range (int min, int max) { return max <= min ? min : rnd.Next (min, max); }
 		public static float Range (float min, float max) { return min + (float)rnd.NextDouble () * (max - min); }
-		public static float value { get { return (float)rnd.NextDouble (); } }
 	}
 }

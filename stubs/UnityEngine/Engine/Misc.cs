@@ -12,9 +12,7 @@ namespace UnityEngine
 		static float scale = 1f;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return step; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime { get { return step; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value; } }
 
@@ -42,10 +40,7 @@ namespace UnityEngine
 		internal static bool mouseDown;
 		internal static KeyCode key;
 		public static bool GetMouseButton (int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
 		public static bool GetKey (KeyCode code) { return code != KeyCode.None && key == code; }
-		public static bool GetKeyDown (KeyCode code) { return GetKey (code); }
-		public static Vector3 mousePosition { get { return new Vector3 (Screen.width / 2, Screen.height / 2, 0); } }
 		internal static void EndFrame () { mouseDown = false; key = KeyCode.None; }
 		internal static void Reset () { EndFrame (); }
 	}
@@ -66,7 +61,6 @@ namespace UnityEngine
 		public static string dataPath { get { return Folder ("Data"); } }
 		public static string persistentDataPath { get { return Folder ("persistentData"); } }
 		public static int targetFrameRate { get; set; }
-		public static bool isPlaying { get { return true; } }
 		public static void Quit () { Runtime.Quit (); }
 
 		// The folders lie under the run directory (GAME_DATA, or the current directory) and exist when the game starts.
@@ -142,7 +136,6 @@ namespace UnityEngine
 		// Plain transforms: one world unit is one pixel, the screen centre is the origin.
 		public Vector3 WorldToScreenPoint (Vector3 p) { return new Vector3 (p.x + Screen.width / 2f, p.y + Screen.height / 2f, p.z); }
 		public Vector3 ScreenToWorldPoint (Vector3 p) { return new Vector3 (p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z); }
-		public static Camera main { get { return Object.FindObjectOfType (typeof (Camera)) as Camera; } }
 	}
 
 	public class Renderer : Component

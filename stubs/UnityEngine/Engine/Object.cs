@@ -24,14 +24,6 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad (Object obj) { }
 
 		public static Object Instantiate (Object original) { return Cloner.Instantiate (original); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Cloner.Instantiate (original);
-			Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-			t.position = position;
-			t.localRotation = rotation;
-			return o;
-		}
 
 		public static Object FindObjectOfType (Type type)
 		{
@@ -149,13 +141,6 @@ namespace UnityEngine
 				if (c.GetType ().Name == type && !c.destroyed) return c;
 			return null;
 		}
-		public T[] GetComponents<T> () where T : class
-		{
-			List<T> l = new List<T> ();
-			foreach (Component c in components)
-				if (c is T && !c.destroyed) l.Add (c as T);
-			return l.ToArray ();
-		}
 		public T GetComponentInChildren<T> () where T : class
 		{
 			T[] all = GetComponentsInChildren<T> ();
@@ -188,11 +173,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError ("SendMessage " + methodName + " has no receiver on " + name);
 		}
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options)
-		{
-			foreach (Component c in Runtime.Components (this, false))
-				if (c is MonoBehaviour) Messages.Send (c, methodName, value);
-		}
 
 		public static GameObject Find (string name) { return Runtime.Find (name); }
 	}
@@ -216,7 +196,6 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : class { return go.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
 		public Component GetComponent (string type) { return go.GetComponent (type); }
-		public T[] GetComponents<T> () where T : class { return go.GetComponents<T> (); }
 		public T GetComponentInChildren<T> () where T : class { return go.GetComponentInChildren<T> (); }
 		public Component GetComponentInChildren (Type type) { return go.GetComponentInChildren (type); }
 		public T[] GetComponentsInChildren<T> () where T : class { return go.GetComponentsInChildren<T> (); }
@@ -225,7 +204,6 @@ namespace UnityEngine
 		public void SendMessage (string methodName, object value) { go.SendMessage (methodName, value); }
 		public void SendMessage (string methodName, SendMessageOptions options) { go.SendMessage (methodName, options); }
 		public void SendMessage (string methodName, object value, SendMessageOptions options) { go.SendMessage (methodName, value, options); }
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) { go.BroadcastMessage (methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -239,7 +217,6 @@ namespace UnityEngine
 				Runtime.EnabledChanged (this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledState && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -253,8 +230,6 @@ namespace UnityEngine
 			object r = Messages.Call (this, methodName, value);
 			return r is IEnumerator ? StartCoroutine ((IEnumerator)r) : null;
 		}
-		public void StopCoroutine (string methodName) { Coroutines.Stop (this, methodName); }
 		public void StopAllCoroutines () { Coroutines.StopAll (this); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 }

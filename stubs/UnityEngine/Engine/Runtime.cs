@@ -347,7 +347,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool done;
 		internal object wait;
 		internal float until;
@@ -367,16 +366,10 @@ namespace UnityEngine
 				Debug.LogError ("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, routine = routine, method = routine.GetType ().Name };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			running.Add (co);
 			Advance (co);
 			return co;
-		}
-
-		internal static void Stop (MonoBehaviour owner, string method)
-		{
-			foreach (Coroutine c in running)
-				if (c.owner == (object)owner && c.method.Contains ("<" + method + ">")) c.done = true;
 		}
 
 		internal static void StopAll (MonoBehaviour owner)

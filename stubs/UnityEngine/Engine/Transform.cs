@@ -31,7 +31,6 @@ namespace UnityEngine
 			Runtime.ActiveChanged (go, wasActive);
 		}
 
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }
 
@@ -53,13 +52,6 @@ namespace UnityEngine
 		{
 			foreach (Transform c in children.ToArray ())
 				c.parent = null;
-		}
-
-		public bool IsChildOf (Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentT)
-				if (t == p) return true;
-			return false;
 		}
 
 		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
@@ -94,6 +86,5 @@ namespace UnityEngine
 			return new Vector3 (s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
 		}
 		public void Rotate (Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler (eulerAngles); }
-		public void Translate (Vector3 v) { localPosition = localPosition + v; }
 	}
 }

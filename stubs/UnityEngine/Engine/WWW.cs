@@ -40,7 +40,6 @@ namespace UnityEngine
 		public string error { get { Wait (); return err; } }
 		public byte[] bytes { get { Wait (); return data ?? new byte[0]; } }
 		public string text { get { Wait (); return data == null ? "" : new System.Text.UTF8Encoding (false).GetString (data); } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public AssetBundle assetBundle { get { Wait (); return err == null ? new AssetBundle () : null; } }
 		public void Dispose () { }
 
