@@ -2,7 +2,7 @@
  * Base of every dialog. DlgManager instantiates a dialog's prefab under itself and pushes it on
  * dlgStack; the dialog closes through OnBtnBackClicked (also sent as OnAndroidHome by
  * DlgManager.Update on the back or home key), which takes it off the stack, runs onClose and
- * destroys it. hideByMoveTo/showByMoveFrom move a dialog out of sight and back while another one
+ * destroys it; in the game, the last dialog closed with no onClose leaves the home page. hideByMoveTo/showByMoveFrom move a dialog out of sight and back while another one
  * is on top (it stays active, so GameObject.Find still finds it); hideByActive/showByActive
  * switch it off and on instead.
  */
@@ -73,11 +73,21 @@ public class DlgBase : MonoBehaviour
 		{
 			onClose();
 		}
+		else if (GameData.Instance.isEnterGame && DlgManager.instance.dlgStack.Count == 0)
+		{
+			// In the game the last dialog closed with nothing to go back to: the home page shows,
+			// through the main menu's home tab where that tab is not checked yet.
+			UICheckbox homeTab = MainMenu.getInstanceIfExist().list[(int)MainMenu.Page.HomePage];
+			if (homeTab.isChecked) DlgManager.instance.showHomePageDlg();
+			else MainMenu.setActivePage(MainMenu.Page.HomePage);
+		}
 		Destroy(gameObject);
 	}
 
+	// The back key; on the home page there is nothing above it to close, so the page stays.
 	public void OnAndroidHome()
 	{
+		if (this is HomePageDlg) return;
 		OnBtnBackClicked();
 	}
 }

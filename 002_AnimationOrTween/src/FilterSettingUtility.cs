@@ -119,7 +119,7 @@ public class FilterSettingUtility : Singleton<FilterSettingUtility> {
 			}
 							
 			if(c1.xpLv < c2.xpLv){
-				return 1;
+				return -1;
 			}else if(c1.xpLv == c2.xpLv){
 				if((int)c1.rare < (int)c2.rare){
 					return 1;
@@ -129,7 +129,7 @@ public class FilterSettingUtility : Singleton<FilterSettingUtility> {
 					return -1;
 				}
 			}else{
-				return -1;
+				return 1;
 			}
 		}
 		

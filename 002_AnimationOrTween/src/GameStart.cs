@@ -1,7 +1,7 @@
 /*
  * The start of the program. The game's scene is not in the repository, so this builds what it held:
  * "UIRoot" with the "2D Camera", the panel that DlgManager shows once the player is loaded (the main
- * menu with its six tabs, the resource bar and the news strip), the object that receives the
+ * menu with its six named tabs, the resource bar and the news strip), the object that receives the
  * download service's messages, and the "DlgManager" object, whose Awake starts the static chain.
  * Then the engine's loop runs the console on standard input until the game quits.
  */
@@ -11,6 +11,7 @@ public class GameStart
 {
 	static readonly string[] tabHandlers = { "onMenuHomepageClicked", "onMenuMissionClicked", "onMenuTeamClicked",
 		"onMenuSummonClicked", "onMenuIzakayaClicked", "onMenuStoreClicked" };
+	static readonly string[] tabNames = { "Home", "Missions", "Team", "Summon", "Tavern", "Store" };
 
 	public static void Main (string[] args)
 	{
@@ -38,7 +39,7 @@ public class GameStart
 			tab.AddComponent<BoxCollider> ();
 			tab.AddComponent<UIButtonPlayAnimation> ();
 			GameObject animation = addChild (tab, "Animation");
-			addChild (animation, "Label").AddComponent<UILabel> ();
+			addChild (animation, "Label").AddComponent<UILabel> ().text = tabNames [i];
 			addChild (animation, "avatar").AddComponent<UISprite> ();
 			menu.list.Add (checkbox);
 		}

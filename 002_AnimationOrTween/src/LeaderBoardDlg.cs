@@ -222,9 +222,8 @@ public class LeaderBoardDlg : DlgBase
 						}
 					}
 				};
-				
-				DlgManager.instance.lockHomeKey = false;
 			}
+			DlgManager.instance.lockHomeKey = false;
 			
 			UpdateMyInfo();
 		};

@@ -607,10 +607,10 @@ public class MissionDlg : DlgBase {
                 } 
             };
         }
-        else if (Singleton<GameData>.Instance.getAchievement(GameData.FirstAchievement.CompleteFirstMap, "1") && sessonList[currentSesson.se].isOpen)
+        else if (Singleton<GameData>.Instance.getAchievement(GameData.FirstAchievement.CompleteFirstMap, "1") && sessonList[1].isOpen)
         {
-            // sessonList is indexed by se, which with a one-based se is the session after the
-            // current one: se 1 looks at sessonList[1]. The tip shows once that session is open.
+            // sessonList[1] is the second session, which opens once the first map is complete.
+            // The tip shows once that session is open.
             PromptEventDlg promptEventDlg = DlgManager.instance.showPromptEventDlg(Localization.Localize("CompleteFirstMap"));
             promptEventDlg.onClose = () =>
             {

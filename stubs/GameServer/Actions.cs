@@ -276,7 +276,8 @@ public static class Actions
 	// Characters
 
 	// Free (p=0) once per cooldown (3 h, 24 h, 4 days), or for getSummonCostCash(t) cash. Rule: tier a gives the C and
-	// D characters of CharData in turn, b the B ones, c the A ones.
+	// D characters of CharData in turn, b the B ones, c the A ones; a top summon paid in cash (t=c, p=1) also brings a
+	// trump, TrumpData in turn.
 	static object Summon ()
 	{
 		Player p = Me ();
@@ -292,7 +293,9 @@ public static class Actions
 		bool duplicate;
 		Char c = State.Give (p, Tables.S (def, "cid"), out duplicate);
 		if (Tables.I (def, "r") >= 4) State.Notify ["SMC"] = new Arr { NameOf (p), Tables.S (def, "n") };
-		return new Obj { { "isdup", duplicate }, { "char", State.CharJson (p, c) } };
+		Obj result = new Obj { { "isdup", duplicate }, { "char", State.CharJson (p, c) } };
+		if (tier == 2 && Arg ("p") == "1") result ["trump"] = State.TrumpJson (State.AddTrump (p, Tables.S (State.Next (p, "summonTrump", Tables.Trumps, Tables.Trumps), "tid")));
+		return result;
 	}
 
 	static Obj BaseJson (int[] b) { return new Obj { { "hp", b [0] }, { "atk", b [1] }, { "def", b [2] }, { "sp", b [3] } }; }

@@ -50,9 +50,21 @@ public static class Program
 		staticDir = Path.Combine (resources, "staticData");
 		Tables.Load (staticDir);
 		State.Seed ();
-		HttpListener listener = new HttpListener ();
-		listener.Prefixes.Add ("http://127.0.0.1:" + port + "/");
-		listener.Start ();
+		// A client that connects while Start runs can make it throw (HttpEndPointListener.ProcessAccept before that
+		// listener is set up); its half-made socket holds the port until collected, then Start goes again.
+		HttpListener listener = null;
+		while (listener == null) {
+			listener = new HttpListener ();
+			listener.Prefixes.Add ("http://127.0.0.1:" + port + "/");
+			try {
+				listener.Start ();
+			} catch (ArgumentNullException e) {
+				Console.Error.WriteLine ("GameServer: start failed, starting again: " + e.Message);
+				listener = null;
+				GC.Collect ();
+				GC.WaitForPendingFinalizers ();
+			}
+		}
 		Console.Error.WriteLine ("GameServer: listening on http://127.0.0.1:" + port + "/ with tables from " + staticDir);
 		while (true) {
 			HttpListenerContext context = listener.GetContext ();

@@ -121,7 +121,7 @@ public class EquipTavernJobsTests
 	}
 
 	[Fact]
-	public void TheTavernShowsItsEventPagesAndTappingAnEventJumpsToItsPage ()
+	public void TheTavernShowsItsEventPagesAndTappingAnEventOrSwipingMovesToItsPage ()
 	{
 		GameRun.SignIn ();
 		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1");
@@ -136,6 +136,9 @@ public class EquipTavernJobsTests
 		GameRun.Console ("send IzakayaDlg(Clone)/dailyEventBar/grid/000/DailyEventBarCell(Clone) OnClicked\nwait 1");
 		Assert.Equal ("1.Pray", pages.hotCellGo.name);
 		Assert.Equal (0, bar.GetSelectedIndex ());
+		GameRun.Console ("drag " + Tavern + "1.Pray -1037 0\nwait 1");		// a swipe to the next page
+		Assert.Equal ("2.Peach", pages.hotCellGo.name);
+		Assert.Equal (1, bar.GetSelectedIndex ());
 	}
 
 	// The seeded blueprint takes a Reed Spear, an Ember Blade and 2 blue crystals (of 4).

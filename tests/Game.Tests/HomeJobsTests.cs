@@ -87,7 +87,7 @@ public class HomeJobsTests
 	}
 
 	[Fact]
-	public void TheBackKeyClosesTheTopDialogOnceInTheGameButNotWhileLocked ()
+	public void TheBackKeyClosesTheTopDialogOnceInTheGameToTheHomePageButNotWhileLocked ()
 	{
 		GameRun.StartServer ();
 		GameRun.Start ("1001");
@@ -96,6 +96,12 @@ public class HomeJobsTests
 		GameRun.Console ("send AnnouncementDlg(Clone) onCloseClicked\nsend HomePageDlgPrefab(Clone) onBtn1\nwait 1\nkey Home\nwait 1");
 		Assert.False (GameRun.IsShown ("LeagueDlg(Clone)"));
 		Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"));
+		// nothing above the home page: it stays; a tab's screen, or the settings shown again after the messages, close to it
+		foreach (string screen in new[] { "", "click Tab1", "send HomePageDlgPrefab(Clone) onBtn3\nwait 1\nsend SetDlg(Clone) OnBtnMessageClicked\nwait 1\nkey Escape" }) {
+			GameRun.Console (screen + "\nwait 1\nkey Escape\nwait 1");
+			Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"), screen);
+			Assert.True (screen == "" || GameRun.Find<UICheckbox> ("Tab0").isChecked, screen);
+		}
 
 		GameRun.Console ("click Tab1\nwait 1\nclick MissionCell(Clone)/battleBtn\nwait 2\nkey Escape\nwait 1");
 		Assert.True (DlgManager.instance.lockHomeKey);	// during a mission battle
@@ -171,6 +177,7 @@ public class HomeJobsTests
 		EnterGame ();
 		string[] screens = { "HomePageDlgPrefab", "MissionDlgPrefab", "TeamInfoDlg", "SummonDlg", "IzakayaDlg", "GameStoreDlg" };
 		foreach (int tab in new[] { 1, 2, 3, 4, 5, 0 }) {
+			Assert.Equal (new[] { "Home", "Missions", "Team", "Summon", "Tavern", "Store" } [tab], GameRun.Label ("Tab" + tab + "/Animation/Label"));
 			GameRun.Console ("click Tab" + tab + "\nwait 1");
 			foreach (string screen in screens)
 				Assert.Equal (screen == screens [tab], GameRun.IsShown (screen + "(Clone)"));

@@ -114,6 +114,10 @@ public class LeagueTeamJobsTests
 		GameRun.Console ("click FilterSettingDlg(Clone)/CRareGo/C/box\nclick FilterSettingDlg(Clone)/CSortingGo/RareDs/box\n"
 			+ "send FilterSettingDlg(Clone) onOKClicked\nwait 1");
 		Assert.Equal (new[] { "Aurora Sage", "Skyward Paladin" }, shown ());
+		GameRun.Find<CharacterDetailCell> ("CharacterListDlg(Clone)/panel/grid/000/CharacterDetailCell(Clone)").charactor.xp = 5000;
+		GameRun.Console ("send CharacterListDlg(Clone) onBtnFilterClicked\nwait 1\nclick FilterSettingDlg(Clone)/CSortingGo/LvAs/box\n"
+			+ "send FilterSettingDlg(Clone) onOKClicked\nwait 1");
+		Assert.Equal (new[] { "Skyward Paladin", "Aurora Sage" }, shown ());		// level, low first
 	}
 
 	[Fact]
@@ -273,9 +277,9 @@ public class LeagueTeamJobsTests
 	{
 		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onLayOutBtnClick\nwait 1");
 		string cell = Layout + "pos0/TeamLayoutCell(Clone)";
-		GameRun.Console ("send " + cell + " OnMousePress\ndrag " + cell + "/btnPressed 10 0\nsend " + cell + " OnMouseRelease\nwait 1");
+		GameRun.Console ("drag " + cell + "/btnPressed 10 0\nwait 1");
 		Assert.Equal ("Lumen Squire", GameRun.Find<TeamLayoutCell> (Layout + "pos0/TeamLayoutCell(Clone)").character.name);	// too short a move
-		GameRun.Console ("send " + cell + " OnMousePress\ndrag " + cell + "/btnPressed 190 -10\nsend " + cell + " OnMouseRelease\nwait 1");
+		GameRun.Console ("drag " + cell + "/btnPressed 190 -10\nwait 1");
 		Assert.Equal ("Brook Archer", GameRun.Find<TeamLayoutCell> (Layout + "pos0/TeamLayoutCell(Clone)").character.name);
 		List<string> sent = GameRun.Sent ("send TeamLayoutDlg(Clone) OnOkBtnClicked\nwait 1");
 

@@ -71,6 +71,13 @@ public class MissionBattleJobsTests
 		Assert.True (GameRun.Find<SessonBarCell> ("MissionDlgPrefab(Clone)/sessonBar/grid/001/SessonBarCell(Clone)").sessonCellMsg.enabled);
 		Assert.Equal ("Smoking Pass", Cell (0).nameText.text);
 		Assert.False (Cell (1).battleBtn.isEnabled);
+
+		// a win in the last chapter while the first map's tip is still due: the rewards close and the tip shows
+		Singleton<GameData>.Instance.setAchievement (GameData.FirstAchievement.CompleteFirstMap, "1");
+		Fight (0);
+		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1");
+		Assert.False (GameRun.IsShown ("GameBonusDlg(Clone)"));
+		Assert.Equal (Localization.Localize ("CompleteFirstMap"), GameRun.Label ("PromptEventDlg(Clone)/desc"));
 	}
 
 	[Fact]
@@ -183,6 +190,16 @@ public class MissionBattleJobsTests
 		Assert.Contains ("(5)", GameRun.Label ("CommonDlg(Clone)/descLab"));
 		Assert.Equal ("945", GameRun.Label ("LeaderBoardDlg(Clone)/myRankText"));
 		Assert.Equal ("4", GameRun.Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"));
+
+		// one member left: the next challenge is lost, the place stays and the back key works again
+		using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient ())
+			http.GetStringAsync (Environment.GetEnvironmentVariable ("GAME_SERVER") + "General/confteam?u=" + Account.instance.uid
+				+ "&t=" + Uri.EscapeDataString ("{\"1\":\"" + Me.team [2].uid + "\"}")).Wait ();
+		GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 1");
+		Challenge ();
+		Assert.False (GameRun.IsShown ("CommonDlg(Clone)"));		// no gain to tell
+		Assert.Equal ("945", GameRun.Label ("LeaderBoardDlg(Clone)/myRankText"));
+		Assert.False (DlgManager.instance.lockHomeKey);
 	}
 
 	[Fact]
@@ -197,10 +214,11 @@ public class MissionBattleJobsTests
 		Assert.Equal ("Challenge", GameRun.Label ("PotionPromptDlg(Clone)/potionName"));
 		Assert.DoesNotContain (sent, s => s.StartsWith ("challenge?"));
 
-		sent = GameRun.Sent ("send PotionPromptDlg(Clone) onOkBtnClicked\nsend LeaderBoardDlg(Clone) OnSupplyChallengeTimesClicked\nwait 1\n"
+		sent = GameRun.Sent ("send PotionPromptDlg(Clone) onOkBtnClicked\nclick LeaderBoardDlg(Clone)/challengePotionButton\nwait 1\n"
 			+ "click PotionSupplyDlg(Clone)/okBtn\nwait 1");
 		Assert.Contains (sent, s => s.StartsWith ("use?") && s.EndsWith ("&t=0"));
 		Assert.Equal (5, Me.liDailyChallengeCount);
+		Assert.Equal ("5", GameRun.Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"));
 		Assert.Equal (480, Me.cash);
 
 		GameRun.Console ("click " + Ranking);		// rank 920: ten rounds, and both sides stand
@@ -226,6 +244,10 @@ public class MissionBattleJobsTests
 
 		GameRun.Console ("send ClaimRewardsDlg(Clone) onContinueExchangeBtnClicked\nwait 1");
 		Assert.Equal (new[] { "20", "146" }, new[] { GameRun.Label ("ClaimRewardsDlg(Clone)/countText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
+
+		GameRun.Console ("send ClaimRewardsDlg(Clone) OnBtnBackClicked\nwait 1\nclick " + Rewards + "001/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
+		Assert.Equal (new[] { "Practice Potion", "5", "6" }, new[] { GameRun.Label ("ClaimRewardsDlg(Clone)/nameText"),		// 2 practice potions
+			GameRun.Label ("ClaimRewardsDlg(Clone)/countText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
 	}
 
 	[Fact]

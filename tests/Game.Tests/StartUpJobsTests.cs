@@ -113,7 +113,7 @@ public class StartUpJobsTests
 		GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 0.1");
 		Assert.Equal (0f, GameRun.Find<BootDlg> ("BootDlg(Clone)").transform.localPosition.x);
 
-		List<string> created = GameRun.Requests ("type BootDlg(Clone)/accountInput Birch\nsend BootDlg(Clone) onLoginBtnClicked\nwait 1");
+		List<string> created = GameRun.Requests ("type BootDlg(Clone)/accountInput Birch\nclick BootDlg(Clone)/loginBtn\nwait 1");
 		Assert.Contains (created, url => url.Contains ("General/createAccount?name=Birch&"));
 		Assert.NotNull (GameRun.Find<OpenBattleAnimDlg> ("OpenBattleAnimDlg(Clone)"));
 	}
@@ -124,9 +124,9 @@ public class StartUpJobsTests
 		GameRun.StartServer ();
 		string data = GameRun.NewFolder ();
 		GameRun.Start ("2002", data);
-		GameRun.Console ("wait 4\nsend BootDlg(Clone) onServerSelectedBtnClicked\nwait 0.1");
+		GameRun.Console ("wait 4\nclick BootDlg(Clone)/serverBtn\nwait 0.1");
 		Assert.Null (Host.Resolve ("SelectServerDlg(Clone)/curServer"));
-		GameRun.Console ("send SelectServerDlg(Clone)/grid/000/ServerCell(Clone) onClickBtn\nwait 0.1");
+		GameRun.Console ("click SelectServerDlg(Clone)/grid/000/ServerCell(Clone)/btn\nwait 0.1");
 
 		Assert.Null (Host.Resolve ("SelectServerDlg(Clone)"));
 		Assert.Equal (FakeData.Instance.servers [0], GameRun.Label ("BootDlg(Clone)/serverArea/serverName"));
@@ -151,7 +151,9 @@ public class StartUpJobsTests
 		Assert.NotNull (GameRun.Find<GameIntroductionDlg> ("GameIntroductionDlg(Clone)"));
 		GameRun.Console ("wait 65");		// the text scrolls to its end, and the clan choice follows
 		Assert.Null (Host.Resolve ("GameIntroductionDlg(Clone)"));
-		Assert.NotNull (GameRun.Find<SelectClanDlg> ("SelectClanDlg(Clone)"));
+		Assert.True (GameRun.Find<UICheckbox> ("SelectClanDlg(Clone)/clans/god").isChecked);		// a clan from the start
+		GameRun.Console ("click SelectClanDlg(Clone)/okBtn\nwait 1");
+		Assert.True (GameRun.IsShown ("FirstCharacterSelectedDlg(Clone)/godGo") && !GameRun.IsShown ("FirstCharacterSelectedDlg(Clone)/devilsGo"));
 	}
 
 	[Fact]
@@ -159,9 +161,9 @@ public class StartUpJobsTests
 	{
 		GameRun.StartServer ();
 		CreateAccount ("2002", "Birch");
-		GameRun.Console ("wait 40\nsend GameIntroductionDlg(Clone) onBtnSkipClicked\nclick SelectClanDlg(Clone)/clans/devils\n"
-			+ "send SelectClanDlg(Clone) onOkBtnClicked\nclick FirstCharacterSelectedDlg(Clone)/devilsGo/cell1\n"
-			+ "send FirstCharacterSelectedDlg(Clone) onOkBtnClicked\nwait 3\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
+		GameRun.Console ("wait 40\nclick GameIntroductionDlg(Clone)/skipBtn\nclick SelectClanDlg(Clone)/clans/devils\n"
+			+ "click SelectClanDlg(Clone)/okBtn\nclick FirstCharacterSelectedDlg(Clone)/devilsGo/cell1\n"
+			+ "click FirstCharacterSelectedDlg(Clone)/okBtn\nwait 3\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
 
 		Assert.Equal ("Birch", GameRun.Label ("LeagueInfo/NameText"));
 		Assert.Equal (Common.Clan.DEVILS, Singleton<GameData>.Instance.myLeague.clan);

@@ -33,17 +33,17 @@ public class SummonShopJobsTests
 	}
 
 	// The known account owns the first rare A character (tier c's first), so the free top summon gives it mind; the
-	// next, paid at the Lua cost, brings the second one into the league.
+	// next, paid at the Lua cost the button enables at, brings the second one into the league and a trump (TrumpData's first).
 	[Fact]
 	public void SummonsShowTheirLuaCostsAndGiveMindForAnOwnedCharacterOrANewOne ()
 	{
 		GameRun.SignIn ();
 		GameRun.Console ("send MainMenu onMenuSummonClicked true\nwait 1");
-		Assert.Equal (new[] { "10", "50", "200" }, new[] { "junior", "middle", "senior" }.Select (s => GameRun.Label ("SummonDlg(Clone)/" + s + "CostCash")));
+		Assert.Equal (new[] { "8", "80", "240" }, new[] { "junior", "middle", "senior" }.Select (s => GameRun.Label ("SummonDlg(Clone)/" + s + "CostCash")));
 		Assert.True (GameRun.IsShown ("SummonDlg(Clone)/seniorFreeObj"));
 		Character sage = league.readonlyCharacterList.Single (c => c.name == "Aurora Sage");
 		float mind = sage.mind;
-		int count = league.allCharacters.Count, cash = league.cash;
+		int count = league.allCharacters.Count, cash = league.cash, trumps = league.trumpHashtable.Count;
 
 		GameRun.Console ("click SummonDlg(Clone)/seniorBtn\nwait 3");
 		Assert.Equal ("Aurora Sage", GameRun.Label ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText"));
@@ -56,7 +56,9 @@ public class SummonShopJobsTests
 		Assert.Equal ("Abyss Tyrant", GameRun.Label ("GameBonusDlg(Clone)/grid/000/GameBonusDetailCell(Clone)/nameText"));
 		Assert.Contains (league.readonlyCharacterList, c => c.name == "Abyss Tyrant");
 		Assert.Equal (count + 1, league.allCharacters.Count);
-		Assert.Equal (cash - 200, league.cash);
+		Assert.Equal (cash - 240, league.cash);
+		Assert.Equal ("Iron Bark", GameRun.Label ("GameBonusDlg(Clone)/grid/001/GameBonusDetailCell(Clone)/nameText"));
+		Assert.Equal (trumps + 1, league.trumpHashtable.Count);
 	}
 
 	// A potion (ids above 10) is bought in any number, set with + and - held down; the extra-shop equip (stock 1) goes

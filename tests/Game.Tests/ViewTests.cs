@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -90,6 +91,46 @@ public class ViewTests
 			Debug.logged = null;
 		}
 		Assert.True (faults.Count == 0, string.Join ("\n", faults));
+	}
+
+	// Every button object of every view answers a click as a prefab's wiring does: a UIButtonMessage on it names a method
+	// of its target (or a component of the game's on it has OnClick). These take no click of their own, for the reason given:
+	static readonly Dictionary<string, string> noClick = new Dictionary<string, string> {
+		{ "Cyrono/PurchasePropDlg/btn(Add|Subtract)", "count while held down: Update reads isPressed" },
+		{ "Prisavel/CharacterPassonDlgPrefab/btnPasson", "the code sets its functionName once the second character is picked" },
+		{ "pelroto/TeamLayoutCell", "the cell itself: its touch is btnPressed's press and release" },
+		{ "cells/(LeaderBoardCell|RaidChipDetaiCell)/nailList\\d/button", "an enemy's character thumbnail: the cell's code gives it no handler" },
+	};
+
+	[Fact]
+	public void EveryButtonOfEveryViewAnswersAClick ()
+	{
+		GameRun.SignIn ();
+		List<string> faults = new List<string> ();
+		string folder = Path.Combine (AppContext.BaseDirectory, "Resources");
+		foreach (string file in Directory.GetFiles (folder, "*.view", SearchOption.AllDirectories)) {
+			string view = Path.ChangeExtension (Path.GetRelativePath (folder, file), null).Replace ('\\', '/');
+			GameObject root = (GameObject)Resources.Load (view, typeof (GameObject));
+			foreach (Transform t in root.GetComponentsInChildren<Transform> (true)) {
+				Component[] on = On (t.gameObject);
+				string path = view;
+				for (Transform p = t; p != root.transform; p = p.parent) path = path.Insert (view.Length, "/" + p.name);
+				if (!on.Any (c => c is UIButton || c is UIImageButton) || noClick.Keys.Any (k => Regex.IsMatch (path, "^(" + k + ")$"))) continue;
+				if (!on.Any (c => c.GetType ().Assembly == typeof (DlgBase).Assembly && Has (c, "OnClick"))
+					&& !on.OfType<UIButtonMessage> ().Any (m => !string.IsNullOrEmpty (m.functionName) && On (m.target ?? m.gameObject).Any (c => Has (c, m.functionName))))
+					faults.Add (path);
+			}
+		}
+		Assert.True (faults.Count == 0, "no handler for: " + string.Join (", ", faults));
+	}
+
+	static Component[] On (GameObject g) { return g.GetComponentsInChildren<Component> (true).Where (c => c.gameObject == g).ToArray (); }
+
+	static bool Has (Component c, string method)
+	{
+		for (Type t = c.GetType (); t != null; t = t.BaseType)
+			if (t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any (m => m.Name == method)) return true;
+		return false;
 	}
 
 	// The serialized (public or [SerializeField]) references to components and objects, and list entries, that are unset.

@@ -2,7 +2,7 @@
 // the frame loop and reads the console of DESIGN.md on standard input, one command a line:
 //   tree [path]                 the active objects with their label, input, sprite and checkbox state (the screen)
 //   click <path>                a touch on that object (OnPress, OnClick), when its collider is on
-//   drag <path> <dx> <dy>       a touch that presses that object, moves dx, dy pixels and lifts (no OnClick)
+//   drag <path> <dx> <dy>       a touch that presses that object, moves dx, dy pixels, holds a frame and lifts (no OnClick)
 //   send <path> <method> [arg]  calls a handler by name, as a button wired in the scene would
 //   type <path> <text>          sets a UIInput
 //   key <KeyCode>               holds a key for one frame
@@ -87,10 +87,12 @@ namespace UnityEngine
 			case "drag":
 				string[] d = rest.Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				if (d.Length != 3 || (g = Resolve (d [0])) == null) return "drag <path> <dx> <dy>\n";
+				// The touch is held for a frame after the move, then lifted.
 				g.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				g.SendMessage ("OnDrag", new Vector2 (float.Parse (d [1], System.Globalization.CultureInfo.InvariantCulture),
 					float.Parse (d [2], System.Globalization.CultureInfo.InvariantCulture)), SendMessageOptions.DontRequireReceiver);
-				g.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				Wait (Time.step);
+				if (!g.destroyed) g.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				Wait (Time.step);
 				return "";
 			case "send":

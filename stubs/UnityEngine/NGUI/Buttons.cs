@@ -1,7 +1,7 @@
 // Stand-in for NGUI (the UI library): its buttons (UIButtonColor, UIButton, UIImageButton, UIButtonMessage) and the
 // UIButtonPlayAnimation, UIButtonScale and UIDragObject scripts, written from the game's calls and its prefabs' needs. UIButtonMessage answers
-// the OnClick that a touch sends by sending functionName to target (its own object when unset), with the clicked
-// object as argument for a handler that takes one. isEnabled also switches the object's collider, if it has one.
+// the touch of its trigger (OnClick, or the press or the release of OnPress) by sending functionName to target (its own
+// object when unset), with the touched object as argument for a handler that takes one. isEnabled also switches the object's collider, if it has one.
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -45,10 +45,23 @@ public class UIImageButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
 
 	void OnClick ()
+	{
+		if (trigger == Trigger.OnClick) Send();
+	}
+
+	void OnPress (bool isPressed)
+	{
+		if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send();
+	}
+
+	void Send ()
 	{
 		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		GameObject receiver = target != null ? target : gameObject;

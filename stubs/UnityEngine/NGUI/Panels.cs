@@ -38,6 +38,50 @@ public class UIDraggablePanel : IgnoreTimeScale
 	public void UpdateScrollbars (bool recalculateBounds)
 	{
 	}
+
+	// A touch on the contents: while it is held the panel is dragged (mDragID is the mouse's touch, -1).
+	public void Press (bool pressed)
+	{
+		if (!enabled) return;
+		mDragID = pressed ? -1 : -10;
+		if (pressed)
+		{
+			currentMomentum = Vector3.zero;
+			SpringPanel sp = GetComponent<SpringPanel>();
+			if (sp != null) sp.enabled = false;
+		}
+		else if (onDragFinished != null) onDragFinished();
+	}
+
+	// The held touch moves: the panel follows it along the axes it scrolls along.
+	public void Drag (Vector2 delta)
+	{
+		if (!enabled || mDragID == -10) return;
+		Vector3 offset = Vector3.Scale(new Vector3(delta.x, delta.y, 0f), scale);
+		SpringPanel.Move(transform, transform.localPosition + offset);
+	}
+}
+
+// On the contents of a draggable panel: hands a touch's press and drag on to the UIDraggablePanel above it.
+public class UIDragPanelContents : MonoBehaviour
+{
+	public UIDraggablePanel draggablePanel;
+
+	void OnPress (bool pressed)
+	{
+		if (FindPanel()) draggablePanel.Press(pressed);
+	}
+
+	void OnDrag (Vector2 delta)
+	{
+		if (FindPanel()) draggablePanel.Drag(delta);
+	}
+
+	bool FindPanel ()
+	{
+		if (draggablePanel == null) draggablePanel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+		return enabled && draggablePanel != null;
+	}
 }
 
 public class UIScrollBar : MonoBehaviour

@@ -2,7 +2,8 @@
 // hides checkSprite (its alpha) and sends functionName(bool) to eventReceiver (its own object when unset). A box with a
 // radioButtonRoot belongs to the group of boxes under that root with the same root: checking it unchecks the others,
 // and while optionCanBeNone is false a checked group box cannot be unchecked, by a click or by isChecked = false.
-// OnClick (a touch) toggles the box while the component is enabled.
+// OnClick (a touch) toggles the box while the component is enabled. A box that startsChecked is checked at Start, which
+// sends its message.
 using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
@@ -12,6 +13,7 @@ public class UICheckbox : MonoBehaviour
 	public string functionName = "OnActivate";
 	public Transform radioButtonRoot;
 	public bool optionCanBeNone;
+	public bool startsChecked;
 
 	bool mChecked;
 
@@ -23,6 +25,7 @@ public class UICheckbox : MonoBehaviour
 	void Start ()
 	{
 		if (checkSprite != null) checkSprite.alpha = mChecked ? 1f : 0f;
+		if (startsChecked) Set(true, false);
 	}
 
 	void OnClick ()
