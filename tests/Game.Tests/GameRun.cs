@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 using UnityEngine;
 
@@ -56,6 +57,13 @@ public static class GameRun
 		}
 		Thread.Sleep (500);
 		return false;
+	}
+
+	// An action sent to the server stand-in directly, as another client would; the answer's result.
+	public static JsonNode Server (string action, string query)
+	{
+		using (HttpClient client = new HttpClient ())
+			return JsonNode.Parse (client.GetStringAsync ("http://127.0.0.1:" + port + "/cardgame/General/" + action + "?" + query).Result) ["result"];
 	}
 
 	public static void StopServer ()

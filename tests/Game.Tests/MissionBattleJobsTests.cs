@@ -192,9 +192,7 @@ public class MissionBattleJobsTests
 		Assert.Equal ("4", GameRun.Label ("LeaderBoardDlg(Clone)/leftChallengeCountText"));
 
 		// one member left: the next challenge is lost, the place stays and the back key works again
-		using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient ())
-			http.GetStringAsync (Environment.GetEnvironmentVariable ("GAME_SERVER") + "General/confteam?u=" + Account.instance.uid
-				+ "&t=" + Uri.EscapeDataString ("{\"1\":\"" + Me.team [2].uid + "\"}")).Wait ();
+		GameRun.Server ("confteam", "u=" + Account.instance.uid + "&t=" + Uri.EscapeDataString ("{\"1\":\"" + Me.team [2].uid + "\"}"));
 		GameRun.Console ("send CommonDlg(Clone) onOkBtnClicked\nwait 1");
 		Challenge ();
 		Assert.False (GameRun.IsShown ("CommonDlg(Clone)"));		// no gain to tell

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -29,9 +28,8 @@ public class RuleTests
 	public void ALeagueLevelUpWaitsInThePausedQueueTillTheBattleCloses ()
 	{
 		GameRun.StartServer ();
-		using (HttpClient http = new HttpClient ())
-			foreach (string e in new[] { "3", "3", "3", "2", "2", "2", "2", "2" })
-				http.GetStringAsync (Environment.GetEnvironmentVariable ("GAME_SERVER") + "General/mission?u=10001&s=1&e=" + e + "&p=0").Wait ();
+		foreach (string e in new[] { "3", "3", "3", "2", "2", "2", "2", "2" })
+			GameRun.Server ("mission", "u=10001&s=1&e=" + e + "&p=0");
 		GameRun.EnterGame ();
 		GameRun.Console ("send MainMenu onMenuMissionClicked true\nwait 2\nclick MissionDlgPrefab(Clone)/missionPanel/grid/001/MissionCell(Clone)/battleBtn\nwait 1");
 		Assert.True (GameRun.IsShown ("BattleDlgPrefab(Clone)"));

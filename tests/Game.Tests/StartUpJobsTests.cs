@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Http;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -174,12 +172,8 @@ public class StartUpJobsTests
 	public void FirstTimeFlagsAreLoadedAtStartAndSavedWhenTheyChange ()
 	{
 		GameRun.StartServer ();
-		using (HttpClient http = new HttpClient ()) {
-			string server = Environment.GetEnvironmentVariable ("GAME_SERVER") + "General/";
-			string account = http.GetStringAsync (server + "createAccount?name=Fir&cpa=4004").Result;
-			string uid = JsonDocument.Parse (account).RootElement.GetProperty ("result").GetProperty ("account").GetProperty ("uid").GetString ();
-			http.GetStringAsync (server + "createPlayer?uid=" + uid + "&clan=1&cid=0").Wait ();
-		}
+		string uid = (string)GameRun.Server ("createAccount", "name=Fir&cpa=4004") ["account"] ["uid"];
+		GameRun.Server ("createPlayer", "uid=" + uid + "&clan=1&cid=0");
 		GameRun.Start ("4004");
 		GameRun.Console ("wait 8\nsend ContinueLoginRewardDlg(Clone) OnBtnReceivedClicked\nwait 1");
 		Assert.True (Singleton<GameData>.Instance.getAchievement (GameData.FirstAchievement.SeenTutorial, "0"));

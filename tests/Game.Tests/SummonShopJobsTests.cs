@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -15,20 +13,14 @@ public class SummonShopJobsTests
 
 	static League league { get { return Singleton<GameData>.Instance.myLeague; } }
 
-	static JsonNode Server (string action, string query)
-	{
-		using (HttpClient client = new HttpClient ())
-			return JsonNode.Parse (client.GetStringAsync ("http://127.0.0.1:" + GameRun.port + "/cardgame/General/" + action + "?" + query).Result) ["result"];
-	}
-
 	// Rook: a new player past the tutorial whose team is the rare A character of a free top summon.
 	static string Rook ()
 	{
-		string uid = (string)Server ("createAccount", "name=Rook&devid=d&passwd=7007&cpa=7007") ["account"] ["uid"];
-		Server ("createPlayer", "uid=" + uid + "&clan=1&cid=0");
-		string c = (string)Server ("summon", "u=" + uid + "&t=c&p=0") ["char"] ["uid"];
-		Server ("confteam", "u=" + uid + "&t=" + Uri.EscapeDataString ("{\"1\":\"" + c + "\"}"));
-		Server ("saveProgress", "u=" + uid + "&d=0,0,0,0,0,0,0,0,0,2,14,0,0,0,0");
+		string uid = (string)GameRun.Server ("createAccount", "name=Rook&devid=d&passwd=7007&cpa=7007") ["account"] ["uid"];
+		GameRun.Server ("createPlayer", "uid=" + uid + "&clan=1&cid=0");
+		string c = (string)GameRun.Server ("summon", "u=" + uid + "&t=c&p=0") ["char"] ["uid"];
+		GameRun.Server ("confteam", "u=" + uid + "&t=" + Uri.EscapeDataString ("{\"1\":\"" + c + "\"}"));
+		GameRun.Server ("saveProgress", "u=" + uid + "&d=0,0,0,0,0,0,0,0,0,2,14,0,0,0,0");
 		return uid;
 	}
 
@@ -208,7 +200,7 @@ public class SummonShopJobsTests
 	public void WithoutRageARaidPromptsAndAfterARefillItGoesOn ()
 	{
 		GameRun.StartServer ();
-		for (int i = 0; i < 10; i++) Server ("raid", "u=10001&s=npc_raid_1&t=7");
+		for (int i = 0; i < 10; i++) GameRun.Server ("raid", "u=10001&s=npc_raid_1&t=7");
 		GameRun.EnterGame ();
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn5\nwait 1");
 		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "7") + "/btnMsg\nwait 1\nsend " + Rivals + " OnRaidClicked\nwait 2");
@@ -228,14 +220,14 @@ public class SummonShopJobsTests
 	{
 		GameRun.StartServer ();
 		string rook = Rook ();
-		for (int i = 0; i < 5; i++) Server ("raid", "u=" + rook + "&s=npc_raid_1&t=3");
+		for (int i = 0; i < 5; i++) GameRun.Server ("raid", "u=" + rook + "&s=npc_raid_1&t=3");
 		GameRun.EnterGame ();
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn5\nwait 1");
 		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "3") + "/btnMsg\nwait 1\nsend RaidChipSuccessDlg(Clone) OnBtnOkClicked\nwait 1");
 		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "3") + "/btnMsg\nwait 1");
 		Assert.Equal ("Rook", GameRun.Label (Rivals + "/name"));
 
-		Server ("merge", "u=" + rook + "&t=3");
+		GameRun.Server ("merge", "u=" + rook + "&t=3");
 		GameRun.Console ("send " + Rivals + " OnRaidClicked\nwait 2\nsend BattleDlgPrefab(Clone) onSkipClicked\nwait 3\nsend BattleResultDlgPrefab(Clone) OnBtnOkClicked\nwait 2");
 		Assert.True (GameRun.IsShown ("RaidChipFailureDlg(Clone)"));
 		Assert.Equal (0, league.getTrumpClipCount ("3"));
@@ -269,7 +261,7 @@ public class SummonShopJobsTests
 	{
 		GameRun.StartServer ();
 		string rook = Rook ();
-		for (int i = 0; i < 3; i++) Server ("challenge", "u=" + rook + "&s=npc_1000");
+		for (int i = 0; i < 3; i++) GameRun.Server ("challenge", "u=" + rook + "&s=npc_1000");
 		GameRun.EnterGame ("7007");
 		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu4\nwait 1");
 		GameRun.Console ("send " + GameRun.CellOf<BpackItem> (Bpack, i => i.use == "Open") + " OnOpenBtnClicked\nwait 1");
