@@ -42,5 +42,6 @@ public class AssetBundleTry : MonoBehaviour {
         go.transform.localPosition = Vector3.zero;
 
         go.AddComponent(t);
+        www.assetBundle.Unload(false);
     }
 }

@@ -29,7 +29,7 @@ public class BattleCommand : Command
 						if( existingChar.typeid.Equals( newChar.typeid ) )
 						{
 							existingChar.mind += 200;
-							bonus.charMind.Add(newChar.typeid,1);
+							bonus.charMind[newChar.typeid] = 1;
 							break;
 						}
 					}

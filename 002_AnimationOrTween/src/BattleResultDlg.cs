@@ -178,6 +178,8 @@ public class BattleResultDlg : DlgBase
 			},
 			delegate(string err_code, string err_msg, Hashtable data) {
 				Debug.LogError("LoadLeagueCommand error");
+				CommonMask.hide();
+				okBtnUIBtnMsg.functionName = "OnBtnOkClicked";
 			} );
 		
 		loadLeague.excute();

@@ -61,7 +61,8 @@ public class BattleUnit : MonoBehaviour {
 
 	public void init(Character character,EnemyLeague el){
 		enemyLeague = el;
-		Debug.Log("uid : "+el.enemyChar[this.index].uid+"    typeId : "+el.enemyChar[this.index].typeid+"   lv : "+el.enemyChar[this.index].lv+"   rare : "+el.enemyChar[this.index].rare);
+		if(el.enemyChar[this.index] != null)
+			Debug.Log("uid : "+el.enemyChar[this.index].uid+"    typeId : "+el.enemyChar[this.index].typeid+"   lv : "+el.enemyChar[this.index].lv+"   rare : "+el.enemyChar[this.index].rare);
 		if(character==null)
 			this.gameObject.SetActiveRecursively(false);
 		else{

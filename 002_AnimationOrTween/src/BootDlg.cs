@@ -84,6 +84,9 @@ public class BootDlg : DlgBase
 							bdlg = DlgManager.instance.showBootDlg(appid);
 						}
 					};
+				}else{
+					CommonMask.hide();
+					showByMoveFrom(Direction.LEFT);
 				}
 			});
 		cmd.excute();

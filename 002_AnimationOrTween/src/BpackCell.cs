@@ -139,7 +139,7 @@ public class BpackCell : DetailCell
 				};
 				
 			},(string err_code, string err_msg, Hashtable data) => {
-				
+				CommonMask.hide();
 			});
 			cmd.excute();		
 		}else{

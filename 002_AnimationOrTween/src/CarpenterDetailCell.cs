@@ -302,11 +302,13 @@ public class CarpenterDetailCell : DetailCell
 		if(mat1_Sprite.spriteName != string.Empty && mat1_typeid == equip.typeid)
 		{
 			mat1_Sprite.spriteName = string.Empty;
+			cpdata.tempMat1 = null;
 		}
 		
 		if(mat2_Sprite.spriteName != string.Empty && mat2_typeid == equip.typeid)
 		{
 			mat2_Sprite.spriteName = string.Empty;
+			cpdata.tempMat2 = null;
 		}
 	}
 	
@@ -327,6 +329,7 @@ public class CarpenterDetailCell : DetailCell
 				CommonMask.hide();
 			}, delegate(string err_code, string err_msg, Hashtable data) {
 				Debug.Log("DoCarpenterCommand Error");
+				CommonMask.hide();
 			});
 			cmd.excute();
 		};
@@ -361,6 +364,7 @@ public class CarpenterDetailCell : DetailCell
 			
 		}, delegate(string err_code, string err_msg, Hashtable data) {
 			Debug.Log("DoCarpenterCommand Error");
+			CommonMask.hide();
 		});
 		cmd.excute();
 	}

@@ -71,6 +71,7 @@ public class CharacterInfoDlg:DlgBase {
 					OnBtnBackClicked();
 					CommonMask.hide();
 				}, delegate(string err_code, string err_msg, System.Collections.Hashtable data) {
+					CommonMask.hide();
 				}).excute();
 			}
 		};

@@ -114,6 +114,7 @@ public class CharacterPassonDlg : DlgBase {
 			CommonMask.hide();
 		}, delegate(string err_code, string err_msg, System.Collections.Hashtable data) {
 			Debug.LogError("loadLeagueError");
+			CommonMask.hide();
 		}).excute();
 	}
 	
@@ -173,6 +174,7 @@ public class CharacterPassonDlg : DlgBase {
 	}
 
 	private void InitResolutePreviewDatas(){
+		if(characterB == null) return;
 		previewAExpName.text = characterA.name;
 		previewAExpName.color = Common.getTextColor(characterA.rare);
 		previewBExpName.text = characterB.name;

@@ -72,6 +72,7 @@ public class CharacterPracticeDlg : DlgBase
 			                        CommonMask.hide();
 			
 		},(string err_code, string err_msg, Hashtable data) => {
+			CommonMask.hide();
 			return;
 		}).excute();
 		}
@@ -117,12 +118,13 @@ public class CharacterPracticeDlg : DlgBase
 			
 			CommonMask.hide();
 			
-			if(Singleton<GameData>.Instance.myLeague.practicePotion<=0)
+			if(!isByCash && Singleton<GameData>.Instance.myLeague.practicePotion<=0)
 			{
 				practiceBtn.isEnabled = false;
 			}
 			
 		},(string err_code, string err_msg, Hashtable data) => {
+			CommonMask.hide();
 			return;
 		}).excute();
 	}
@@ -158,6 +160,7 @@ public class CharacterPracticeDlg : DlgBase
 							Debug.LogError("char bsp 2:"+character.baseSp+"  curSp:"+character.currentSp);
 							
 						},(string err_code, string err_msg, Hashtable data) => {
+							CommonMask.hide();
 							return;
 						}).excute();
 			
@@ -167,12 +170,14 @@ public class CharacterPracticeDlg : DlgBase
 	public void onPracticeByPotion()
 	{
 		isByCash = false;
+		practiceBtn.isEnabled = Singleton<GameData>.Instance.myLeague.practicePotion > 0;
 		Debug.Log(isByCash);
 	}
 	
 	public void onPracticeByCash()
 	{
 		isByCash = true;
+		practiceBtn.isEnabled = true;
 		Debug.Log(isByCash);
 	}
 	

@@ -46,6 +46,7 @@ public class ClaimRewardsDlg : DlgBase
 			setCountText(curBonus);	
 		}, (string err_code, string err_msg, Hashtable t) =>{ 
 			Debug.LogError("onRedeemReputationError");
+			CommonMask.hide();
 			return;
 		});		
 		cmd.excute();	
@@ -107,25 +108,31 @@ public class ClaimRewardsDlg : DlgBase
 			Singleton<GameData>.Instance.myLeague.equipClips.e1 += bonus.e1;
 			UM.instance.onEvent("GotConsumeProp",EquipClips.getNameByType("1"));
 		}		
-		else if(bonus.e2 > 0)
+		if(bonus.e2 > 0)
 		{
 			Singleton<GameData>.Instance.myLeague.equipClips.e2 += bonus.e2;
 			UM.instance.onEvent("GotConsumeProp",EquipClips.getNameByType("2"));
 		}
-		else if(bonus.e3 > 0)
+		if(bonus.e3 > 0)
 		{
 			Singleton<GameData>.Instance.myLeague.equipClips.e3 += bonus.e3;
 			UM.instance.onEvent("GotConsumeProp",EquipClips.getNameByType("3"));
 		}
-		else if(bonus.e4 > 0)
+		if(bonus.e4 > 0)
 		{
 			Singleton<GameData>.Instance.myLeague.equipClips.e4 += bonus.e4;
 			UM.instance.onEvent("GotConsumeProp",EquipClips.getNameByType("4"));
 		}
-		else if(bonus.practicePotion > 0)
+		if(bonus.practicePotion > 0)
 		{
 			Singleton<GameData>.Instance.myLeague.practicePotion += bonus.practicePotion;
 			UM.instance.onEvent("GotConsumeProp","practicePotion");
 		}
+		if(bonus.forgePotion > 0)
+		{
+			Singleton<GameData>.Instance.myLeague.forgePotion += bonus.forgePotion;
+			UM.instance.onEvent("GotConsumeProp","forgePotion");
+		}
+		Singleton<GameData>.Instance.myLeague.cash += bonus.cash;
 	}
 }

@@ -36,6 +36,7 @@ public class Command
 	{
 		if (req.www.error != null) {
 			Debug.LogError (" req error:" + req.action);
+			onError (req.www.error, req.www.error, null);
 		} else {
 			Hashtable table = MiniJsonExtensions.hashtableFromJson (req.www.text);
 			if (table == null) {

@@ -107,7 +107,7 @@ public enum LAYER{ Default=0,
                         btn.optionCanBeNone = false;
                         CommonMask.hide();
                     }, delegate(string err_code, string err_msg, Hashtable data) {
-                        
+                        CommonMask.hide();
                     }).excute();
 
 				}

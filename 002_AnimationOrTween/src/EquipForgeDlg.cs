@@ -235,6 +235,7 @@ public class EquipForgeDlg : DlgBase
         }, (err_code, err_msg, data) =>
         {
             Debug.LogError("Forge Error");
+            CommonMask.hide();
         }).excute();
     }
     public void onPotionSelectedCallBack()

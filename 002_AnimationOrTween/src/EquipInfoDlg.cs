@@ -196,7 +196,7 @@ public class EquipInfoDlg : DlgBase {
 			OnBtnBackClicked();
 			CommonMask.hide();
 		},delegate(string err_code, string err_msg, Hashtable data) {
-			
+			CommonMask.hide();
 		}).excute();
 	}
 }

@@ -92,7 +92,7 @@ public class EquipSelectDlg : DlgBase
 
 	public void init(string filterEquipTypeId)
 	{
-		List<Equip> list = new List<Equip>();
+		List<Equip> list = equips;
 		foreach (Equip equip in Singleton<GameData>.Instance.myLeague.readonlyEquipList)
 		{
 			if (filterEquipTypeId == equip.typeid)

@@ -78,22 +78,22 @@ public class EquipSellConfirmDlg : DlgBase
 				EquipClips ec = t["earn"] as EquipClips;
 				if (ec.e1 != 0)
 				{
-					Singleton<GameData>.Instance.myLeague.equipClips.e1 += this.ec.e1;
+					Singleton<GameData>.Instance.myLeague.equipClips.e1 += ec.e1;
 					UM.instance.onEvent( "GotConsumeProp", EquipClips.getNameByType( "1" ));
 				}
 				if (ec.e2 != 0)
 				{
-					Singleton<GameData>.Instance.myLeague.equipClips.e2 += this.ec.e2;
+					Singleton<GameData>.Instance.myLeague.equipClips.e2 += ec.e2;
 					UM.instance.onEvent( "GotConsumeProp", EquipClips.getNameByType( "2" ));
 				}
 				if (ec.e3 != 0)
 				{
-					Singleton<GameData>.Instance.myLeague.equipClips.e3 += this.ec.e3;
+					Singleton<GameData>.Instance.myLeague.equipClips.e3 += ec.e3;
 					UM.instance.onEvent( "GotConsumeProp", EquipClips.getNameByType( "3" ));
 				}
 				if (ec.e4 != 0)
 				{
-					Singleton<GameData>.Instance.myLeague.equipClips.e4 += this.ec.e4;
+					Singleton<GameData>.Instance.myLeague.equipClips.e4 += ec.e4;
 					UM.instance.onEvent( "GotConsumeProp", EquipClips.getNameByType( "4" ));
 				}
 			}
@@ -106,6 +106,7 @@ public class EquipSellConfirmDlg : DlgBase
 		}, delegate(string err_code, string err_msg, Hashtable data)
 		{
 			this.onClose();
+			CommonMask.hide();
 		}).excute();
 		isDirty = true;
 

@@ -316,7 +316,7 @@ public class FilterSettingUtility : Singleton<FilterSettingUtility> {
 			}
 							
 			if(e1.forgeLv < e2.forgeLv){
-				return 1;
+				return -1;
 			}else if(e1.forgeLv == e2.forgeLv){
 				if((int)e1.rare < (int)e2.rare){
 					return 1;
@@ -326,7 +326,7 @@ public class FilterSettingUtility : Singleton<FilterSettingUtility> {
 					return -1;
 				}
 			}else{
-				return -1;
+				return 1;
 			}
 		}
 		
@@ -513,7 +513,7 @@ public class FilterSettingUtility : Singleton<FilterSettingUtility> {
 			}
 							
 			if(t1.xplevel < t2.xplevel){
-				return 1;
+				return -1;
 			}else if(t1.xplevel == t2.xplevel){
 				if((int)t1.rare < (int)t2.rare){
 					return 1;
@@ -523,7 +523,7 @@ public class FilterSettingUtility : Singleton<FilterSettingUtility> {
 					return -1;
 				}
 			}else{
-				return -1;
+				return 1;
 			}
 		}
 		

@@ -85,6 +85,7 @@ public class FirstCharacterSelectedDlg : DlgBase {
 				Singleton<StartUpManager>.Instance.login(Account.instance.name, null, false);
 				},delegate(string err_code, string err_msg ,System.Collections.Hashtable data) {
 						Debug.LogError("createLeagueError");
+						CommonMask.hide();
 		}).excute();	
 		
 		

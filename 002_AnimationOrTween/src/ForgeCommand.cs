@@ -20,6 +20,8 @@ public class  ForgeCommand : Command
 						Equip e = Parser.parseEquip (result ["equip"] as Hashtable);
 						if (e == null) {
 								Debug.LogError (" no equip returned");
+								onError ("Null Equip", "Null Equip", t);
+								return;
 						} else {
 								Debug.Log ("forge result:" + e);
 								ret.Add ("equip", e);

@@ -51,6 +51,7 @@ public class Izakaya_Peach : MonoBehaviour
            }, delegate(string err_code, string err_msg, Hashtable data)
            {
                Debug.LogError("show peach error here");
+               CommonMask.hide();
            }).excute();
 
     }

@@ -77,6 +77,7 @@ public class Izakaya_Pray : DlgBase
                CommonMask.hide();
            }, delegate(string err_code, string err_msg, Hashtable data)
            {
+               CommonMask.hide();
            }).excute();
 
     }

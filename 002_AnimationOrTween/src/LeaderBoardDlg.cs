@@ -118,7 +118,7 @@ public class LeaderBoardDlg : DlgBase
 				initEnemys(Singleton<GameData>.Instance.myLeague.enemyLeagues);
 				CommonMask.hide();
 			}, delegate (string err_code, string err_msg, Hashtable t) {
-				
+				CommonMask.hide();
 			}
 		);
 		rankCommand.excute();
@@ -170,7 +170,7 @@ public class LeaderBoardDlg : DlgBase
 				showBattleDlg(t, el);
 				CommonMask.hide();
 			}, delegate (string err_code, string err_msg, Hashtable t) {
-				
+				CommonMask.hide();
 			}
 		);
 		command.excute();

@@ -210,6 +210,7 @@ public class LeagueDlg : DlgBase {
             CommonMask.hide();
         }, delegate(string err_code, string err_msg, Hashtable data) {
             Debug.LogError("LoadLeagueCommand error");
+            CommonMask.hide();
         }).excute();
     }
 

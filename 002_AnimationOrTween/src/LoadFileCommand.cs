@@ -39,14 +39,15 @@ public class LoadFileCommand : Command {
 	}
 
 	/// <summary>
-	/// On success the response text goes to the text delegate. On a transport error only the action
-	/// is logged, and no delegate is called.
+	/// On success the response text goes to the text delegate. On a transport error the action is
+	/// logged and the error delegate gets the transport error.
 	/// </summary>
 	public override void reqFinished (WebRequest req)
 	{
 		if(req.www.error != null)
 		{
 			Debug.LogError(" req error:"+req.action);
+			onError(req.www.error, req.www.error, null);
 		}
 		else{
 			onTextComplete(req.www.text);

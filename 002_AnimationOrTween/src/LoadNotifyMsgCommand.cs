@@ -20,7 +20,7 @@ public class LoadNotifyMsgCommand : Command {
 		actionName = "General/loadNotify";
 		onComplete = delegate(Hashtable t) {
 			Hashtable result = t["result"] as Hashtable;
-			Hashtable notifys = result["notify"] as Hashtable;
+			Hashtable notifys = result["notify"] as Hashtable ?? new Hashtable();
 			// Hashtable iteration order is unspecified, so messages are appended in no fixed
 			// order. Existing entries in notifyMsgList are kept.
 			foreach (DictionaryEntry entry in notifys) {

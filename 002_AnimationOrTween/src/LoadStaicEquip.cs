@@ -75,7 +75,7 @@ public class LoadStaicEquip : Task
 				complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+				error ();
 			});
 
 		cmd.excute ();

@@ -80,7 +80,7 @@ public class LoadStaicLua : Task
 					complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

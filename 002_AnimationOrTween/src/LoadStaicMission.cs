@@ -73,7 +73,7 @@ try {
 					complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

@@ -86,7 +86,7 @@ public class LoadStaicPurchaseItems : Task
 					complete();
 			},
 		    delegate(string err_code,string err_msg, Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

@@ -78,7 +78,7 @@ public class LoadStaicPvpBonus : Task
 					complete();
 			},
 		delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

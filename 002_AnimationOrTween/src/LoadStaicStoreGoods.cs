@@ -76,7 +76,7 @@ public class LoadStaicStoreGoods : Task
 					complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

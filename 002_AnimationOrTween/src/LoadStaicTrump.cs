@@ -77,7 +77,7 @@ public class LoadStaicTrump : Task
 					complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

@@ -75,7 +75,7 @@ public class LoadStaticChar : Task
 					complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

@@ -76,7 +76,7 @@ public class LoadStaticLvDef : Task
 					complete();
 			},
 			delegate(string err_code,string err_msg,Hashtable datas){
-
+			error ();
 		});
 		
 		cmd.excute ();

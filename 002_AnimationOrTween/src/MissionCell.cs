@@ -233,7 +233,10 @@ public class MissionCell : DetailCell
         if(TutorialCenter.getInstance().tutorialStep == 8)
 		{
 			if(mission.ep != 1)
+			{
+				battleBtn.GetComponent<UIButtonMessage>().functionName = "OnBattleBtnClicked";
 				return;
+			}
        		MissionDlg mdlg = NGUITools.FindInParents<MissionDlg>(gameObject);
         	mdlg.onMissionCellClicked(mission, false, battleBtn);
 			GameObject.Destroy(GameObject.Find("Step7(Clone)"));
@@ -243,7 +246,7 @@ public class MissionCell : DetailCell
 	        if (isCostCash && (mission.def.type == MissionDef.Type.BOSS || mission.def.type == MissionDef.Type.HEADER))
 	        {
 	            MissionCostCashPromptDlg mccpdlg = DlgManager.instance.showMissionCostCashPromptDlg(mission.def.costCash);
-				mccpdlg.onClose = delegate () { };
+				mccpdlg.onClose = delegate () { battleBtn.GetComponent<UIButtonMessage>().functionName = "OnBattleBtnClicked"; };
 	            mccpdlg.okDelegate = delegate() {
 	                MissionDlg mdlg = NGUITools.FindInParents<MissionDlg>(gameObject);
 	                mdlg.onMissionCellClicked(mission, true, battleBtn);
@@ -256,7 +259,7 @@ public class MissionCell : DetailCell
                    
 	                //Chongzhi dlg
 	                PotionPromptDlg ppdlg = DlgManager.instance.showPotionPromptDlg(Localization.Localize("Energy"));
-					ppdlg.onClose = delegate() { };
+					ppdlg.onClose = delegate() { battleBtn.GetComponent<UIButtonMessage>().functionName = "OnBattleBtnClicked"; };
 	            }
 	            else
 	            {

@@ -119,11 +119,11 @@ public class MissionDlg : DlgBase {
         // A team with every slot empty gets a prompt and no command is sent.
         if (teamNull) {
             PromptEventDlg prompt = DlgManager.instance.showPromptEventDlg(Localization.Localize("TeamNull"));
-            prompt.onClose = () => { return; };
+            prompt.onClose = () => { battleBtn.GetComponent<UIButtonMessage>().functionName = "OnBattleBtnClicked"; };
         }
         else{
             // The mask stays up until the success callback hides it, after the battle dialog is
-            // shown.
+            // shown, or the error callback does.
             CommonMask.show();
             lastStars = m.stars;
             clickedMission = m;//记录需要往前滚动到的任务
@@ -164,6 +164,8 @@ public class MissionDlg : DlgBase {
             battleBtn.GetComponent<UIButtonMessage>().functionName = "OnBattleBtnClicked";//将函数名又改回来
         }, (err_code, err_msg, data) =>
         {
+            CommonMask.hide();
+            battleBtn.GetComponent<UIButtonMessage>().functionName = "OnBattleBtnClicked";
             return;
         }).excute();
     }

@@ -335,6 +335,7 @@ public class Parser
             foreach (string uid in equips)
             {
                 Equip e = Singleton<GameData>.Instance.myLeague.equipHashtable[uid] as Equip;
+                if (e == null) continue;
                 switch (e.use)
                 {
                     case Equip.Use.AMULET:

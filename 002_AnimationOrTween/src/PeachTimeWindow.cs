@@ -39,10 +39,10 @@ public class PeachTimeWindow : Singleton<PeachTimeWindow> {
 				}
 
 				if(!currentDone){
-					return (tw+1) % TimewindowDef.Count;
+					return tw % TimewindowDef.Count;
 
 				}else{
-					return tw % TimewindowDef.Count;
+					return (tw+1) % TimewindowDef.Count;
 
 				}
 			}

@@ -84,6 +84,7 @@ public class PotionSupplyDlg : DlgBase {
             delegate(string err_code, string err_msg, Hashtable data)
             {
                 onClose();
+                CommonMask.hide();
             }
         );
         useCommand.excute();

@@ -30,7 +30,7 @@ public class PrayCommand : Command
                             Character c = e.Value as Character;
                             if (c.typeid.Equals (t1.typeid)) {
                                 c.mind += 200;//conver to mind if exist
-                                bonus.charMind.Add (t1.typeid, 1);
+                                bonus.charMind[t1.typeid] = 1;
                                 break;
                             }
                         }

@@ -38,7 +38,8 @@ public class RaidChipListDlg : DlgBase
                 },
                 (err_code, err_msg, data) =>
                 {
-
+                    CommonMask.hide();
+                    Singleton<GameData>.Instance.isClicked = false;
                 }).excute();
     }
 

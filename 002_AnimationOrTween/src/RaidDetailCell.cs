@@ -96,6 +96,7 @@ public class RaidDetailCell : DetailCell
             delegate(string err_code, string err_msg, Hashtable data)
             {
                 Debug.LogError("MergeError");
+                CommonMask.hide();
             }).excute();
     }
     

@@ -76,7 +76,7 @@ public class RaidDlg : DlgBase
                CommonMask.hide();
            }, delegate(string err_code, string err_msg, Hashtable data)
            {
-               
+               CommonMask.hide();
            }).excute();
     }
 }

@@ -16,8 +16,8 @@ public class SkillEffectManager : MonoBehaviour {
 	public Transform myCenterTrans;//队伍的中心位置
 	public Transform enemyCenterTrans;
 	/// <summary>
-	/// emptyTrans is shared scratch space: playAttackEffect5 and playVictimEffect3 move it next to
-	/// each target and use it as a tween start point, so each use overwrites the last position.
+	/// emptyTrans is the template of the tween start points: playAttackEffect5 and playVictimEffect3
+	/// place a copy of it next to each target, under the same parent.
 	/// </summary>
 	public Transform emptyTrans;
 	public GameObject SkillNameObj;
@@ -433,9 +433,10 @@ public class SkillEffectManager : MonoBehaviour {
 			{
 				//创建出来的特效
 				Transform toTrans = (battleRecord.toSide == BattleUnit.Side.ENEMY) ? enemyTrans[i] : myTrans[i];
-				Transform fromTrans = emptyTrans;
-				// The effect starts 1 unit above each damaged unit and tweens down onto it;
-				// emptyTrans is moved again for the next target.
+				Transform fromTrans = Instantiate(emptyTrans) as Transform;
+				fromTrans.parent = emptyTrans.parent;
+				// The effect starts 1 unit above each damaged unit and tweens down onto it, each
+				// from its own copy of emptyTrans.
 				fromTrans.position = toTrans.position + new Vector3(0f,1f,0f);
 				
 				createAttackEffect(battleRecord,fromTrans,toTrans);
@@ -631,7 +632,8 @@ public class SkillEffectManager : MonoBehaviour {
 				if(battleRecord.harmToEach[i]!=0)
 				{
 					//创建出来的特效
-					Transform fromTrans = emptyTrans;
+					Transform fromTrans = Instantiate(emptyTrans) as Transform;
+					fromTrans.parent = emptyTrans.parent;
 					Transform toTrans = (battleRecord.toSide == BattleUnit.Side.ENEMY) ? enemyTrans[i] : myTrans[i];
 					fromTrans.position = toTrans.position+new Vector3(0.4f,0.4f,0f);
 					createVictimEffect_normalized(battleRecord,fromTrans,toTrans,1);

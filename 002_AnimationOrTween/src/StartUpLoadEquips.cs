@@ -34,6 +34,8 @@ public class StartUpLoadEquips : Task
 					};
 				};
 			
+			}else{
+				error();
 			}
 
 

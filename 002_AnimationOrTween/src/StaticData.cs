@@ -338,7 +338,7 @@ public class StaticData : MonoBehaviour {
 	}
 	
 	public static int getRankingBonusPoint(int rank){
-		object[] ret = L.GetFunction ("getRankingBonusPoint").Call (Singleton<GameData>.Instance.myLeague.ranking);
+		object[] ret = L.GetFunction ("getRankingBonusPoint").Call (rank);
 		dumpResult ("getRankingBonusPoint", ret);
 		return (int)(double)ret [0];
 	}

@@ -224,10 +224,8 @@ public class StoreGoodsDetailCell : DetailCell
 					if (err_code == "203")
 					{
 						Debug.LogError("no shop");
-
-						CommonMask.hide();
-						
 					}
+					CommonMask.hide();
 				}).excute();
 			}
 			else 
@@ -277,9 +275,8 @@ public class StoreGoodsDetailCell : DetailCell
 					if (err_code == "203")
 					{
 						Debug.LogError("no extra shop");
-
-						CommonMask.hide();
 					}
+					CommonMask.hide();
 				} ).excute ();
 			}
 		};

@@ -199,6 +199,7 @@ public class SummonDlg : DlgBase
                 },
             (err_code, err_msg, data) =>
                 {
+                    CommonMask.hide();
                 }).excute();
     }
 

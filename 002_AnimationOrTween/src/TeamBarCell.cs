@@ -217,7 +217,8 @@ public class TeamBarCell : DetailCell
 					grid.setData(Singleton<GameData>.Instance.myLeague.team);
 					CommonMask.hide();
 				}, delegate (string err_code, string err_msg, Hashtable data) {
-					
+					NGUITools.FindInParents<DynamicGrid>(gameObject).setData(Singleton<GameData>.Instance.myLeague.team);
+					CommonMask.hide();
 				}
 			);
 			confTeamCommand.excute();

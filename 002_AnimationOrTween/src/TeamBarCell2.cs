@@ -239,6 +239,8 @@ public class TeamBarCell2 : DetailCell
                 CommonMask.hide();
             }, delegate(string err_code, string err_msg, Hashtable data)
             {
+                NGUITools.FindInParents<DynamicGrid>(gameObject).setData(Singleton<GameData>.Instance.myLeague.team);
+                CommonMask.hide();
             }).excute();
         }
     }

@@ -200,6 +200,7 @@ public class TeamInfoDlg : DlgBase
 						CommonMask.hide();
 					}, delegate(string err_code, string err_msg, Hashtable data)
 					{
+						CommonMask.hide();
 					}).excute();
 				}
 			};
@@ -222,6 +223,7 @@ public class TeamInfoDlg : DlgBase
 						CommonMask.hide();
 					}, delegate(string err_code, string err_msg, Hashtable data)
 					{
+						CommonMask.hide();
 					}).excute();
 				}
 			};
@@ -255,6 +257,7 @@ public class TeamInfoDlg : DlgBase
 							CommonMask.hide();
 						}, delegate(string err_code, string err_msg, Hashtable data)
 						{
+							CommonMask.hide();
 						}).excute();
 					}
 				}
@@ -288,6 +291,7 @@ public class TeamInfoDlg : DlgBase
 							CommonMask.hide();
 						}, delegate(string err_code, string err_msg, Hashtable data)
 						{
+							CommonMask.hide();
 						}).excute();
 					}
 				}

@@ -38,6 +38,13 @@ public class TeamLayoutCell : DetailCell
 			return;
 		}
 		character = data;
+		rareSp.transform.parent.gameObject.SetActive(true);
+		lvText.transform.parent.gameObject.SetActive(true);
+		avatarTexture.gameObject.SetActive(true);
+		background.gameObject.SetActive(true);
+		btnPressed.GetComponent<UIButtonMessage>().functionName = "OnMousePress";
+		btnPressed.GetComponent<UIDragObject>().target = transform;
+		btnPressed.GetComponent<UIButtonScale>().tweenTarget = btnPressed.transform;
 		nameText.text = character.name;
 		nameText.color = Common.getTextColor(character.rare);
 		lvText.text = string.Empty + character.xpLv;

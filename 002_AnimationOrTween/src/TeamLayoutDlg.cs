@@ -101,7 +101,7 @@ public class TeamLayoutDlg : DlgBase {
 			onClose();
 			CommonMask.hide();
 		},delegate(string err_code, string err_msg, System.Collections.Hashtable data) {
-			
+			CommonMask.hide();
 		});
 		c.excute();
 

@@ -108,6 +108,7 @@ public class Trump
  		public int getTrumpIndex()
  		{
  			Character cha = getTrumpChar();
+ 			if(cha == null) return -1;
  			for(int i =0; i < 3; i ++)
  			{
  				if(cha.trumpsUidList[i] != null && cha.trumpsUidList[i] == uid)

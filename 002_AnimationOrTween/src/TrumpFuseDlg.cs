@@ -140,6 +140,8 @@ public class TrumpFuseDlg : DlgBase
 			StartCoroutine(OnPlayFuseEffect2(diff_xp,diff_lv,diff_power));
 			
 		},delegate(string err_code, string err_msg, Hashtable data){
+			CommonMask.hide();
+			fuseBtn.GetComponent<BoxCollider>().enabled = true;
 			return;
 			
 		}).excute();

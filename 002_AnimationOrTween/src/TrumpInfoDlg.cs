@@ -168,6 +168,7 @@ public class TrumpInfoDlg : DlgBase
 			OnBtnBackClicked();
 			CommonMask.hide();
 		},delegate(string err_code, string err_msg, Hashtable data){
+			CommonMask.hide();
 			return;
 		}).excute();
 	}

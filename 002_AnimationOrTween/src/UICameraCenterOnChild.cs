@@ -109,18 +109,18 @@ public class UICameraCenterOnChild : MonoBehaviour
                 }
                 else if (offset.y >= (pageCount - 1) * pageMargin)
                 {
-                    targetPos = new Vector3((pageCount - 1) * pageMargin, 0, 0);
+                    targetPos = new Vector3(0, (pageCount - 1) * pageMargin, 0);
                 }
                 else
                 {
                     int iNumPos = Mathf.FloorToInt(offset.y / pageMargin);
                     if (offset.y - iNumPos * pageMargin < pageMargin / 2)
                     {
-                        targetPos = new Vector3(iNumPos * pageMargin, 0, 0);
+                        targetPos = new Vector3(0, iNumPos * pageMargin, 0);
                     }
                     else
                     {
-                        targetPos = new Vector3((iNumPos + 1) * pageMargin, 0, 0);
+                        targetPos = new Vector3(0, (iNumPos + 1) * pageMargin, 0);
                     }
                 }
             }

@@ -1,7 +1,6 @@
 /*
  * Clones a template sprite around a circle from two on-screen buttons. Each copy is rotated by a
- * further step of angle degrees. "clear" removes children from the first index until only one is
- * left.
+ * further step of angle degrees. "clear" removes every child but the template.
  */
 using UnityEngine;
 
@@ -17,7 +16,7 @@ public class circlemaker : MonoBehaviour {
 			Transform container = firstPiece.transform.parent;
 			while(container.childCount > 1)
 			{
-				GameObject p = container.GetChild(0).gameObject;
+				GameObject p = container.GetChild(container.GetChild(0) == firstPiece.transform ? 1 : 0).gameObject;
 				// Detaching first lowers childCount straight away, so the while loop ends, because
 				// Destroy only takes effect later in the frame.
 				p.transform.parent = null;

@@ -255,13 +255,13 @@ public static class State
 		return o;
 	}
 
-	// The peach windows of PeachTimeWindow (11-13h, 19-21h): [window now or next, 1 while the current window's peach is
-	// uneaten]. The client shows the current window as open only when the flag is 1.
+	// The peach windows of PeachTimeWindow (11-13h, 19-21h): [window now or next, 1 once the current window's peach is
+	// eaten]. The client then shows the next window.
 	public static Arr Peach (Player p, out bool open)
 	{
 		int hour = (int)((Now - Today) / 3600), window = hour < 13 ? 1 : hour < 21 ? 2 : 3;
 		open = ((hour >= 11 && hour < 13) || (hour >= 19 && hour < 21)) && p.PeachEaten != Today + ":" + window;
-		return new Arr { window, open ? 1 : 0 };
+		return new Arr { window, open ? 0 : 1 };
 	}
 
 	public static Obj PlayerJson (Player p)

@@ -190,5 +190,6 @@ namespace UnityEngine
 	{
 		public Object Load (string name) { return null; }
 		public Object Load (string name, Type type) { return null; }
+		public void Unload (bool unloadAllLoadedObjects) { }
 	}
 }
