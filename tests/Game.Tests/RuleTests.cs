@@ -1,11 +1,14 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // The rules and branches under the jobs that no job test takes: level tables at their thresholds, the paused event
-// queue, the name rule's edges, the fuse picker's limit, sorting by rarity and the tutorial's spotlight.
+// queue, the name rule's edges, the fuse picker's limit, sorting by rarity and by level, the tutorial's spotlight, and
+// rewards and refreshes the server stand-in never sends (two of one owned character, a character wearing an equip the
+// league doesn't hold yet).
 public class RuleTests
 {
 	static League Me { get { return Singleton<GameData>.Instance.myLeague; } }
@@ -96,6 +99,66 @@ public class RuleTests
 			Assert.Equal (all.Count, shown.Count);
 			Assert.Equal (shown.OrderBy (e => !e.isEquiped).ThenByDescending (e => high * (int)e.rare).ThenByDescending (e => e.forgeLv).Select (key), shown.Select (key));
 		}
+	}
+
+	// Level, low first: the lower forge level or trump level first, the worn still before the rest.
+	[Fact]
+	public void LevelLowFirstPutsTheLowerEquipAndTrumpLevelsFirst ()
+	{
+		GameRun.SignIn ();
+		for (int i = 0; i < Me.readonlyEquipList.Count; i++) Me.readonlyEquipList [i].forgeLv = i % 3;
+		for (int i = 0; i < Me.readonlyTrumpList.Count; i++) Me.readonlyTrumpList [i].xp = i % 3 * Me.readonlyTrumpList [i].def.mergeNeedClips;
+		const string lowFirst = "wait 1\nclick FilterSettingDlg(Clone)/CSortingGo/LvAs/box\nsend FilterSettingDlg(Clone) onOKClicked\nwait 1";
+		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu3\nwait 1\nsend EquipListDlgPrefab(Clone) OnBtnFilterClicked\n" + lowFirst);
+		List<string> equips = GameRun.ItemsShown<Equip> ("EquipListDlgPrefab(Clone)/panel/grid").ConvertAll (e => !e.isEquiped + " " + e.forgeLv);
+		GameRun.Console ("send EquipListDlgPrefab(Clone) OnBtnBackClicked\nwait 1\nsend HomePageDlgPrefab(Clone) onMenu2\nwait 1\nsend TrumpListDlg(Clone) OnBtnFilterClicked\n" + lowFirst);
+		List<string> trumps = GameRun.ItemsShown<Trump> ("TrumpListDlg(Clone)/panel/grid").ConvertAll (t => !t.isEquiped + " " + t.xplevel);
+
+		Assert.Equal (Me.readonlyEquipList.Count, equips.Count);
+		Assert.Equal (equips.OrderBy (s => s, StringComparer.Ordinal), equips);
+		Assert.Equal (Me.readonlyTrumpList.Count, trumps.Count);
+		Assert.Equal (trumps.OrderBy (s => s, StringComparer.Ordinal), trumps);
+		Assert.Contains ("False 1", trumps);
+	}
+
+	// Two of an owned character in one reward, from a battle or a prayer: each turns into mind, and the reward goes on.
+	[Fact]
+	public void TwoOfAnOwnedCharacterInOneRewardBothTurnIntoMind ()
+	{
+		GameRun.SignIn ();
+		Character owned = Me.readonlyCharacterList [0];
+		float mind = owned.mind;
+		BattleBonus bonus = new BattleBonus ();
+		bonus.characters.Add (new Character { uid = "won1", typeid = owned.typeid });
+		bonus.characters.Add (new Character { uid = "won2", typeid = owned.typeid });
+		bonus.equipClips = new EquipClips (1, 0, 0, 0);
+		int crystals = Me.equipClips.e1;
+		new BattleCommand ().settleBonus (true, bonus);
+		Assert.Equal (mind + 400, owned.mind);
+		Assert.Equal (crystals + 1, Me.equipClips.e1);
+
+		Hashtable json = MiniJsonExtensions.hashtableFromJson (GameRun.Server ("loadPlayer", "u=" + Account.instance.uid) ["player"] ["chars"] [0].ToJsonString ());
+		Character prayed = Me.allCharacters [json ["uid"]] as Character;
+		mind = prayed.mind;
+		Hashtable answer = null;
+		new PrayCommand (Account.instance.uid, t => answer = t, null).onComplete (new Hashtable { { "result", new Hashtable {
+			{ "bonus", new Hashtable { { "char", new ArrayList { json, json } } } } } } });
+		Assert.Equal (mind + 400, prayed.mind);
+		Assert.Equal (2, (answer ["bonus"] as BattleBonus).characters.Count);
+	}
+
+	// A refreshed character may wear an equip the league has not loaded yet: the rest of it is still read.
+	[Fact]
+	public void ACharacterRefreshedWithAnEquipNotYetLoadedKeepsTheRest ()
+	{
+		GameRun.SignIn ();
+		Hashtable json = MiniJsonExtensions.hashtableFromJson (GameRun.Server ("loadPlayer", "u=" + Account.instance.uid) ["player"] ["chars"] [0].ToJsonString ());
+		Character c = Me.allCharacters [json ["uid"]] as Character;
+		json ["xp"] = (double)c.xp + 5;
+		json ["equips"] = new ArrayList { "not-loaded-yet" };
+		Parser.parseCharacter (json, c);
+		Assert.Equal ((int)(double)json ["xp"], c.xp);
+		Assert.Null (c.equipWeaponUid);
 	}
 
 	// The tutorial's mask: the hole quad (the whole texture) at maskPos, four dark quads over the rest of the screen;
