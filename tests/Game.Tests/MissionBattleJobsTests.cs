@@ -243,10 +243,9 @@ public class MissionBattleJobsTests
 		GameRun.Console ("send ClaimRewardsDlg(Clone) onContinueExchangeBtnClicked\nwait 1");
 		Assert.Equal (new[] { "20", "146" }, new[] { GameRun.Label ("ClaimRewardsDlg(Clone)/countText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
 
-		int forgePotions = Me.forgePotion;
 		GameRun.Console ("send ClaimRewardsDlg(Clone) OnBtnBackClicked\nwait 1\nclick " + Rewards + "001/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
-		Assert.Equal (forgePotions + 1, Me.forgePotion);		// a forge potion
-		Assert.Equal ("6", GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText"));
+		Assert.Equal (new[] { "Practice Potion", "5", "6" }, new[] { GameRun.Label ("ClaimRewardsDlg(Clone)/nameText"),		// 2 practice potions
+			GameRun.Label ("ClaimRewardsDlg(Clone)/countText"), GameRun.Label ("LeaderBoardDlg(Clone)/curPointsInExchangeText") });
 	}
 
 	[Fact]
