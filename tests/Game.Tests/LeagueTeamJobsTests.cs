@@ -289,4 +289,112 @@ public class LeagueTeamJobsTests
 		Play ("", true);
 		Assert.Equal (new[] { "Brook Archer", "Lumen Squire", "Dawn Acolyte" }, Team ());
 	}
+
+	[Fact]
+	public void ASkillDialogClosedWithTheServerDownTakesTheMaskDownAfterTheFailedReload ()
+	{
+		Play ("send HomePageDlgPrefab(Clone) onBtn1\nwait 1\nclick LeagueDlg(Clone)/hpLvUpBtn\nwait 1");
+		GameRun.StopServer ();
+		GameRun.Console ("key Escape\nwait 1");		// the dialog's close reloads the league under the mask
+		Assert.False (GameRun.IsShown ("LeagueSkillLevelUpDlg(Clone)"));
+		Assert.False (CommonMask.isShown);
+	}
+
+	[Fact]
+	public void WithTheServerDownAFailedTeamChangeTakesTheMaskDownAndTheBarsShowTheTeamAgain ()
+	{
+		const string Home = "HomePageDlgPrefab(Clone)/teamBarPanel/teamBar/001/TeamBarCell2(Clone)/";
+		// Brook Archer leaves while the server is up: the second slot is empty
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nclick " + Bar + "001/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
+			+ "send CharacterInfoDlgPrefab(Clone) OnBtnUnequipedClicked\nwait 1");
+		GameRun.StopServer ();
+
+		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn\nwait 1\n" + Pick (0));		// the team view's empty slot
+		Assert.False (CommonMask.isShown);
+		Assert.False (GameRun.IsShown (Bar + "001/TeamBarCell(Clone)/avatarSp"));
+		GameRun.Console ("click " + Bar + "000/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
+			+ "send CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1\n" + Pick (0));		// a member's card
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send CharacterInfoDlgPrefab(Clone) OnBtnBackClicked\nwait 1\nsend TeamInfoDlg(Clone) onLayOutBtnClick\nwait 1\n"
+			+ "send TeamLayoutDlg(Clone) OnOkBtnClicked\nwait 1");		// the layout's OK
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("click MainMenu/Grid/Tab0\nwait 1\nclick " + Home + "bgBtn\nwait 1\n" + Pick (0));		// the home page's empty slot
+		Assert.False (CommonMask.isShown);
+		Assert.Equal ("", GameRun.Label (Home + "nameText"));
+	}
+
+	[Fact]
+	public void WithTheServerDownFailedGearAndTrumpRequestsTakeTheMaskDownAndFuseIsFreeAgain ()
+	{
+		const string Equips = "EquipSelectDlg(Clone)/panel/grid/000/EquipDetailCell(Clone)", Trumps = "TrumpSelectDlg(Clone)/panel/grid/000/TrumpDetailCell(Clone)";
+		// Lumen Squire's weapon comes off while the server is up: its slot is empty
+		Play ("click MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1\nsend EquipInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1");
+		GameRun.StopServer ();
+
+		// an equip picked for the empty slot, the armour changed
+		GameRun.Console ("send TeamInfoDlg(Clone) onEquip0Clicked\nwait 1\nsend " + Equips + " cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send TeamInfoDlg(Clone) onEquip1Clicked\nwait 1\nsend EquipInfoDlg(Clone) OnBtnChangeClicked\nwait 1\n"
+			+ "send " + Equips + " cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		// a trump picked for the empty slot, the first changed, the second taken off
+		GameRun.Console ("send TeamInfoDlg(Clone) onTrump2Clicked\nwait 1\nsend " + Trumps + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send TeamInfoDlg(Clone) onTrump0Clicked\nwait 1\nsend TrumpInfoDlg(Clone) OnBtnChangeClicked\nwait 1\n"
+			+ "send " + Trumps + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send TeamInfoDlg(Clone) onTrump1Clicked\nwait 1\nsend TrumpInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		// that trump fed another
+		GameRun.Console ("send TrumpInfoDlg(Clone) OnBtnFuseClicked\nwait 1\nsend TrumpFuseDlg(Clone) OnTrumpSpriteClicked\nwait 1\n"
+			+ "send " + Trumps + " cellClicked\nsend TrumpSelectDlg(Clone) OnBtnOKClicked\nwait 1\nclick TrumpFuseDlg(Clone)/fuseBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.True (GameRun.Find<BoxCollider> ("TrumpFuseDlg(Clone)/fuseBtn").enabled);
+	}
+
+	[Fact]
+	public void CashPractiseNeedsNoPotionsAndWithTheServerDownFailedPractiseRequestsTakeTheMaskDown ()
+	{
+		const string Dlg = "CharacterPracticeDlg(Clone)/";
+		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1");
+		string dawn = GameRun.CellOf<Character> ("CharacterListDlg(Clone)/panel/grid", c => c.name == "Dawn Acolyte");
+		Me.practicePotion = 0;
+		GameRun.Console ("send " + dawn + " OnBtnPracticeClicked\nwait 1");
+		Assert.Equal ("disabled " + Dlg + "practiceBtn\n", GameRun.Console ("click " + Dlg + "practiceBtn"));
+		// cash mode frees the button and a cash practice leaves it free; potion mode takes it again
+		GameRun.Console ("click " + Dlg + "mode/byCash\nclick " + Dlg + "practiceBtn\nwait 1");
+		Assert.True (GameRun.IsShown ("PracticeConfirmDlg(Clone)") && GameRun.Find<UIImageButton> (Dlg + "practiceBtn").isEnabled);
+		GameRun.Console ("click " + Dlg + "mode/byPracticePotion");
+		Assert.False (GameRun.Find<UIImageButton> (Dlg + "practiceBtn").isEnabled);
+
+		// with the server down: the proposal kept, a practice, the dialog opened again
+		GameRun.StopServer ();
+		GameRun.Console ("send PracticeConfirmDlg(Clone) onAcceptBtnClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("click " + Dlg + "mode/byCash\nclick " + Dlg + "practiceBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send CharacterPracticeDlg(Clone) onCancelBtnClicked\nwait 1\nsend " + dawn + " OnBtnPracticeClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+	}
+
+	[Fact]
+	public void APotionPickedOrClearedBeforeTheSecondCharacterIsTakenAndAFailedPassonTakesTheMaskDown ()
+	{
+		const string Dlg = "CharacterPassonDlgPrefab(Clone)";
+		Play ("send HomePageDlgPrefab(Clone) onMenu1\nwait 1\nsend CharacterListDlg(Clone)/panel/grid/000/CharacterDetailCell(Clone) OnBtnPassonClicked\nwait 1");
+		// no second character yet: the potion picked closes its dialog, cleared it throws nothing
+		GameRun.Console ("click " + Dlg + "/toggleSelectBtn\nwait 1\nsend PotionSelectDlg(Clone) OnBtnUseClicked\nwait 1");
+		Assert.False (GameRun.IsShown ("PotionSelectDlg(Clone)"));
+		List<string> errors = new List<string> ();
+		Action<string, string> log = (kind, text) => { if (kind == "Exception") errors.Add (text); };
+		UnityEngine.Debug.logged += log;
+		GameRun.Console ("click " + Dlg + "/toggleSelectBtn\nwait 1");
+		UnityEngine.Debug.logged -= log;
+		Assert.Empty (errors);
+
+		GameRun.Console ("send " + Dlg + " onSelectCharacterClicked\nwait 1\n" + Pick (0));
+		GameRun.StopServer ();
+		GameRun.Console ("click " + Dlg + "/btnPasson\nwait 1");		// the passon
+		Assert.False (CommonMask.isShown);
+	}
 }
