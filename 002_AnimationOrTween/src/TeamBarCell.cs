@@ -217,6 +217,7 @@ public class TeamBarCell : DetailCell
 					grid.setData(Singleton<GameData>.Instance.myLeague.team);
 					CommonMask.hide();
 				}, delegate (string err_code, string err_msg, Hashtable data) {
+					NGUITools.FindInParents<TeamInfoDlg>(gameObject).UpdateView(Singleton<GameData>.Instance.myLeague.team[getDynamicCell().index]);
 					NGUITools.FindInParents<DynamicGrid>(gameObject).setData(Singleton<GameData>.Instance.myLeague.team);
 					CommonMask.hide();
 				}

@@ -312,6 +312,7 @@ public class LeagueTeamJobsTests
 		GameRun.Console ("click " + Bar + "001/TeamBarCell(Clone)/bgBtn\nwait 1\n" + Pick (0));		// the team view's empty slot
 		Assert.False (CommonMask.isShown);
 		Assert.False (GameRun.IsShown (Bar + "001/TeamBarCell(Clone)/avatarSp"));
+		Assert.False (GameRun.IsShown ("TeamInfoDlg(Clone)/cardInfo"));		// nor the card
 		GameRun.Console ("click " + Bar + "000/TeamBarCell(Clone)/bgBtn\nsend TeamInfoDlg(Clone) onCenterCardClicked\nwait 1\n"
 			+ "send CharacterInfoDlgPrefab(Clone) OnChangeCharacterClicked\nwait 1\n" + Pick (0));		// a member's card
 		Assert.False (CommonMask.isShown);
