@@ -120,6 +120,25 @@ public class EquipTavernJobsTests
 		Assert.Null (GameRun.Find<EquipInfoDlg> ("EquipInfoDlg(Clone)"));
 	}
 
+	// With the server gone every request fails in transport and its error callback takes the loading mask down.
+	[Fact]
+	public void WithTheServerDownForgingSellingAndUnequippingTakeTheMaskDown ()
+	{
+		GameRun.SignIn ();
+		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu3\nwait 1\nsend " + List + "/panel/grid/000/EquipDetailCell(Clone) OnBtnForgeClicked\nwait 1");
+		GameRun.StopServer ();
+		GameRun.Console ("click EquipForgeDlg(Clone)/forgeBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+
+		GameRun.Console ("send EquipForgeDlg(Clone) OnBtnBackClicked\nwait 1\nsend " + List + " OnBtnSellClicked\nwait 1\n"
+			+ "send EquipSellDlg(Clone)/panel/grid/000/EquipDetailCell(Clone) cellClicked\nsend EquipSellDlg(Clone) OnBtnOKClicked\nwait 1\n"
+			+ "send EquipSellConfirmDlg(Clone) OnBtnOkClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+
+		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab2\nwait 1\nsend TeamInfoDlg(Clone) onEquip0Clicked\nwait 1\nsend EquipInfoDlg(Clone) OnBtnUnequipedClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+	}
+
 	[Fact]
 	public void TheTavernShowsItsEventPagesAndTappingAnEventOrSwipingMovesToItsPage ()
 	{
@@ -183,6 +202,38 @@ public class EquipTavernJobsTests
 		Assert.Equal (0, GameRun.Find<DynamicGrid> (Tavern + "3.CarpenterHome(Clone)/panel/grid").transform.childCount);
 	}
 
+	// A boss mission won from another device brings a second Stormcleaver blueprint, of the same recipe as the first: an
+	// equip picked in one cell leaves the other. With the server gone then, building and deleting a blueprint, praying and
+	// the peach take the mask down (at 12:00 the pray and peach windows are open).
+	[Fact]
+	public void TwoBlueprintsOfOneRecipeShareNoEquipAndWithTheServerDownTheTavernTakesTheMaskDown ()
+	{
+		GameRun.StartServer ("--time", "12:00");
+		GameRun.Server ("mission", "u=10001&s=1&e=4");
+		GameRun.EnterGame ();
+		string cells = Tavern + "3.CarpenterHome(Clone)/panel/grid/", first = cells + "000/CarpenterDetailCell(Clone)", second = cells + "001/CarpenterDetailCell(Clone)";
+		string pick = "\nwait 1\nsend EquipSelectDlg(Clone)/panel/grid/000/EquipDetailCell(Clone) cellClicked\nsend EquipSelectDlg(Clone) OnBtnOKClicked\nwait 1\n";
+		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1\nsend " + first + " OnBuildMaterialSprite1Clicked\nwait 1\nsend EquipSelectDlg(Clone) onSortAs");
+		List<Equip> spears = GameRun.ItemsShown<Equip> ("EquipSelectDlg(Clone)/panel/grid");		// the list by typeid sorts
+		Assert.Equal (league.readonlyEquipList.Count (e => e.name == "Reed Spear"), spears.Count);
+		Assert.All (spears, e => Assert.Equal ("Reed Spear", e.name));
+		GameRun.Console (pick + "send " + first + " OnBuildMaterialSprite2Clicked" + pick);
+		Assert.True (On (first + "/Btn"));
+		GameRun.Console ("send " + second + " OnBuildMaterialSprite1Clicked" + pick + "send " + second + " OnBuildMaterialSprite2Clicked" + pick);
+		Assert.False (On (first + "/Btn"));
+		Assert.True (On (second + "/Btn"));
+
+		GameRun.StopServer ();
+		GameRun.Console ("click " + second + "/Btn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send " + first + " onDeleteBtnClicked\nwait 1\nsend PromptEvent2Dlg(Clone) OnBtnOkClicked\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("click " + Tavern + "1.Pray/prayImgBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("click " + Tavern + "2.Peach/peachImgBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+	}
+
 	// The known account prayed yesterday: today's window is open, and its third day in a row brings a character.
 	[Fact]
 	public void PrayingInTheDaysWindowBringsTheBonusAndShutsTheShrineTillTomorrow ()
@@ -218,6 +269,11 @@ public class EquipTavernJobsTests
 		Assert.False (On (Tavern + "2.Peach/peachImgBtn"));
 		Assert.Equal (Localization.Localize ("PeachTimeWindow_notin"), GameRun.Label (Tavern + "2.Peach/peachRemaindLabel"));
 		Assert.StartsWith ("07:59:", GameRun.Label (Tavern + "2.Peach/peachRemaindTime"));
+
+		// signed in again in the same window, the eaten peach is not offered again
+		GameRun.EnterGame ();
+		GameRun.Console ("click /UIRoot/Panel/MainMenu/Grid/Tab4\nwait 1");
+		Assert.False (On (Tavern + "2.Peach/peachImgBtn"));
 	}
 
 	// A new player owns no equipment, and its first prayer brings nothing.

@@ -81,6 +81,27 @@ public class SummonShopJobsTests
 		Assert.All (league.equipHashtable.Keys.Cast<string> (), uid => Assert.Equal (uid, ((Equip)league.equipHashtable [uid]).uid));
 	}
 
+	// With the server gone every request fails in transport and its error callback takes the loading mask down.
+	[Fact]
+	public void WithTheServerDownOpeningABoxSummoningAndBuyingTakeTheMaskDown ()
+	{
+		GameRun.SignIn ();
+		GameRun.Console ("send HomePageDlgPrefab(Clone) onMenu4\nwait 1");
+		GameRun.StopServer ();
+		GameRun.Console ("click " + GameRun.CellOf<BpackItem> (Bpack, i => i.use == "Open") + "/openBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+
+		GameRun.Console ("send MainMenu onMenuSummonClicked true\nwait 1\nclick SummonDlg(Clone)/seniorBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+
+		// a potion (id above 10), then the extra-shop equip
+		GameRun.Console ("send MainMenu onMenuStoreClicked true\nwait 1");
+		GameRun.Console ("click " + GameRun.CellOf<StoreGoods> (Store, g => g.name == "XP Potion") + "/purBtn\nwait 1\nclick PurchasePropDlg(Clone)/okBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("click " + GameRun.CellOf<StoreGoods> (Store, g => g.id == 2) + "/purBtn\nwait 1\nclick PurchasePropDlg(Clone)/okBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+	}
+
 	[Fact]
 	public void APackGoesToBillingWhichAnswersUnpaidSoOnlyAPaidOneAddsCash ()
 	{
@@ -193,6 +214,25 @@ public class SummonShopJobsTests
 		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "3") + "/btnMsg\nwait 1");
 		Assert.Equal ("Cinder Orb", GameRun.Label ("RaidChipSuccessDlg(Clone)/trumpClipName"));
 		Assert.Equal (new[] { trumps + 1, 0 }, new[] { league.trumpHashtable.Count, league.getTrumpClipCount ("3") });
+	}
+
+	// With the server down the raid list, a raid and a merge each take the mask down, and the raid gives back its click.
+	[Fact]
+	public void WithTheServerDownRaidingListingAndMergingTakeTheMaskDown ()
+	{
+		GameRun.SignIn ();
+		GameRun.Console ("send HomePageDlgPrefab(Clone) onBtn5\nwait 1");
+		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "7") + "/btnMsg\nwait 1");
+		GameRun.StopServer ();
+		GameRun.Console ("click " + Rivals + "/raidBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.False (Singleton<GameData>.Instance.isClicked);
+
+		GameRun.Console ("send RaidChipListDlg(Clone) OnBtnReturnClicked\nwait 1");
+		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "7") + "/btnMsg\nwait 1");
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("click " + GameRun.CellOf<TrumpDef> (Raid, d => d.typeid == "3") + "/btnMsg\nwait 1");
+		Assert.False (CommonMask.isShown);
 	}
 
 	// Rage spent elsewhere (ten raids from another device): a raid only prompts; once rage is bought, the raid goes on.
