@@ -119,6 +119,12 @@ public class HomeJobsTests
 		Assert.False (GameRun.IsShown ("MissionDlgPrefab(Clone)"));
 		Assert.True (GameRun.IsShown ("HomePageDlgPrefab(Clone)"));
 		Assert.True (GameRun.Find<UICheckbox> ("Tab0").isChecked);
+
+		// with the server gone the reload fails: the missions stay, without the mask
+		GameRun.StopServer ();
+		GameRun.Console ("click Tab1\nwait 905");
+		Assert.True (GameRun.IsShown ("MissionDlgPrefab(Clone)"));
+		Assert.False (CommonMask.isShown);
 	}
 
 	[Fact]

@@ -18,6 +18,7 @@ public class MissionBattleJobsTests
 	}
 
 	static MissionCell Cell (int i) { return GameRun.Find<MissionCell> (Missions + "00" + i + "/MissionCell(Clone)"); }
+	static string Handler (int i) { return Cell (i).battleBtn.GetComponent<UIButtonMessage> ().functionName; }
 	static League Me { get { return GameData.Instance.myLeague; } }
 
 	// Battle of mission cell i, played to the end (or skipped), result closed with OK.
@@ -89,11 +90,14 @@ public class MissionBattleJobsTests
 		Assert.Equal ("Energy", GameRun.Label ("PotionPromptDlg(Clone)/potionName"));
 
 		GameRun.Console ("send PotionPromptDlg(Clone) onOkBtnClicked");
+		Assert.Equal ("OnBattleBtnClicked", Handler (2));		// each prompt closed gives the button back
 		Me.energy = 30;
 		for (int i = 0; i < Me.team.Count; i++) Me.team [i] = null;
 		sent.AddRange (GameRun.Sent ("click " + Missions + "001/MissionCell(Clone)/battleBtn\nwait 1"));
 		Assert.Equal (Localization.Localize ("TeamNull"), GameRun.Label ("PromptEventDlg(Clone)/desc"));
 		Assert.DoesNotContain (sent, s => s.StartsWith ("mission?"));
+		GameRun.Console ("send PromptEventDlg(Clone) OnBgClicked\nwait 1");
+		Assert.Equal ("OnBattleBtnClicked", Handler (1));
 	}
 
 	[Fact]
@@ -116,6 +120,45 @@ public class MissionBattleJobsTests
 		Me.cash = 4;
 		GameRun.Console ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
 		Assert.False (GameRun.Find<MissionCostCashPromptDlg> ("MissionCostCashPromptDlg(Clone)").okBtn.isEnabled);
+		GameRun.Console ("key Escape\nwait 1");		// the prompt left: the button is back
+		Assert.False (GameRun.IsShown ("MissionCostCashPromptDlg(Clone)"));
+		Assert.Equal ("OnBattleBtnClicked", Handler (2));
+	}
+
+	[Fact]
+	public void InTheTutorialsMissionStepAnotherMissionsBattleStartsNothingAndKeepsItsButton ()
+	{
+		Open ("home");
+		GameData.Instance.setAchievement (GameData.FirstAchievement.SeenTutorial, "0");
+		GameData.Instance.save ();
+		GameRun.Console ("wait 1");
+		GameRun.EnterGame ();
+		for (int n = 1; n <= 5; n++) GameRun.Console ("click Step" + n + "(Clone)\nwait 1.5");
+		GameRun.Console ("click Tab1\nwait 1");
+		Assert.True (GameRun.IsShown ("Step7(Clone)"));
+
+		List<string> sent = GameRun.Sent ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
+		Assert.DoesNotContain (sent, s => s.StartsWith ("mission?"));
+		Assert.Equal ("OnBattleBtnClicked", Handler (2));
+	}
+
+	[Fact]
+	public void WithTheServerGoneABattleOrItsOkLeavesNoMaskAndGivesItsButtonBack ()
+	{
+		Open ("missions");
+		GameRun.StopServer ();
+		GameRun.Console ("click " + Missions + "000/MissionCell(Clone)/battleBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.Null (GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)"));
+		Assert.Equal ("OnBattleBtnClicked", Handler (0));
+
+		// with the server back (the same seed) the battle starts; with it gone again the result's OK fails
+		GameRun.StartServer ();
+		GameRun.Console ("click " + Missions + "000/MissionCell(Clone)/battleBtn\nwait 1\nclick BattleDlgPrefab(Clone)/SkipBtn");
+		GameRun.StopServer ();
+		GameRun.Console ("click BattleResultDlgPrefab(Clone)/okBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.Equal ("OnBtnOkClicked", GameRun.Find<UIButtonMessage> ("BattleResultDlgPrefab(Clone)/okBtn").functionName);
 	}
 
 	[Fact]
@@ -266,5 +309,32 @@ public class MissionBattleJobsTests
 		Assert.Contains (sent, s => s.StartsWith ("getRankBonusList?"));
 		Assert.Equal (4, Me.practicePotion);
 		Assert.Equal ("Top 500 Reward", GameRun.Label (Rewards + "006/ExchangeRewardsCell(Clone)/nameText"));
+	}
+
+	[Fact]
+	public void WithTheServerGoneEveryRankingRequestLeavesNoMask ()
+	{
+		Open ("ranking");
+		GameRun.Console ("click LeaderBoardDlg(Clone)/tabs/exchange\nwait 1\nclick " + Rewards + "002/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
+		GameRun.StopServer ();
+
+		GameRun.Console ("send ClaimRewardsDlg(Clone) onContinueExchangeBtnClicked\nwait 1");		// the exchange again
+		Assert.False (CommonMask.isShown);
+		GameRun.Console ("send ClaimRewardsDlg(Clone) OnBtnBackClicked\nwait 1\nclick " + Rewards + "002/ExchangeRewardsCell(Clone)/exchangeBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.False (GameRun.IsShown ("ClaimRewardsDlg(Clone)"));
+		GameRun.Console ("click " + Rewards + "006/ExchangeRewardsCell(Clone)/clainBtn\nwait 1");		// the rank reward
+		Assert.False (CommonMask.isShown);
+
+		GameRun.Console ("click LeaderBoardDlg(Clone)/tabs/leader\nwait 1\nclick " + Ranking + "\nwait 1");		// a challenge
+		Assert.False (CommonMask.isShown);
+		Assert.Null (GameRun.Find<BattleDlg> ("BattleDlgPrefab(Clone)"));
+		GameRun.Console ("click LeaderBoardDlg(Clone)/challengePotionButton\nwait 1\nclick PotionSupplyDlg(Clone)/okBtn\nwait 1");		// the refill
+		Assert.False (CommonMask.isShown);
+
+		// the ranking opened again asks for its list
+		GameRun.Console ("send LeaderBoardDlg(Clone) OnBtnBackClicked\nwait 1\nsend HomePageDlgPrefab(Clone) onBtn4\nwait 1");
+		Assert.True (GameRun.IsShown ("LeaderBoardDlg(Clone)"));
+		Assert.False (CommonMask.isShown);
 	}
 }

@@ -186,4 +186,42 @@ public class StartUpJobsTests
 		Assert.True (Singleton<GameData>.Instance.getAchievement (GameData.FirstAchievement.SeenTutorial, "1"));
 		Assert.Null (Host.Resolve ("Step1(Clone)"));
 	}
+
+	[Fact]
+	public void ATableTheServerCannotServeEndsTheStaticLoadInError ()
+	{
+		GameRun.StartServer ("--app", "1.5", "--new-tables");		// tables announced for an app it has no files for
+		List<string> logged = new List<string> ();
+		Action<string, string> log = (kind, text) => logged.Add (text);
+		UnityEngine.Debug.logged += log;
+		try {
+			GameRun.Start ("1001");
+			GameRun.Console ("wait 8");
+		} finally {
+			UnityEngine.Debug.logged -= log;
+		}
+		Assert.Contains (logged, text => text.StartsWith ("WWW GET ") && text.EndsWith ("def/EquipData_1.5.txt"));
+		Assert.Contains ("loadStaticError", logged);
+	}
+
+	[Fact]
+	public void WithTheServerGoneTheBootScreenAndTheFirstCharacterComeBackWithoutTheMask ()
+	{
+		GameRun.StartServer ();
+		GameRun.Start ("2002");
+		GameRun.Console ("wait 4\ntype BootDlg(Clone)/accountInput Birch");
+		GameRun.StopServer ();
+		GameRun.Console ("click BootDlg(Clone)/loginBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.Equal (0f, GameRun.Find<BootDlg> ("BootDlg(Clone)").transform.localPosition.x);
+
+		// the server back, the name makes the account; gone again at the first character
+		GameRun.StartServer ();
+		GameRun.Console ("click BootDlg(Clone)/loginBtn\nwait 40\nclick GameIntroductionDlg(Clone)/skipBtn\nclick SelectClanDlg(Clone)/okBtn\n"
+			+ "click FirstCharacterSelectedDlg(Clone)/godGo/cell1");
+		GameRun.StopServer ();
+		GameRun.Console ("click FirstCharacterSelectedDlg(Clone)/okBtn\nwait 1");
+		Assert.False (CommonMask.isShown);
+		Assert.True (GameRun.IsShown ("FirstCharacterSelectedDlg(Clone)"));
+	}
 }
