@@ -137,7 +137,7 @@ public static class GameRun
 	}
 
 	// What the pick takes (null: nothing) from each line the game logs during the commands.
-	static List<string> Logged (string commands, Func<string, string> pick)
+	public static List<string> Logged (string commands, Func<string, string> pick)
 	{
 		List<string> taken = new List<string> ();
 		Action<string, string> log = (kind, text) => { string t = pick (text); if (t != null) taken.Add (t); };

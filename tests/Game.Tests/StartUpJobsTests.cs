@@ -191,15 +191,8 @@ public class StartUpJobsTests
 	public void ATableTheServerCannotServeEndsTheStaticLoadInError ()
 	{
 		GameRun.StartServer ("--app", "1.5", "--new-tables");		// tables announced for an app it has no files for
-		List<string> logged = new List<string> ();
-		Action<string, string> log = (kind, text) => logged.Add (text);
-		UnityEngine.Debug.logged += log;
-		try {
-			GameRun.Start ("1001");
-			GameRun.Console ("wait 8");
-		} finally {
-			UnityEngine.Debug.logged -= log;
-		}
+		GameRun.Start ("1001");
+		List<string> logged = GameRun.Logged ("wait 8", text => text);
 		Assert.Contains (logged, text => text.StartsWith ("WWW GET ") && text.EndsWith ("def/EquipData_1.5.txt"));
 		Assert.Contains ("loadStaticError", logged);
 	}
