@@ -16,14 +16,14 @@ public class MaskScreen : MonoBehaviour {
 	public float maskSizeH = 50;
 	private float mx = 0;
 	private float my = 0;
-	private Camera c;
+	private Camera uiCamera;
 	
 	private Array vv;
 	private Array tt;
 	private Array uv;
 	// Use this for initialization
 	public virtual void Start(){
-		 c = (Camera)GameObject.Find("2D Camera").GetComponent(typeof(Camera));
+		 uiCamera = (Camera)GameObject.Find("2D Camera").GetComponent(typeof(Camera));
 		mx = maskPos.x;
 		my = maskPos.y;
 		createMask();
@@ -41,12 +41,8 @@ public class MaskScreen : MonoBehaviour {
 	 * Adjust anchor between the mask and the center.
 	 */ 
 	public virtual void adjustAnchor(float w, float h){
-		float maskposx = maskPos.x;
-		float maskposy = maskPos.y;
-		float maskScreenZ = 10;
-		Vector3 p1 = new Vector3(maskposx,maskposy, 0);
-		Vector3 center = new Vector3(Screen.width/2,Screen.height/2, 0);
-		center = c.ScreenToWorldPoint(p1);
+		Vector3 p1 = new Vector3(maskPos.x,maskPos.y, 0);
+		Vector3 center = uiCamera.ScreenToWorldPoint(p1);
 	}
 	
 	
@@ -59,9 +55,6 @@ public class MaskScreen : MonoBehaviour {
 	 * This function creates the mask with a base plane.
 	 */ 
 	public virtual void createMask(){
-		float fillZ = 11;
-		float maskScreenZ = 200;
-		float maskCameraZ = 1;
 		float originalAnchorX = 0;
 		float originalAnchorY = 0;
 		int tind = 0;
@@ -80,8 +73,8 @@ public class MaskScreen : MonoBehaviour {
 		Vector3 v1 = new Vector3(maskbaserx1,maskbasery1,maskSizeZ);
 		Vector3 v2 = new Vector3(maskbaserx2,maskbasery2,maskSizeZ);
 		
-		v1 = c.ScreenToWorldPoint(v1);
-		v2 = c.ScreenToWorldPoint(v2);
+		v1 = uiCamera.ScreenToWorldPoint(v1);
+		v2 = uiCamera.ScreenToWorldPoint(v2);
 		
 		float maskbaserx3 = maskSizeW/2+maskPos.x;
 		float maskbasery3 = maskbasery1;
@@ -91,13 +84,12 @@ public class MaskScreen : MonoBehaviour {
 		Vector3 v3 = new Vector3(maskbaserx3,maskbasery3,maskSizeZ);
 		Vector3 v4 = new Vector3(maskbaserx4,maskbasery4,maskSizeZ);
 		
-		v3 = c.ScreenToWorldPoint(v3);
-		v4 = c.ScreenToWorldPoint(v4);
+		v3 = uiCamera.ScreenToWorldPoint(v3);
+		v4 = uiCamera.ScreenToWorldPoint(v4);
 		
-		maskCameraZ = v3.x - v1.x;
-		maskScreenZ = v2.y - v1.y;
+		float maskWorldW = v3.x - v1.x;
+		float maskWorldH = v2.y - v1.y;
 		
-		tind = 0;
 		Array triangleOrder = new int[]{tind, tind+1, tind+3, tind, tind+3, tind+2};
 		tt = tt.Concat(triangleOrder);
 		
@@ -119,33 +111,32 @@ public class MaskScreen : MonoBehaviour {
 		
 		
 		//below is the mask middle board, which is not transparent
-		Vector3 screenLowDown = new Vector3(0,0,0);
-		Vector3 screenHighUp = new Vector3(0,Screen.height,0);
-		Vector3 screenLeftDown = new Vector3(Screen.width,0,0);
-		Vector3 screenRightUp = new Vector3(Screen.width,Screen.height,0);
+		Vector3 screenLeftBottom = new Vector3(0,0,0);
+		Vector3 screenLeftTop = new Vector3(0,Screen.height,0);
+		Vector3 screenRightBottom = new Vector3(Screen.width,0,0);
 		
 		//Do not do transform here, otherwise, the center of the mask will deviate from the maskPos
-		float rx0 = Mathf.Min(screenLowDown.x,maskbaserx1);
+		float rx0 = Mathf.Min(screenLeftBottom.x,maskbaserx1);
 		float rx1 = maskbaserx1;
 		float ry0 = maskbasery1;
-		float ry1 = Mathf.Max(screenHighUp.y,maskbasery2);
+		float ry1 = Mathf.Max(screenLeftTop.y,maskbasery2);
 		tind = addRect(rx0, rx1, ry0, ry1, maskSizeZ, tind+4);
 		
 		rx0 = maskbaserx2;
-		rx1 = Mathf.Max(screenLeftDown.x,maskbaserx3);
+		rx1 = Mathf.Max(screenRightBottom.x,maskbaserx3);
 		ry0 = maskbasery2;
-		ry1 = Mathf.Max(screenHighUp.y,maskbasery2);
+		ry1 = Mathf.Max(screenLeftTop.y,maskbasery2);
 		tind = addRect(rx0, rx1, ry0, ry1, maskSizeZ, tind+4);
 		
 		rx0 = maskbaserx3;
-		rx1 = Mathf.Max(screenLeftDown.x,maskbaserx3);
-		ry0 = Mathf.Min(screenLeftDown.y,maskbasery3);
+		rx1 = Mathf.Max(screenRightBottom.x,maskbaserx3);
+		ry0 = Mathf.Min(screenRightBottom.y,maskbasery3);
 		ry1 = maskbasery4;
 		tind = addRect(rx0, rx1, ry0, ry1, maskSizeZ, tind+4);
 		
-		rx0 = Mathf.Min(screenLowDown.x,maskbaserx1);
+		rx0 = Mathf.Min(screenLeftBottom.x,maskbaserx1);
 		rx1 = maskbaserx3;
-		ry0 = Mathf.Min(screenLowDown.y,maskbasery1);
+		ry0 = Mathf.Min(screenLeftBottom.y,maskbasery1);
 		ry1 = maskbasery1;
 		tind = addRect(rx0, rx1, ry0, ry1, maskSizeZ, tind+4);
 		
@@ -177,15 +168,15 @@ public class MaskScreen : MonoBehaviour {
 		m.RecalculateBounds();
 		m.Optimize();
 		
-		adjustAnchor(maskCameraZ,maskScreenZ);
+		adjustAnchor(maskWorldW,maskWorldH);
 	}
 	
 	public virtual int addRect(float rx0, float rx1, float ry0, float ry1, float fz, int triangleIndex){
 		
-		Vector3 v1 = c.ScreenToWorldPoint(new Vector3(rx0,ry0,fz));
-		Vector3 v2 = c.ScreenToWorldPoint(new Vector3(rx0,ry1,fz));
-		Vector3 v3 = c.ScreenToWorldPoint(new Vector3(rx1,ry0,fz));
-		Vector3 v4 = c.ScreenToWorldPoint(new Vector3(rx1,ry1,fz));
+		Vector3 v1 = uiCamera.ScreenToWorldPoint(new Vector3(rx0,ry0,fz));
+		Vector3 v2 = uiCamera.ScreenToWorldPoint(new Vector3(rx0,ry1,fz));
+		Vector3 v3 = uiCamera.ScreenToWorldPoint(new Vector3(rx1,ry0,fz));
+		Vector3 v4 = uiCamera.ScreenToWorldPoint(new Vector3(rx1,ry1,fz));
 		
 		
 			vv.Push(v1);
