@@ -470,18 +470,18 @@ public class BattleDlg : DlgBase
 	
 	private void onChangeSpeed()
 	{
-		int num;
+		int maxSpeedIndex;
 		if(this.lastStars < 2)
 		{
-			num = this.lastStars + 1;
+			maxSpeedIndex = this.lastStars + 1;
 		}
 		else
 		{
-			num = 3;
+			maxSpeedIndex = 3;
 		}
 		
 		this.speedIndex++;
-		if(this.speedIndex > num)
+		if(this.speedIndex > maxSpeedIndex)
 		{
 			this.speedIndex = 1;
 		}
