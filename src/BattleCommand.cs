@@ -166,8 +166,8 @@ public class BattleCommand : Command
 					{
 						string uid = de.Key as string;
 						ArrayList value = de.Value as ArrayList;
-						int key = (int)(double)value[1];
-						CarpenterDynamicData temp = Parser.parseCarpenterDynamicData(uid,key.ToString());
+						int targetEquipId = (int)(double)value[1];
+						CarpenterDynamicData temp = Parser.parseCarpenterDynamicData(uid,targetEquipId.ToString());
 						if(temp!=null)
 						{
 							Singleton<GameData>.Instance.carpenterList.Add(temp);
@@ -344,14 +344,14 @@ public class BattleCommand : Command
 			}
 		}
 		
-		Hashtable result1 = new Hashtable();
-		result1["isWin"] 	= isWin;
-		result1["myTeam"] 	= myTeam;
-		result1["enemyTeam"]= enemyTeam;
-		result1["bonus"] 	= bonus;
-		result1["records"] 	= allRecords;
+		Hashtable battleResult = new Hashtable();
+		battleResult["isWin"] 	= isWin;
+		battleResult["myTeam"] 	= myTeam;
+		battleResult["enemyTeam"]= enemyTeam;
+		battleResult["bonus"] 	= bonus;
+		battleResult["records"] 	= allRecords;
 		
-		return result1;
+		return battleResult;
 	}
 	
 	public static void parseCharacter( string cuid , Hashtable mm , List<Character> team , bool isMy )
