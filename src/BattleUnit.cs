@@ -43,8 +43,8 @@ public class BattleUnit : MonoBehaviour {
 			this.character = character;
 			setCardInfo();
 			this.gameObject.SetActiveRecursively(true);
-			ActiveAnimation ac = ActiveAnimation.Play(animation, side==Side.ME?"BuMeIn":"BuEnemyIn", AnimationOrTween.Direction.Forward,
-			                                          AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
+			ActiveAnimation.Play(animation, side==Side.ME?"BuMeIn":"BuEnemyIn", AnimationOrTween.Direction.Forward,
+			                     AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
 			hpbar.init(character.hpInBattle, character.currentHp);
 			TweenScale ts = hpbar.barSprite.GetComponent<TweenScale>();
 			if(ts != null){
@@ -76,8 +76,8 @@ public class BattleUnit : MonoBehaviour {
 			}
 			setCardInfo();
 			this.gameObject.SetActiveRecursively(true);
-			ActiveAnimation ac = ActiveAnimation.Play(animation, side==Side.ME?"BuMeIn":"BuEnemyIn", AnimationOrTween.Direction.Forward,
-			                                          AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
+			ActiveAnimation.Play(animation, side==Side.ME?"BuMeIn":"BuEnemyIn", AnimationOrTween.Direction.Forward,
+			                     AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
 			hpbar.init(character.hpInBattle, character.currentHp);
 			TweenScale ts = hpbar.barSprite.GetComponent<TweenScale>();
 			if(ts != null){
@@ -97,7 +97,7 @@ public class BattleUnit : MonoBehaviour {
 			this.mission=m;
 			setCardInfo();
 			this.gameObject.SetActiveRecursively(true);
-			ActiveAnimation ac = ActiveAnimation.Play(animation, side==Side.ME?"BuMeIn":"BuEnemyIn", AnimationOrTween.Direction.Forward,
+			ActiveAnimation.Play(animation, side==Side.ME?"BuMeIn":"BuEnemyIn", AnimationOrTween.Direction.Forward,
 			            AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
 			hpbar.init(character.hpInBattle, character.currentHp);
 			TweenScale ts = hpbar.barSprite.GetComponent<TweenScale>();
@@ -137,7 +137,7 @@ public class BattleUnit : MonoBehaviour {
 			cardURL = "C" + enemyLeague.enemyChar[this.index].typeid;
 			enemyRare = enemyLeague.enemyChar[this.index].rare;
 			lv.text = "" + enemyLeague.enemyChar[this.index].lv;
-		}else if((int)side == 0 || enemyLv == 0){
+		}else if(side == Side.ME || enemyLv == 0){
 			if(enemyCharLv == 0){
 				lv.text = "" + character.xpLv;
 			}else{
@@ -152,8 +152,7 @@ public class BattleUnit : MonoBehaviour {
 			lv.text = "60";
 		}
 		string url = "cards_chars/"+cardURL;
-		Texture2D tmp = Resources.Load(url)as Texture2D;
-		cardTexture.mainTexture = tmp;
+		cardTexture.mainTexture = Resources.Load(url)as Texture2D;
 		if(this.enemyRare == Common.Rare.A){
 			rare.spriteName = "Icon_Rare_A";
 		}
@@ -174,16 +173,16 @@ public class BattleUnit : MonoBehaviour {
 		string animationClipName = null;
 		if(record.fromSide == side && record.fromIndex == index){
 			animationClipName = "BuAttackSkill";
-			ActiveAnimation ac = ActiveAnimation.Play(animation, animationClipName, AnimationOrTween.Direction.Forward,
-			                                          AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
+			ActiveAnimation.Play(animation, animationClipName, AnimationOrTween.Direction.Forward,
+			                     AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
 			yield return new WaitForSeconds(0.3f);
 			SkillEffectManager.instance.playSkillEffects(record);
 		}
 		if(record.toSide == side  && record.harmToEach[index] != 0){
 			animationClipName = "BuAttackedNormal";
 			yield return new WaitForSeconds(1.2f);
-			ActiveAnimation ac = ActiveAnimation.Play(animation, animationClipName, AnimationOrTween.Direction.Forward,
-			                                          AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
+			ActiveAnimation.Play(animation, animationClipName, AnimationOrTween.Direction.Forward,
+			                     AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
 			yield return new WaitForSeconds(0.2f);
 			showHarm(record);
 		}
@@ -202,8 +201,8 @@ public class BattleUnit : MonoBehaviour {
 			curHp = maxHp;
 		character.hpInBattle=curHp;
 		if(character.hpInBattle <= 0){
-			ActiveAnimation ac = ActiveAnimation.Play(animation, "BuDie", AnimationOrTween.Direction.Forward,
-			                                          AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
+			ActiveAnimation.Play(animation, "BuDie", AnimationOrTween.Direction.Forward,
+			                     AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DoNotDisable);
 			StartCoroutine(dieAway());
 		}
 	}
