@@ -36,7 +36,7 @@ public class CharDef {
 			charDef.desc = h["desc"] as string;
 			charDef.rare = (Common.Rare)(int)(double)h["r"];
 
-			charDef.clan = (Common.Clan)(( (int)(double)h["clan"] == 1) ? Common.Clan.GODS : Common.Clan.DEVILS);
+			charDef.clan = ( (int)(double)h["clan"] == 1) ? Common.Clan.GODS : Common.Clan.DEVILS;
 
 			charDef.initHp = (int)(double)h["h"];
 			charDef.initAtk = (int)(double)h["a"];

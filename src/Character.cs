@@ -58,14 +58,14 @@ public class Character
 	{
 		get
 		{
-			return (Common.Rare)( CharDef.all[typeid] == null ? 1 : (int)( CharDef.all[typeid] as CharDef ).rare );
+			return CharDef.all[typeid] == null ? Common.Rare.D : ( CharDef.all[typeid] as CharDef ).rare;
 		}
 	}
 	public Common.Clan clan
 	{
 		get 
 		{
-			return (Common.Clan)( CharDef.all[typeid] == null ? 2 : (int)( CharDef.all[typeid] as CharDef ).clan );
+			return CharDef.all[typeid] == null ? Common.Clan.DEVILS : ( CharDef.all[typeid] as CharDef ).clan;
 		}
 	}
 	
