@@ -57,12 +57,12 @@ public class CharacterInfoDlg:DlgBase {
 		dlg.onCharacterSingleSelectDlgClose = delegate(Character selected) {
 			if (null != selected) {
 				var characters = new System.Collections.Generic.List<Character>();
-				foreach (var i in Singleton<GameData>.Instance.myLeague.team) {
-					if (i == this.chara) {
+				foreach (var c in Singleton<GameData>.Instance.myLeague.team) {
+					if (c == this.chara) {
 						characters.Add(selected);
 					}
 					else {
-						characters.Add(i);
+						characters.Add(c);
 					}
 				}
 
@@ -91,12 +91,12 @@ public class CharacterInfoDlg:DlgBase {
 
 	public void OnBtnUnequipedClicked(){
 		var characters = new System.Collections.Generic.List<Character>();
-		foreach (var i in Singleton<GameData>.Instance.myLeague.team) {
-			if (i == this.chara) {
+		foreach (var c in Singleton<GameData>.Instance.myLeague.team) {
+			if (c == this.chara) {
 				characters.Add(null);
 			}
 			else {
-				characters.Add(i);
+				characters.Add(c);
 			}
 		}
 		new ConfteamCommand(Account.instance.uid, characters, this.chara, delegate(System.Collections.Hashtable t) {

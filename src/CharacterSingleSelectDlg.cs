@@ -18,11 +18,11 @@ public class CharacterSingleSelectDlg:DlgBase {
 
 	public void init(List<Character> forbidenCharacters){
 		Singleton<Global>.Instance.filterSetting.reset();
-		foreach (var i in Singleton<GameData>.Instance.myLeague.readonlyCharacterList) {
-			if (forbidenCharacters != null && forbidenCharacters.Contains(i)) {
+		foreach (var c in Singleton<GameData>.Instance.myLeague.readonlyCharacterList) {
+			if (forbidenCharacters != null && forbidenCharacters.Contains(c)) {
 				continue;
 			}
-			characters.Add(i);
+			characters.Add(c);
 		}
 		if (characters.Count == 0 || null == characters) {
 			promptText.gameObject.SetActive(true);
@@ -38,8 +38,8 @@ public class CharacterSingleSelectDlg:DlgBase {
 	}
 	
 	public Character getSelectedCharacter(){
-		SelectableGrid selected = grid.gameObject.GetComponent<SelectableGrid>();
-		List<object> list = selected.getSelectedDataList();
+		SelectableGrid selectableGrid = grid.gameObject.GetComponent<SelectableGrid>();
+		List<object> list = selectableGrid.getSelectedDataList();
 		if(list.Count == 0){
 			return null;
 		}
