@@ -96,13 +96,11 @@ public class CharacterPassonDlg : DlgBase {
 
 			string cardURL = "C"+characterA.typeid;
 			Resources.UnloadAsset(passonLeft.mainTexture);
-			Texture2D tmp = Resources.Load("cards_chars/"+cardURL)as Texture2D;
-			this.passonLeft.mainTexture = tmp;
+			this.passonLeft.mainTexture = Resources.Load("cards_chars/"+cardURL)as Texture2D;
 			passonLeft.transform.localScale = new Vector3(passonLeft.mainTexture.width * 610 / passonLeft.mainTexture.height,610,1);
 
 			cardURL = "C"+characterB.typeid;
-			Texture2D temp2 = Resources.Load("cards_chars/" + cardURL)as Texture2D;
-			this.passonRight.mainTexture = temp2;
+			this.passonRight.mainTexture = Resources.Load("cards_chars/" + cardURL)as Texture2D;
 			passonRight.transform.localScale = new Vector3(passonRight.mainTexture.width * 610 / passonRight.mainTexture.height,610,1);
 			this.passonRight.color = new Color(1,1,1,1);
 			passonRight_bg.color = new Color(1,1,1,1);
