@@ -113,7 +113,6 @@ public class BootDlg : DlgBase
 	public bool checkName()
 	{
 		string pattern1 = "^[^\\s]{1,}$";
-		string pattern2 = "^[A-Za-z0-9]{3,16}$";
 		int len = 0;
 		for(int i = 0; i < accountInput.text.Length; i++)
         {

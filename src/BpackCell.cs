@@ -86,7 +86,7 @@ public class BpackCell : DetailCell
 	
 	public void toCharactersListDlg()
 	{
-		CharacterListDlg dlg = DlgManager.instance.ShowCharacterListDlg();
+		DlgManager.instance.ShowCharacterListDlg();
 		hideDlg();
 	}
 	
