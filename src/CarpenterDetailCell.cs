@@ -369,15 +369,15 @@ public class CarpenterDetailCell : DetailCell
 		cmd.excute();
 	}
 
-	private List<GameBonusItem> settleBonus(Equip c)
+	private List<GameBonusItem> settleBonus(Equip equip)
 	{
 		List<GameBonusItem> gameBonusItems = new List<GameBonusItem>();
 		
 		GameBonusItem item = new GameBonusItem();
-		item.typeid = c.typeid;
-		item.name = c.name;
-		item.price = c.price;
-		item.lv = c.forgeLv;
+		item.typeid = equip.typeid;
+		item.name = equip.name;
+		item.price = equip.price;
+		item.lv = equip.forgeLv;
 		item.type = GameBonusItem.BonusType.Equip;
 		gameBonusItems.Add(item);
 		
