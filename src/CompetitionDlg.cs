@@ -91,7 +91,7 @@ public class CompetitionDlg : DlgBase
         effect_Enemy.SetActive(false);
         int myStep = 0;
         int enemyStep = 0;
-        int STEP = 0;
+        int step = 0;
         while (enemySum > 0 && mySum > 0)
         {
             yield return new WaitForSeconds(0.01f);
@@ -114,14 +114,14 @@ public class CompetitionDlg : DlgBase
             {
                 enemyStep = 1;
             }
-            // Both sides lose the same STEP, the smaller of the two steps, so the smaller total
+            // Both sides lose the same step, the smaller of the two steps, so the smaller total
             // hits zero first. Example: 500 against 80 gives steps 50 and 8, so each side loses 8
             // per tick.
-            STEP = Mathf.Min(myStep, enemyStep);//两边血量谁比较少玩家就按他所剩的血量比例来扣导致慢慢推进慢慢推进          
+            step = Mathf.Min(myStep, enemyStep);//两边血量谁比较少玩家就按他所剩的血量比例来扣导致慢慢推进慢慢推进          
 
             //对战斗数值进行削值
-            mySum = Mathf.Max(0, mySum - (STEP));
-            enemySum = Mathf.Max(0, enemySum - (STEP));
+            mySum = Mathf.Max(0, mySum - step);
+            enemySum = Mathf.Max(0, enemySum - step);
 
             myBar.updateBar(mySum, "" + mySum);
             enemyBar.updateBar(enemySum, "" + enemySum);
