@@ -29,7 +29,7 @@ public enum LAYER{ Default=0,
 				GameObject root = GameObject.Find("/UIRoot");
 				if (root == null) return null;
 				
-				_instance = root.AddComponent<DlgManager>() as DlgManager;
+				_instance = root.AddComponent<DlgManager>();
 			}
 			return _instance;
 		}
@@ -235,19 +235,18 @@ public enum LAYER{ Default=0,
 	
 	T showDlg<T>(string prefabName) where T: DlgBase {
 		GameObject prefab = Resources.Load (prefabName) as GameObject;
-		GameObject obj = Instantiate( prefab ) as GameObject;
-		obj.transform.parent = transform;
-		obj.transform.localPosition = Vector3.zero;
-		obj.transform.localScale = Vector3.one;
+		GameObject go = Instantiate( prefab ) as GameObject;
+		go.transform.parent = transform;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localScale = Vector3.one;
 		
-		Component dlg = obj.GetComponent<T>();
+		T dlg = go.GetComponent<T>();
 		if (dlg == null)
 		{
 			Debug.LogError("Dlg class not exist");
 		}
-		T ret = (T)dlg;
-		pushStack (obj);
-		return ret;
+		pushStack (go);
+		return dlg;
 	}
 
     public VersionUpdatePromptDlg showVersionUpdatePromptDlg()
