@@ -68,29 +68,27 @@ public class EquipForgeDlg : DlgBase
             forgeBtn.isEnabled = false;
         }
         rareSp.spriteName = "Icon_Rare_" + equip.rare.ToString();
-        string tString = "cards_equips/e_" + equip.typeid;
+        string cardPath = "cards_equips/e_" + equip.typeid;
         Resources.UnloadAsset(cardTexture.mainTexture); //释放cache
-        Texture2D tex = Resources.Load(tString) as Texture2D;
-        cardTexture.mainTexture = tex;
-        string tStr = "cards_equips/";
+        cardTexture.mainTexture = Resources.Load(cardPath) as Texture2D;
+        string bgPath = "cards_equips/";
         switch (equip.use)
         {
             case Equip.Use.WEAPON:
                 powerSprite.spriteName = "Icon_16";
-                tStr += "e_w_bg";
+                bgPath += "e_w_bg";
                 break;
             case Equip.Use.ARMOR:
                 powerSprite.spriteName = "Icon_18";
-                tStr += "e_ar_bg";
+                bgPath += "e_ar_bg";
                 break;
             case Equip.Use.AMULET:
                 powerSprite.spriteName = "Icon_17";
-                tStr += "e_am_bg";
+                bgPath += "e_am_bg";
                 break;
         }
         Resources.UnloadAsset(cardBg.mainTexture); //释放cache
-        Texture2D tex1 = Resources.Load(tStr) as Texture2D;
-        cardBg.mainTexture = tex1;
+        cardBg.mainTexture = Resources.Load(bgPath) as Texture2D;
         powerText.text = "+" + equip.power.ToString();
         if (usePotion)
         {
@@ -222,14 +220,14 @@ public class EquipForgeDlg : DlgBase
             showResult();
             refreshResources();
             CommonMask.hide();
-            Character tChar = t["char"] as Character;
-            if (tChar != null)
+            Character character = t["char"] as Character;
+            if (character != null)
             {
-                GameObject gameObject = GameObject.Find("TeamInfoDlg(Clone)");
-                if (gameObject != null)
+                GameObject teamInfoObj = GameObject.Find("TeamInfoDlg(Clone)");
+                if (teamInfoObj != null)
                 {
-                    TeamInfoDlg component = gameObject.GetComponent<TeamInfoDlg>();
-                    component.SendMessage("updateView", tChar);
+                    TeamInfoDlg teamInfoDlg = teamInfoObj.GetComponent<TeamInfoDlg>();
+                    teamInfoDlg.SendMessage("updateView", character);
                 }
             }
         }, (err_code, err_msg, data) =>
@@ -265,7 +263,6 @@ public class EquipForgeDlg : DlgBase
         curCash.text = Singleton<GameData>.Instance.myLeague.cash.ToString();
         forgeNeedCoinsText.text = StaticData.getForgeCostCoins(curEquip.rare,curEquip.forgeLv).ToString();
         Debug.Log("curEquip:" + curEquip.forgeLv);
-        int index = 0;
         EquipClips clip = StaticData.getForgeCostEquipClips(curEquip.rare);
         if (clip.e1 == 0)
         {
@@ -276,13 +273,11 @@ public class EquipForgeDlg : DlgBase
             if (clip.e1 <= Singleton<GameData>.Instance.myLeague.equipClips.e1)
             {
                 equipClip1.text = "(" + (Singleton<GameData>.Instance.myLeague.equipClips.e1 > 99 ? "99+" : Singleton<GameData>.Instance.myLeague.equipClips.e1.ToString()) + "/" + clip.e1.ToString() + ")";
-                index++;
             }
             else
             {
                 equipClip1.text = "(" + Singleton<GameData>.Instance.myLeague.equipClips.e1.ToString() + "/" + clip.e1.ToString() + ")";
                 equipClip1.color = Color.red;
-                index++;
             }
         }
         if (clip.e2 == 0)
@@ -294,13 +289,11 @@ public class EquipForgeDlg : DlgBase
             if (clip.e2 <= Singleton<GameData>.Instance.myLeague.equipClips.e2)
             {
                 equipClip2.text = "(" + (Singleton<GameData>.Instance.myLeague.equipClips.e2 > 99 ? "99+" : Singleton<GameData>.Instance.myLeague.equipClips.e2.ToString()) + "/" + clip.e2.ToString() + ")";
-                index++;
             }
             else
             {
                 equipClip2.text = "(" + Singleton<GameData>.Instance.myLeague.equipClips.e2.ToString() + "/" + clip.e2.ToString() + ")";
                 equipClip2.color = Color.red;
-                index++;
             }
         }
         if (clip.e3 == 0)
@@ -312,13 +305,11 @@ public class EquipForgeDlg : DlgBase
             if (clip.e3 <= Singleton<GameData>.Instance.myLeague.equipClips.e3)
             {
                 equipClip3.text = "(" + (Singleton<GameData>.Instance.myLeague.equipClips.e3 > 99 ? "99+" : Singleton<GameData>.Instance.myLeague.equipClips.e3.ToString()) + "/" + clip.e3.ToString() + ")";
-                index++;
             }
             else
             {
                 equipClip3.text = "(" + Singleton<GameData>.Instance.myLeague.equipClips.e3.ToString() + "/" + clip.e3.ToString() + ")";
                 equipClip3.color = Color.red;
-                index++;
             }
         }
         if (clip.e4 == 0)
@@ -330,13 +321,11 @@ public class EquipForgeDlg : DlgBase
             if (clip.e4 <= Singleton<GameData>.Instance.myLeague.equipClips.e4)
             {
                 equipClip4.text = "(" + (Singleton<GameData>.Instance.myLeague.equipClips.e4 > 99 ? "99+" : Singleton<GameData>.Instance.myLeague.equipClips.e4.ToString()) + "/" + clip.e4.ToString() + ")";
-                index++;
             }
             else
             {
                 equipClip4.text = "(" + Singleton<GameData>.Instance.myLeague.equipClips.e4.ToString() + "/" + clip.e4.ToString() + ")";
                 equipClip4.color = Color.red;
-                index++;
             }
 
         }
@@ -345,7 +334,6 @@ public class EquipForgeDlg : DlgBase
     {
         EquipClips clip = StaticData.getForgeCostEquipClips(curEquip.rare);
         EquipClips cur = Singleton<GameData>.Instance.myLeague.equipClips;
-        bool isLack = false;
         if (clip.e1 > cur.e1)
         {
             return true;
@@ -366,7 +354,7 @@ public class EquipForgeDlg : DlgBase
         {
             return true;
         }
-        return isLack;
+        return false;
     }
     public void OnBtnCancleClicked()
     {
