@@ -16,7 +16,7 @@ public class EnemyLeague
 	
 	public override string ToString()
 	{
-		string str = "\t\teuid:"			+ uid
+		return "\t\teuid:"			+ uid
 		+ " \t\tname:" 		+ name
 		+ " \t\tranking:" 	+ ranking
 		+ " \t\txplv:" 		+ xplv
@@ -24,6 +24,5 @@ public class EnemyLeague
 		+ " \t\tchar1:" 		+ enemyChar[0]
 		+ " \t\tchar2:" 		+ enemyChar[1]
 		+ " \t\tchar3:" 		+ enemyChar[2];
-		return str ;
 	}
 }

@@ -53,8 +53,7 @@ public class FakeData : Singleton<FakeData> {
 
 	public void loadServers(){
 		for(int i = 0; i < 1; i++) {
-			string str =Localization.Localize("Server") + (i + 1).ToString();
-			servers.Add (str);
+			servers.Add (Localization.Localize("Server") + (i + 1).ToString());
 		}
 	}
 }

@@ -81,8 +81,7 @@ public class FilterSettingDlg : DlgBase
             }
             else
             {
-                int cardType = (int)(type);
-                lbl.color = (i == cardType) ? new Color(0.96f, 0.81f, 0.39f, 1f) : new Color(0.74f, 0.74f, 0.74f, 1f);
+                lbl.color = (i == (int)type) ? new Color(0.96f, 0.81f, 0.39f, 1f) : new Color(0.74f, 0.74f, 0.74f, 1f);
             }
         }
     }
