@@ -48,8 +48,7 @@ public class EquipInfoDlg : DlgBase {
 		string resPath = "cards_equips/"+"e_"+data.typeid;
 		
 		Resources.UnloadAsset(cardTexture.mainTexture);
-		Texture2D texture = Resources.Load(resPath) as Texture2D;
-		cardTexture.mainTexture = texture;
+		cardTexture.mainTexture = Resources.Load(resPath) as Texture2D;
 
 		string bgName = "cards_equips/";
 		
@@ -69,8 +68,7 @@ public class EquipInfoDlg : DlgBase {
 		}
 		
 		Resources.UnloadAsset(cardBg.mainTexture);
-		Texture2D bg_texture = Resources.Load(bgName) as Texture2D;
-		cardBg.mainTexture = bg_texture;
+		cardBg.mainTexture = Resources.Load(bgName) as Texture2D;
 
 		if(data.skill1 != null){
 			equipSkill1_sprite.gameObject.SetActive(true);
