@@ -51,11 +51,11 @@ public class SkillEffectManager : MonoBehaviour {
 
 		// BattleDlg must sit on the same GameObject, and its team lists must already be filled
 		// here, because units added later are never cached.
-		BattleDlg battleDlg = gameObject.GetComponent<BattleDlg>() as BattleDlg;
-		foreach(BattleUnit myTeamTrans in battleDlg.myTeam)
-			myTrans.Add(myTeamTrans.transform);
-		foreach(BattleUnit enemyTeamTrans in battleDlg.enemyTeam)
-			enemyTrans.Add(enemyTeamTrans.transform);
+		BattleDlg battleDlg = gameObject.GetComponent<BattleDlg>();
+		foreach(BattleUnit myUnit in battleDlg.myTeam)
+			myTrans.Add(myUnit.transform);
+		foreach(BattleUnit enemyUnit in battleDlg.enemyTeam)
+			enemyTrans.Add(enemyUnit.transform);
 	}
 
 	/// <summary>
@@ -220,23 +220,23 @@ public class SkillEffectManager : MonoBehaviour {
 		// With int bounds the upper bound is excluded, so random is 0, 1 or 2, one value per
 		// listed sound.
 		int random = Random.Range(0,3);
-		string str = string.Empty;
+		string soundName;
 		switch(random)
 		{
 		case 0:
-			str = SoundManager.Effects.Battle_Attack2.ToString();
+			soundName = SoundManager.Effects.Battle_Attack2.ToString();
 			break;
 		case 1:
-			str = SoundManager.Effects.Battle_Attack4.ToString();
+			soundName = SoundManager.Effects.Battle_Attack4.ToString();
 			break;
 		case 2:
-			str = SoundManager.Effects.Battle_Attack5.ToString();
+			soundName = SoundManager.Effects.Battle_Attack5.ToString();
 			break;
 		default:
-			str = SoundManager.Effects.Battle_Attack2.ToString();
+			soundName = SoundManager.Effects.Battle_Attack2.ToString();
 			break;
 		}
-		SoundManager.getInstance().playEffect(str);
+		SoundManager.getInstance().playEffect(soundName);
 		// Only one normal-attack prefab is spawned per call, whatever the number of damaged units.
 		GameObject go_skillGameObject =Resources.Load("skillEffects/normalAttackEffect") as GameObject;
 		GameObject newGameObject = GameObject.Instantiate(go_skillGameObject) as GameObject;
@@ -261,11 +261,10 @@ public class SkillEffectManager : MonoBehaviour {
 					StartCoroutine(delayTimeToDestroy(newGameObject,8f));//到具体时间后，删除加载的资源
 					if(_testInitEffectObjectParent.target!=null)
 					{
-						NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>() as NcParticleSystem ;
+						NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>();
 						// The particle system's m_fDestructPosY is set to 0.1 below the victim's
 						// y.
-						float a = toVictimTrans.position.y -0.1f;
-						_NcParticleSystem.m_fDestructPosY = a;
+						_NcParticleSystem.m_fDestructPosY = toVictimTrans.position.y -0.1f;
 					}
 				}
 				else
@@ -330,9 +329,8 @@ public class SkillEffectManager : MonoBehaviour {
 			
 			if(_testInitEffectObjectParent.target!=null)
 			{
-				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>() as NcParticleSystem ;
-				float a = toTrans.position.y -0.1f;
-				_NcParticleSystem.m_fDestructPosY = a;
+				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>();
+				_NcParticleSystem.m_fDestructPosY = toTrans.position.y -0.1f;
 			}
 			if(_testInitEffectObjectParent.targetScale!=null)
 			{
@@ -484,9 +482,8 @@ public class SkillEffectManager : MonoBehaviour {
 			
 			if(_testInitEffectObjectParent.target!=null)
 			{
-				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>() as NcParticleSystem ;
-				float a = toTrans.position.y -0.1f;
-				_NcParticleSystem.m_fDestructPosY = a;
+				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>();
+				_NcParticleSystem.m_fDestructPosY = toTrans.position.y -0.1f;
 			}
 			if(_testInitEffectObjectParent.targetScale!=null)
 			{
@@ -526,9 +523,8 @@ public class SkillEffectManager : MonoBehaviour {
 			
 			if(_testInitEffectObjectParent.target!=null)
 			{
-				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>() as NcParticleSystem ;
-				float a = toTrans.position.y -0.1f;
-				_NcParticleSystem.m_fDestructPosY = a;
+				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>();
+				_NcParticleSystem.m_fDestructPosY = toTrans.position.y -0.1f;
 			}
 			if(_testInitEffectObjectParent.targetScale!=null)
 			{
@@ -567,9 +563,8 @@ public class SkillEffectManager : MonoBehaviour {
 			
 			if(_testInitEffectObjectParent.target!=null)
 			{
-				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>() as NcParticleSystem ;
-				float a = toTrans.position.y -0.1f;
-				_NcParticleSystem.m_fDestructPosY = a;
+				NcParticleSystem _NcParticleSystem = _testInitEffectObjectParent.target.GetComponent<NcParticleSystem>();
+				_NcParticleSystem.m_fDestructPosY = toTrans.position.y -0.1f;
 			}
 			if(_testInitEffectObjectParent.targetScale!=null)
 			{
