@@ -11,7 +11,7 @@ public class SaveManager : MonoBehaviour
     {
         get
         {
-            string path = string.Empty;
+            string path;
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 path = Application.persistentDataPath;
@@ -22,8 +22,7 @@ public class SaveManager : MonoBehaviour
             }
             else
             {
-                string dataPath = Application.dataPath;
-                path = string.Concat(dataPath, "/localStaticData");
+                path = string.Concat(Application.dataPath, "/localStaticData");
             }
             return path;
         }
@@ -73,7 +72,7 @@ public class SaveManager : MonoBehaviour
             using (CryptoStream cryptoStream = new CryptoStream(fileStream, encryptor, CryptoStreamMode.Write))
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(content);
-                cryptoStream.Write(bytes, 0, (int)bytes.Length);
+                cryptoStream.Write(bytes, 0, bytes.Length);
                 cryptoStream.Flush();
             }
         }
@@ -84,7 +83,7 @@ public class SaveManager : MonoBehaviour
         byte[] bytes = Encoding.UTF8.GetBytes(plain);
         byte[] hash = MD5.Create().ComputeHash(bytes);
         StringBuilder stringBuilder = new StringBuilder();
-        for (int i = 0; i < (int)hash.Length; i++)
+        for (int i = 0; i < hash.Length; i++)
         {
             stringBuilder.Append(hash[i].ToString("x2"));
         }

@@ -30,9 +30,7 @@ public class ServerCell : DetailCell
 	
 	public override void OnIn (object data)
 	{
-		string s = (string)data;
-		
-		sName = s;
+		sName = (string)data;
 		serverName.text = sName;
 	}
 }
