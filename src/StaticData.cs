@@ -143,11 +143,11 @@ public class StaticData : MonoBehaviour {
 		
 		string key = targetCharRare.ToString () + consumeCharRare.ToString () +  (usePotion ? "P" : string.Empty);
 		Debug.Log (key);
-		float i = (float)(double)passonRateDef[key];
+		float rate = (float)(double)passonRateDef[key];
 		
-		Debug.Log(":" + i);
+		Debug.Log(":" + rate);
 		
-		return i;
+		return rate;
 
 
 	}
