@@ -9,7 +9,7 @@ public class ScreenAdapter : MonoBehaviour {
 		float currentScreen = (float)Screen.width / (float)Screen.height;
 		float screenScale = currentScreen / dimScreen;
 		transform.localScale = Vector3.one * screenScale;
-		float insetX = 64 * screenScale / 768; 
-		mainCamera.rect = new Rect( 0f, 0f, 1f, 1f - insetX );
+		float insetY = 64 * screenScale / 768; 
+		mainCamera.rect = new Rect( 0f, 0f, 1f, 1f - insetY );
 	}
 }
