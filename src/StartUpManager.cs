@@ -113,7 +113,7 @@ public class StartUpManager : Singleton<StartUpManager>
         DlgManager.instance.clearStack();
         DlgManager.instance.ToggleMainMenuAndServerMsgObj(true);
         //recordLoginRoleInfo
-        Equip equip = null;
+        Equip equip;
         // Sends one InTeamEquip event per equipment uid in use, reading the name from the Equip
         // stored under that uid in equipHashtable.
         foreach (string uid in Singleton<GameData>.Instance.myLeague.getUsingEquipUidList())
@@ -121,7 +121,7 @@ public class StartUpManager : Singleton<StartUpManager>
             equip = Singleton<GameData>.Instance.myLeague.equipHashtable[uid] as Equip;
             UM.instance.onEvent("InTeamEquip", equip.name);
         }
-        Trump trump = null;
+        Trump trump;
         foreach (string uid in Singleton<GameData>.Instance.myLeague.getUsingTrumpUidList())
         {
             trump = Singleton<GameData>.Instance.myLeague.trumpHashtable[uid] as Trump;
@@ -139,12 +139,12 @@ public class StartUpManager : Singleton<StartUpManager>
         }
         // Every trump in readonlyTrumpList reports its level and its name, whether or not it is in
         // the team.
-        foreach (Trump trump2 in Singleton<GameData>.Instance.myLeague.readonlyTrumpList)
+        foreach (Trump ownedTrump in Singleton<GameData>.Instance.myLeague.readonlyTrumpList)
         {
-            UM.instance.onEvent("TrumpLvDistributed", trump2.xplevel.ToString());
-            UM.instance.onEvent("TrumpDistributed", trump2.name);
+            UM.instance.onEvent("TrumpLvDistributed", ownedTrump.xplevel.ToString());
+            UM.instance.onEvent("TrumpDistributed", ownedTrump.name);
         }
-        foreach (Equip equip2 in Singleton<GameData>.Instance.myLeague.readonlyEquipList)
+        foreach (Equip ownedEquip in Singleton<GameData>.Instance.myLeague.readonlyEquipList)
         {
         }
         // The clan value is sent as its ToString() text.
