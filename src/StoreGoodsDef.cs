@@ -31,7 +31,7 @@ public class StoreGoodsDef {
 				sg.desc = h["d"] as string;
 				sg.price = int.Parse(h["p"] as string);
 				sg.iconSpriteName = h["isn"] as string;
-				sg.type = (StoreGoods.Type)( (int)(double)h["type"] == 0 ? 0 : 1);
+				sg.type = (int)(double)h["type"] == 0 ? StoreGoods.Type.PROP : StoreGoods.Type.GIFTBAG;
 				sg.useCash = (int)(double)h["useCash"] == 0 ? false : true;
 
 				Singleton<GameData>.Instance.storeGoodsList.Add(sg);
@@ -45,7 +45,7 @@ public class StoreGoodsDef {
 				sgd.desc = h["d"] as string;
 				sgd.price = int.Parse(h["p"] as string);
 				sgd.iconSpriteName = h["isn"] as string;
-				sgd.type = (StoreGoods.Type)( (int)(double)h["type"] == 0 ? 0 : 1);
+				sgd.type = (int)(double)h["type"] == 0 ? StoreGoods.Type.PROP : StoreGoods.Type.GIFTBAG;
 				sgd.useCash = (int)(double)h["useCash"] == 0 ? false : true;
 				
 				all.Add(sgd.id,sgd);
