@@ -143,30 +143,30 @@ public class StoreGoodsDetailCell : DetailCell
 		// armor or an amulet.
 		if (sg.id == 2 || sg.id == 3) 
 		{
-			Equip s = new Equip ();
-			s.typeid = sg.typeid;
-			s.forgeLv = 0;
-			s.power = (EquipDef.all [s.typeid] as EquipDef).initialPower;
+			Equip equip = new Equip ();
+			equip.typeid = sg.typeid;
+			equip.forgeLv = 0;
+			equip.power = (EquipDef.all [equip.typeid] as EquipDef).initialPower;
 
-			if (s.typeid.Length < 3)
+			if (equip.typeid.Length < 3)
 			{
-				s.use = Equip.Use.WEAPON;
+				equip.use = Equip.Use.WEAPON;
 			}
 
-			if (s.typeid.Length == 4 && s.typeid.Substring(0,1) == "1") 
+			if (equip.typeid.Length == 4 && equip.typeid.Substring(0,1) == "1") 
 			{
-				s.use = Equip.Use.ARMOR;
+				equip.use = Equip.Use.ARMOR;
 			}
 
-			if (s.typeid.Length == 4 &&  s.typeid.Substring(0,1) == "2")
+			if (equip.typeid.Length == 4 &&  equip.typeid.Substring(0,1) == "2")
 			{
-				s.use = Equip.Use.AMULET;
+				equip.use = Equip.Use.AMULET;
 			}
-			s.price = 0;
+			equip.price = 0;
 
 
 
-			PreviewInfoDlg previewDlg = DlgManager.instance.showPreviewInfoDlg(s);
+			PreviewInfoDlg previewDlg = DlgManager.instance.showPreviewInfoDlg(equip);
 			previewDlg.onClose = ()=>{};
 
 		}
@@ -174,19 +174,19 @@ public class StoreGoodsDetailCell : DetailCell
 		// Copies the definition's fields into a fresh TrumpDef for the preview dialog.
 		if (sg.id == 4 || sg.id == 5 || sg.id == 6) 
 		{
-			TrumpDef s = new TrumpDef();
-			s.typeid = sg.typeid;
-			s.rare = (TrumpDef.all[s.typeid]  as TrumpDef).rare;
-			s.name = (TrumpDef.all[s.typeid]  as TrumpDef).name;
-			s.skillType = (TrumpDef.all[s.typeid]  as TrumpDef).skillType;
-			s.aoe = (TrumpDef.all[s.typeid]  as TrumpDef).aoe;
-			s.desc = (TrumpDef.all[s.typeid]  as TrumpDef).desc;
-			s.skillAddDesc = (TrumpDef.all[s.typeid]  as TrumpDef).skillAddDesc;
-			s.desc_skill = (TrumpDef.all[s.typeid]  as TrumpDef).desc_skill;
-			s.initialPower = (TrumpDef.all[s.typeid]  as TrumpDef).initialPower;
-			s.skill_add = (TrumpDef.all[s.typeid]  as TrumpDef).skill_add;
+			TrumpDef trumpDef = new TrumpDef();
+			trumpDef.typeid = sg.typeid;
+			trumpDef.rare = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).rare;
+			trumpDef.name = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).name;
+			trumpDef.skillType = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).skillType;
+			trumpDef.aoe = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).aoe;
+			trumpDef.desc = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).desc;
+			trumpDef.skillAddDesc = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).skillAddDesc;
+			trumpDef.desc_skill = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).desc_skill;
+			trumpDef.initialPower = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).initialPower;
+			trumpDef.skill_add = (TrumpDef.all[trumpDef.typeid]  as TrumpDef).skill_add;
 
-			PreviewInfoDlg previewDlg = DlgManager.instance.showPreviewInfoDlg(s);
+			PreviewInfoDlg previewDlg = DlgManager.instance.showPreviewInfoDlg(trumpDef);
 			previewDlg.onClose = ()=>{};
 
 		}
