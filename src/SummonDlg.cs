@@ -40,7 +40,7 @@ public class SummonDlg : DlgBase
     private Character characterB = null;
     private int delay = 0;
 	private bool isCalling = false;
-    private Hashtable h; 
+    private Hashtable summonResult; 
 
     void Start()
     {
@@ -176,7 +176,7 @@ public class SummonDlg : DlgBase
             t =>
                 {
                     summonAnimation.SetActive(true);
-                    h = t;
+                    summonResult = t;
                     playSummonEffect(summonType, useCash);
                     CommonMask.hide();
                     if (!useCash)
@@ -279,10 +279,10 @@ public class SummonDlg : DlgBase
     {
         List<GameBonusItem> bonusItemList = new List<GameBonusItem>();
 
-        if (h["character"] != null)
+        if (summonResult["character"] != null)
         {
             GameBonusItem gameBonusItem = new GameBonusItem();
-            Character newCharacter = h["character"] as Character;
+            Character newCharacter = summonResult["character"] as Character;
             if (newCharacter.rare == Common.Rare.A)
             {
                 characterA = newCharacter;
@@ -291,7 +291,7 @@ public class SummonDlg : DlgBase
             {
                 characterB = newCharacter;
             }
-            if ((bool)h["isMind"])
+            if ((bool)summonResult["isMind"])
             {
                 gameBonusItem.isMind = true;
             }
@@ -304,10 +304,10 @@ public class SummonDlg : DlgBase
             bonusItemList.Add(gameBonusItem);
         }
 
-        if (h["trump"] != null)
+        if (summonResult["trump"] != null)
         {
             GameBonusItem gameBonusItem = new GameBonusItem();
-            Trump trump = h["trump"] as Trump;
+            Trump trump = summonResult["trump"] as Trump;
             gameBonusItem.typeid = trump.typeid;
             gameBonusItem.name = trump.name;
             gameBonusItem.price = trump.price;
