@@ -58,7 +58,7 @@ public class RaidDlg : DlgBase
            {
                hideByMoveTo(false, Direction.LEFT);
                List<EnemyLeague> elList = t["enemyLeagues"] as List<EnemyLeague>;
-               RaidChipListDlg dlg = null;
+               RaidChipListDlg dlg;
                if (GameObject.Find("RaidChipListDlg(Clone)")!=null)
                {
                    dlg = GameObject.Find("RaidChipListDlg(Clone)").GetComponent<RaidChipListDlg>();
