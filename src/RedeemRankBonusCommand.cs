@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class RedeemRankBonusCommand : Command
 {
-    public RedeemRankBonusCommand (string uid,string g,  CompleteDelegate completeDelegate, ErrorDelegate errorDelegate)
+    public RedeemRankBonusCommand (string uid,string ranking,  CompleteDelegate completeDelegate, ErrorDelegate errorDelegate)
     {
         param = new Dictionary<string, string> () {
-            {"u", uid},{"g", g}
+            {"u", uid},{"g", ranking}
         };
         this.actionName = "General/redeemRankBonus";
 

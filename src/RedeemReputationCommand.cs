@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class RedeemReputationCommand : Command
 {
-    public RedeemReputationCommand (string uid,string g,  CompleteDelegate completeDelegate, ErrorDelegate errorDelegate)
+    public RedeemReputationCommand (string uid,string bonusTypeid,  CompleteDelegate completeDelegate, ErrorDelegate errorDelegate)
     {
         param = new Dictionary<string, string> () {
-            {"u", uid},{"g", g}
+            {"u", uid},{"g", bonusTypeid}
         };
         this.actionName = "General/redeemReputation";
 
