@@ -21,15 +21,14 @@ public class MainMenu : DlgBase
 
 	public static MainMenu getInstanceIfExist()
 	{
-		var ret = GameObject.FindObjectOfType (typeof(MainMenu)) as MainMenu;
-		return ret;
+		return GameObject.FindObjectOfType (typeof(MainMenu)) as MainMenu;
 	}
 	
 	public static void setActivePage (MainMenu.Page page)
 	{
 		var ins = MainMenu.getInstanceIfExist ();
 		if (ins != null) {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)Page.Count; i++)
             {
                 if (i == (int)page)
                 {
@@ -58,8 +57,8 @@ public class MainMenu : DlgBase
     {
         if (TutorialCenter.getInstance().tutorialStep == 7 || TutorialCenter.getInstance().tutorialStep == 15)
         {
-            for (int i = 0; i < 6; i++) {
-                if (i != 1)
+            for (int i = 0; i < (int)Page.Count; i++) {
+                if (i != (int)Page.MissionPage)
                 {
                     list[i].GetComponent<BoxCollider>().enabled = false;
                 }
@@ -69,15 +68,15 @@ public class MainMenu : DlgBase
                 }
             }
         }else if (TutorialCenter.getInstance().tutorialStep == 8){
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)Page.Count; i++)
             {
                 list[i].GetComponent<BoxCollider>().enabled = false;
             }
         }else if (TutorialCenter.getInstance().tutorialStep == 10)
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)Page.Count; i++)
             {
-                if (i != 3)
+                if (i != (int)Page.SummonPage)
                 {
                     list[i].GetComponent<BoxCollider>().enabled = false;
                 }
@@ -89,13 +88,13 @@ public class MainMenu : DlgBase
             }
         }else if (TutorialCenter.getInstance().tutorialStep == 11)
         {
-            list[0].GetComponent<BoxCollider>().enabled = false;
-            list[1].GetComponent<BoxCollider>().enabled = false;
+            list[(int)Page.HomePage].GetComponent<BoxCollider>().enabled = false;
+            list[(int)Page.MissionPage].GetComponent<BoxCollider>().enabled = false;
         }else if (TutorialCenter.getInstance().tutorialStep == 12)
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)Page.Count; i++)
             {
-                if (i != 0)
+                if (i != (int)Page.HomePage)
                 {
                     list[i].GetComponent<BoxCollider>().enabled = false;
                 }else
@@ -105,7 +104,7 @@ public class MainMenu : DlgBase
             }
         }else
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)Page.Count; i++)
             {
                 list[i].GetComponent<BoxCollider>().enabled = true;
             }
