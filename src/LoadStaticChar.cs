@@ -27,8 +27,7 @@ public class LoadStaticChar : Task
 
 	}
 	private string Path() {
-		string path =SaveManager.basePath + "/"+key+".txt";
-		return path;
+		return SaveManager.basePath + "/"+key+".txt";
 	}
 	private void loadFromLocal(){
 
