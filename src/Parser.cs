@@ -16,10 +16,9 @@ public class Parser
 
 
         //player
-        League l = league;
-        l.uid = player["uid"] as string; 
-        l.zid =   ((int)(double)player["zid"]).ToString();
-        league.clan = ((int)(double)player["clan"]) == 1 ? Common.Clan.GODS : Common.Clan.DEVILS;
+        league.uid = player["uid"] as string; 
+        league.zid =   ((int)(double)player["zid"]).ToString();
+        league.clan = ((int)(double)player["clan"]) == (int)Common.Clan.GODS ? Common.Clan.GODS : Common.Clan.DEVILS;
         league.cash = (int)(double)player["cash"];
         league.coins = (int)(double)player["coin"];
         league.energy = (int)(double)player["energy"];
@@ -128,7 +127,7 @@ public class Parser
 
     private static float parseLeftTime(int left)
     {
-        float f = -1;
+        float f;
         if (left == 0)
         {
             f = -1;
@@ -485,22 +484,12 @@ public class Parser
 
     public static bool fitCharDefA(CharDef c)
     {
-        bool flag = false;
-        if (c.rare == Common.Rare.A)
-        {
-            flag = true;
-        }
-        return flag;
+        return c.rare == Common.Rare.A;
     }
 
     public static bool fitCharDefB(CharDef c)
     {
-        bool flag = false;
-        if (c.rare == Common.Rare.B)
-        {
-            flag = true;
-        }
-        return flag;
+        return c.rare == Common.Rare.B;
     }
 
 
