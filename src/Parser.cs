@@ -248,28 +248,28 @@ public class Parser
 
     public static Character parseCharacter(Hashtable t)
     {
-        Character x = new Character();
+        Character chara = new Character();
 
-        x.uid = t["uid"] as string;
-        x.typeid = t["typeid"] as string;
-        x.seq = string.Empty + t["seq"];	
-        x.mind = (float)(double)t["mind"];
-        x.xp = (int)(double)t["xp"];
-        x.currentHp = (int)(double)t["hp"];
-        x.currentSp = (int)(double)t["sp"];
-        x.currentAtk = (int)(double)t["atk"];
-        x.currentDef = (int)(double)t["def"];
-        if (t["praHp"] != null) x.curPraHp = (int)(double)t["praHp"];
-        if (t["praSp"] != null) x.curPraSp = (int)(double)t["praSp"];
-        if (t["praAtk"] != null) x.curPraAtk = (int)(double)t["praAtk"];
-        if (t["praDef"] != null) x.curPraDef = (int)(double)t["praDef"];
+        chara.uid = t["uid"] as string;
+        chara.typeid = t["typeid"] as string;
+        chara.seq = string.Empty + t["seq"];	
+        chara.mind = (float)(double)t["mind"];
+        chara.xp = (int)(double)t["xp"];
+        chara.currentHp = (int)(double)t["hp"];
+        chara.currentSp = (int)(double)t["sp"];
+        chara.currentAtk = (int)(double)t["atk"];
+        chara.currentDef = (int)(double)t["def"];
+        if (t["praHp"] != null) chara.curPraHp = (int)(double)t["praHp"];
+        if (t["praSp"] != null) chara.curPraSp = (int)(double)t["praSp"];
+        if (t["praAtk"] != null) chara.curPraAtk = (int)(double)t["praAtk"];
+        if (t["praDef"] != null) chara.curPraDef = (int)(double)t["praDef"];
 
         if (t["trumps"] != null)
         {//trump
             Hashtable ha = t["trumps"] as Hashtable;
-            while (x.trumpsUidList.Count < 3)
+            while (chara.trumpsUidList.Count < 3)
             {
-                x.trumpsUidList.Add(null);
+                chara.trumpsUidList.Add(null);
             }
             if (ha != null)
             {
@@ -278,7 +278,7 @@ public class Parser
                     int i = int.Parse(trump.Key as string) - 1;
                     string trumpUid = trump.Value as string;
 
-                    x.trumpsUidList[i] = trumpUid;
+                    chara.trumpsUidList[i] = trumpUid;
                 }
             }
         }
@@ -295,17 +295,17 @@ public class Parser
             switch (e.use)
             {
                 case Equip.Use.AMULET:	//饰品
-                    x.equipAmuletUid = e.uid;
+                    chara.equipAmuletUid = e.uid;
                     break;
                 case Equip.Use.ARMOR:	//防具
-                    x.equipArmorUid = e.uid;
+                    chara.equipArmorUid = e.uid;
                     break;
                 case Equip.Use.WEAPON:	//武器
-                    x.equipWeaponUid = e.uid;
+                    chara.equipWeaponUid = e.uid;
                     break;
             }
         }
-        return x;
+        return chara;
     }
 
     public static void parseCharacter(Hashtable t, Character oldCharater)
