@@ -124,9 +124,9 @@ public class MissionCell : DetailCell
 			headerSprite.SetActive(true);
 			
 			string iconString = "cards_chars/C" + mission.def.headerId;
-			Texture2D bossSpriteTexture2D = Resources.Load(iconString) as Texture2D;
+			Texture2D headerSpriteTexture2D = Resources.Load(iconString) as Texture2D;
 			 
-			headerIcon.mainTexture = bossSpriteTexture2D;
+			headerIcon.mainTexture = headerSpriteTexture2D;
 
 			Rect rect = headerIcon.uvRect;
 			if(CharDef.all[mission.def.headerId] != null)
