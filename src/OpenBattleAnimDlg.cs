@@ -11,7 +11,7 @@ public class OpenBattleAnimDlg : DlgBase
 
 
     bool isFadeIn;
-    int i = 0;
+    int framesAfterFadeIn = 0;
 
 
     void Start()
@@ -35,8 +35,8 @@ public class OpenBattleAnimDlg : DlgBase
         else
         {
             // before fade out
-            i++;
-            if (i>=15)
+            framesAfterFadeIn++;
+            if (framesAfterFadeIn>=15)
             {
                 blackSp.alpha += 0.03f;   
             }     
@@ -108,12 +108,12 @@ public class OpenBattleAnimDlg : DlgBase
                 string type = parseAction["t"] as string;
                 ArrayList resultList = parseAction["v"] as ArrayList;
 
-                int c = 0;
+                int skillTypeid = 0;
                 if (type == "skill")
                 {
-                    c = int.Parse(parseAction["s"].ToString());
+                    skillTypeid = int.Parse(parseAction["s"].ToString());
                 }
-                BattleCommand.parseRounds(myTeam, enemyTeam, currentCUID, c, type, resultList, records, i + 1, 10);
+                BattleCommand.parseRounds(myTeam, enemyTeam, currentCUID, skillTypeid, type, resultList, records, i + 1, 10);
             }
         }
 
