@@ -40,11 +40,6 @@ public class PracticeConfirmDlg : DlgBase
 		avatarSp.spriteName = "c" + oldchar.typeid;
 		avatarBgBorderSp.color = Common.getBorderColor(oldchar.rare);
 		
-		string newHp = newchar.baseHp.ToString();
-		string newAtk = newchar.baseAtk.ToString();
-		string newDef = newchar.baseDef.ToString();
-		string newSp = newchar.baseSp.ToString();
-		
 		int add = newchar.baseHp - oldchar.baseHp;
 		if (add > 0)
 		{
