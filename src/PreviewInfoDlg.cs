@@ -615,10 +615,6 @@ public class PreviewInfoDlg : DlgBase
 		yield return new WaitForSeconds(seconds);
 	}
 
-	static Dictionary<string, int> ka;
-	
-	static Dictionary<string, int> kb;
-
 	public void OnBackClicked()
 	{
 		onClose();
