@@ -42,7 +42,7 @@ public class GameData : Singleton<GameData>
 	public bool isEnterGame;
 	public bool isClicked;
 
-	private string[] firstAchievement = new string[15];
+	private string[] firstAchievement = new string[(int)FirstAchievement.Count];
 
 	public GameData(){
 	}
@@ -73,12 +73,12 @@ public class GameData : Singleton<GameData>
 
 	public void parseFromString(string s)
 	{
-		string[] a = s.Split(',');
-		int sign = 0;
-		foreach(string i in a)
+		string[] values = s.Split(',');
+		int index = 0;
+		foreach(string value in values)
 		{
-			firstAchievement[sign] = i;
-			sign ++;
+			firstAchievement[index] = value;
+			index ++;
 		}
 		return;
 	}
