@@ -23,7 +23,7 @@ public class GameIntroductionDlg : DlgBase
 
 	public void onBtnSkipClicked()
 	{
-		SelectClanDlg dlg = DlgManager.instance.showSelectClanDlg(Account.instance.uid, loginPw);
+		DlgManager.instance.showSelectClanDlg(Account.instance.uid, loginPw);
 		
 		Destroy(gameObject);
 	}

@@ -26,7 +26,7 @@ public class Izakaya_Pray : DlgBase
         }
 
         continueCountLabel.text = Localization.Localize("PrayContinueDay", Singleton<GameData>.Instance.myLeague.liContiniousPrayCounter);
-        int leftDay = 0; 
+        int leftDay;
 
         if (Singleton<GameData>.Instance.myLeague.liContiniousPrayCounter < 3)
         {

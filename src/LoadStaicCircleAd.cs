@@ -15,7 +15,6 @@ public class LoadStaicCircleAd : Task
 	
 	public override void run()
     {
-	   var msgTxt = Resources.Load("staticData/GameMsgData", typeof(TextAsset)) as TextAsset;
 		// Clearing first keeps the list at exactly three entries however often the task runs.
 		Singleton<GameData>.Instance.circleAdList.Clear();
 		Singleton<GameData>.Instance.circleAdList.Add("CircleCell1");
