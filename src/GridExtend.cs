@@ -38,7 +38,7 @@ public class GridExtend : UIGrid
                     continue;
                 }
                 float depth = child.localPosition.z;
-                child.localPosition = (int)this.arrangement != 0 ? new Vector3(this.cellWidth * (float)y, -this.cellHeight * (float)x + cumulativeExtendHeight, depth) : new Vector3(this.cellWidth * (float)x, -this.cellHeight * (float)y, depth);
+                child.localPosition = this.arrangement != Arrangement.Horizontal ? new Vector3(this.cellWidth * (float)y, -this.cellHeight * (float)x + cumulativeExtendHeight, depth) : new Vector3(this.cellWidth * (float)x, -this.cellHeight * (float)y, depth);
                 GridExtendCell cell = child.GetComponent<GridExtendCell>();
                 if (cell != null)
                 {
@@ -78,7 +78,7 @@ public class GridExtend : UIGrid
                     continue;
                 }
                 float depth = item.localPosition.z;
-                item.localPosition = (int)this.arrangement != 0 ? new Vector3(this.cellWidth * (float)y, -this.cellHeight * (float)x + cumulativeExtendHeight, depth) : new Vector3(this.cellWidth * (float)x, -this.cellHeight * (float)y, depth);
+                item.localPosition = this.arrangement != Arrangement.Horizontal ? new Vector3(this.cellWidth * (float)y, -this.cellHeight * (float)x + cumulativeExtendHeight, depth) : new Vector3(this.cellWidth * (float)x, -this.cellHeight * (float)y, depth);
                 GridExtendCell cell = item.GetComponent<GridExtendCell>();
                 if (cell != null)
                 {
