@@ -22,13 +22,13 @@ public class IzakayaDlg : DlgBase
             dailyEventsList.Add(new DailyEvent("3"));
 
             GameObject carpenterHome = Resources.Load("3.CarpenterHome") as GameObject;
-            GameObject obj = Instantiate(carpenterHome) as GameObject;
-            obj.transform.parent = eventsViewGrid.transform;
-            obj.transform.localPosition = new Vector3(2074f, 0, 0);
-            obj.transform.localScale = Vector3.one;
+            GameObject carpenterHomeObj = Instantiate(carpenterHome) as GameObject;
+            carpenterHomeObj.transform.parent = eventsViewGrid.transform;
+            carpenterHomeObj.transform.localPosition = new Vector3(2074f, 0, 0);
+            carpenterHomeObj.transform.localScale = Vector3.one;
             // 重新排列
             eventsViewGrid.Reposition();
-            equipBuildGrid = obj.transform.GetComponentInChildren<DynamicGrid>();
+            equipBuildGrid = carpenterHomeObj.transform.GetComponentInChildren<DynamicGrid>();
           
             equipBuildGrid.transform.localPosition = new Vector3(0, 266.4f, 0);
             equipBuildGrid.setData(Singleton<GameData>.Instance.carpenterList);
@@ -61,20 +61,20 @@ public class IzakayaDlg : DlgBase
             {
                 childs.Add(eventsViewGrid.transform.GetChild(i).gameObject);
              
-                GameObject g = eventsViewGrid.GetComponent<UICenterOnChild>().hotCellGo;
-                UICenterOnChild label = dailyEventGrid.GetComponent<UICenterOnChild>();
-                if (childs[i] == g)
+                GameObject hotCell = eventsViewGrid.GetComponent<UICenterOnChild>().hotCellGo;
+                UICenterOnChild dailyEventCenter = dailyEventGrid.GetComponent<UICenterOnChild>();
+                if (childs[i] == hotCell)
                 {
                     currentEventIndex = i;
                     var dynamicCell = dailyEventBar.selectableGrid.transform.GetChild(currentEventIndex).GetComponent<DynamicCell>();
                     dynamicCell.tryToSelect();
                     if ((currentEventIndex - 2) < 0)
                     {
-                        label.scrollTo(0);
+                        dailyEventCenter.scrollTo(0);
                     }
                     else
                     {
-                        label.scrollTo(currentEventIndex - 2);
+                        dailyEventCenter.scrollTo(currentEventIndex - 2);
                     }
                 }
             }
