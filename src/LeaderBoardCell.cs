@@ -12,7 +12,7 @@ public class LeaderBoardCell : DetailCell {
 		public GameObject characterContainer;
 		public UIButtonMessage challengeBtn;
 		public UIButtonMessage refreshBtn;
-		EnemyLeague l;
+		EnemyLeague enemyLeague;
 		// Use this for initialization
 		void Start () {
 				
@@ -20,31 +20,31 @@ public class LeaderBoardCell : DetailCell {
 		
 		public override void OnIn (object data)
 		{
-				this.l = (EnemyLeague)data;
+				this.enemyLeague = (EnemyLeague)data;
 				
-				nameText.Text = this.l.name;
-				rankingText.Text = this.l.ranking.ToString();
-				lvText.Text = "Lv." + this.l.xplv.ToString();
+				nameText.Text = this.enemyLeague.name;
+				rankingText.Text = this.enemyLeague.ranking.ToString();
+				lvText.Text = "Lv." + this.enemyLeague.xplv.ToString();
 				
-				if(this.l.enemyChar[0] != null){
-						nailList[0].showInfo("c"+this.l.enemyChar[0].typeid,string.Empty,this.l.enemyChar[0].rare);
+				if(this.enemyLeague.enemyChar[0] != null){
+						nailList[0].showInfo("c"+this.enemyLeague.enemyChar[0].typeid,string.Empty,this.enemyLeague.enemyChar[0].rare);
 				} else { 
 						nailList[0].hideInfo(); 
 				}
-				if(this.l.enemyChar[1] != null){
-						nailList[1].showInfo("c"+this.l.enemyChar[1].typeid,string.Empty,this.l.enemyChar[1].rare);
+				if(this.enemyLeague.enemyChar[1] != null){
+						nailList[1].showInfo("c"+this.enemyLeague.enemyChar[1].typeid,string.Empty,this.enemyLeague.enemyChar[1].rare);
 				} else { 
 						nailList[1].hideInfo(); 
 				}
-				if(this.l.enemyChar[2] != null){
-						nailList[2].showInfo("c"+this.l.enemyChar[2].typeid,string.Empty,this.l.enemyChar[2].rare);
+				if(this.enemyLeague.enemyChar[2] != null){
+						nailList[2].showInfo("c"+this.enemyLeague.enemyChar[2].typeid,string.Empty,this.enemyLeague.enemyChar[2].rare);
 				} else { 
 						nailList[2].hideInfo(); 
 				}		
 		}
 		
 		public void onChallengeBtnClicked(){
-				NGUITools.FindInParents<LeaderBoardDlg>(this.gameObject).cellClicked(this.l);
+				NGUITools.FindInParents<LeaderBoardDlg>(this.gameObject).cellClicked(this.enemyLeague);
 		}
 		
 }

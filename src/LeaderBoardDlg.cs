@@ -193,10 +193,10 @@ public class LeaderBoardDlg : DlgBase
 			if (dlg.isWin)
 			{
 				// show the success dlg
-				int i = oldRanking - Singleton<GameData>.Instance.myLeague.ranking;
+				int rankGain = oldRanking - Singleton<GameData>.Instance.myLeague.ranking;
 				CommonDlg d = DlgManager.instance.showCommonDlg(
 					Localization.Localize("Prompt"), 
-					Localization.Localize("PvpSuccessDesc") + i + Localization.Localize("PvpSuccessDesc2"), null);
+					Localization.Localize("PvpSuccessDesc") + rankGain + Localization.Localize("PvpSuccessDesc2"), null);
 				
 				d.onClose = delegate()
 				{
