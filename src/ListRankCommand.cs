@@ -19,10 +19,10 @@ public class ListRankCommand : Command {
 			Hashtable returnHashtable = new Hashtable();
 			List<EnemyLeague> enemyLeagues = new List<EnemyLeague>();
 			Hashtable resultHashtable = t["result"] as Hashtable;
-			ArrayList temp = resultHashtable["list"] as ArrayList;
+			ArrayList rankList = resultHashtable["list"] as ArrayList;
 			// Each list element is cast to Hashtable, so a non-table element throws
 			// InvalidCastException.
-			foreach (Hashtable item in temp)
+			foreach (Hashtable item in rankList)
 			{
 				EnemyLeague el = Parser.parseEnemyLeague(item);
 				enemyLeagues.Add(el);

@@ -23,11 +23,11 @@ public class LoadCarpenterCommand : Command {
 			if(godForgeHashtable != null){
 				foreach (DictionaryEntry entry in godForgeHashtable) {
 					string carpenterDefId = entry.Key as string;
-					ArrayList l = entry.Value as ArrayList;
+					ArrayList values = entry.Value as ArrayList;
 					// Only element 1 of each entry's list is used: a numeric 3.0 becomes int 3 and
 					// is passed on as "3". Entries for which the parser returns null are dropped.
-					int temp = (int)(double)l[1];
-					CarpenterDynamicData data = Parser.parseCarpenterDynamicData(carpenterDefId , temp.ToString());
+					int targetEquipId = (int)(double)values[1];
+					CarpenterDynamicData data = Parser.parseCarpenterDynamicData(carpenterDefId , targetEquipId.ToString());
 					if(data != null){
 						Singleton<GameData>.Instance.carpenterList.Add(data);
 					}
