@@ -94,11 +94,9 @@ public class GuideBookDlg : DlgBase {
     public void sortGuideBookItem(List<GuideBookItem> items,DynamicGrid grid)
     {
         jumpTo(0);
-        List<GuideBookItem> temp = items;
+        items.Sort(sortItemsRaDs);
 
-        temp.Sort(sortItemsRaDs);
-
-        grid.setData(temp);
+        grid.setData(items);
     }
 
     private int sortItemsRaDs(GuideBookItem c1, GuideBookItem c2)

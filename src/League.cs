@@ -257,11 +257,10 @@ public class League
 
     public override string ToString()
     {
-        string str = "\t\tenergy:" + energy + " \t\trage:" + rage + " \t\tcoins:" + coins + " \t\tcash:" + cash +
+        return "\t\tenergy:" + energy + " \t\trage:" + rage + " \t\tcoins:" + coins + " \t\tcash:" + cash +
                            "\n \t\txpPotion:" + xpPotion + " \t\tforgePotion:" + forgePotion + " \t\tpracticePotion:" + practicePotion + " \t\thpPotion:" + hpPotion +
                            "\n \t\tleagueHpLv:" + leagueHpLv + " \t\tleagueAtkLv:" + leagueAtkLv + " \t\tleagueDefLv:" + leagueDefLv + " \t\tleagueSpLv:" + leagueSpLv +
                            "\n \t\tleagueHp:" + leagueHp + " \t\tleagueAtk:" + leagueAtk + " \t\tleagueDef:" + leagueDef + " \t\tleagueSp:" + leagueSp +
                            "\n \t\tleagueXp:" + leagueXp + " \t\tleagueXpLv:" + leagueXpLv;
-        return str;
     }
 }
