@@ -74,7 +74,7 @@ public class FirstCharacterSelectedDlg : DlgBase {
 
 		public void onOkBtnClicked(){
 				CommonMask.show();
-				createLeague(uid,((int)clanType).ToString(),createLeagueCid.ToString());
+				createLeague(uid,((int)clanType).ToString(),createLeagueCid);
 		}
 
 		private void createLeague(string uid,string clan,string charId){
