@@ -35,8 +35,7 @@ public class LoadStaicGameMsg : Task
 
 	}
 	private string Path() {
-		string path =SaveManager.basePath + "/"+key+".txt";
-		return path;
+		return SaveManager.basePath + "/"+key+".txt";
 	}
 	private void loadFromLocal(){
 		try {

@@ -29,8 +29,7 @@ public class LoadStaicMission : Task
 
 	}
 	private string Path() {
-		string path =SaveManager.basePath + "/"+key+".txt";
-		return path;
+		return SaveManager.basePath + "/"+key+".txt";
 	}
 	private void loadFromLocal(){
 
