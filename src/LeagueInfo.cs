@@ -4,7 +4,6 @@
  * their value is below its maximum, and they open the potion supply dialog for energy or rage.
  */
 using UnityEngine;
-using UIColor = UnityEngine.Color;
 
 public class LeagueInfo : MonoBehaviour {
     public UILabel NameText;
@@ -30,8 +29,8 @@ public class LeagueInfo : MonoBehaviour {
         // buttons a mid-grey hover colour (128/255 per channel) and the Button_Add sprite.
         coinsText.transform.localPosition = new Vector3(110f, 670f, -5f);
         energyAddBtn.transform.localPosition = new Vector3(231.59f, 600.8145f, 0f);
-        energyAddBtn.hover = new UIColor(128f / 255f, 128f / 255f, 128f / 255f, 255f / 255f);
-        rageAddBtn.hover = new UIColor(128f / 255f, 128f / 255f, 128f / 255f, 255f / 255f);
+        energyAddBtn.hover = new Color(128f / 255f, 128f / 255f, 128f / 255f, 255f / 255f);
+        rageAddBtn.hover = new Color(128f / 255f, 128f / 255f, 128f / 255f, 255f / 255f);
         NameText.text = Account.instance.name;
         energyAddBtn.transform.GetChild(0).GetComponent<UISprite>().spriteName = "Button_Add";
         rageAddBtn.transform.GetChild(0).GetComponent<UISprite>().spriteName = "Button_Add";
