@@ -34,21 +34,21 @@ public class TeamBarCell2 : DetailCell
     {
         get
         {
-            CellState cellState = CellState.locked;
-            var component = base.gameObject.transform.parent.GetComponent<DynamicCell>();
-            if (component.index >= Singleton<GameData>.Instance.myLeague.teamMax)
+            CellState state = CellState.locked;
+            var dynamicCell = base.gameObject.transform.parent.GetComponent<DynamicCell>();
+            if (dynamicCell.index >= Singleton<GameData>.Instance.myLeague.teamMax)
             {
-                cellState = CellState.locked;
+                state = CellState.locked;
             }
             else if (this.character == null)
             {
-                cellState = CellState.noChar;
+                state = CellState.noChar;
             }
             else
             {
-                cellState = CellState.hasChar;
+                state = CellState.hasChar;
             }
-            return cellState;
+            return state;
         }
     }
 
@@ -234,8 +234,8 @@ public class TeamBarCell2 : DetailCell
             CommonMask.show();
             new ConfteamCommand(Account.instance.uid, list, selected, delegate(Hashtable t)
             {
-                DynamicGrid component = NGUITools.FindInParents<DynamicGrid>(gameObject);
-                component.setData(Singleton<GameData>.Instance.myLeague.team);
+                DynamicGrid grid = NGUITools.FindInParents<DynamicGrid>(gameObject);
+                grid.setData(Singleton<GameData>.Instance.myLeague.team);
                 CommonMask.hide();
             }, delegate(string err_code, string err_msg, Hashtable data)
             {
