@@ -361,17 +361,17 @@ public class TeamInfoDlg : DlgBase
 	    cValueText.text = character.price.ToString();
         mindText.text = character.mindLv.ToString();
 
-		LevelData temp_lv = StaticData.getCharXpLvData(character.xp);
-		charLvBar.updateBar(Mathf.FloorToInt(character.xp - temp_lv.thisLvMin), 0, temp_lv.thisLvMax - temp_lv.thisLvMin, Mathf.FloorToInt(character.xp - temp_lv.thisLvMin) + "/" + (temp_lv.thisLvMax - temp_lv.thisLvMin));
+		LevelData xpLvData = StaticData.getCharXpLvData(character.xp);
+		charLvBar.updateBar(Mathf.FloorToInt(character.xp - xpLvData.thisLvMin), 0, xpLvData.thisLvMax - xpLvData.thisLvMin, Mathf.FloorToInt(character.xp - xpLvData.thisLvMin) + "/" + (xpLvData.thisLvMax - xpLvData.thisLvMin));
         LevelData mindLvData = StaticData.getCharMindLvData(character.mind);
         mindLvBar.updateBar(Mathf.FloorToInt(character.mind - mindLvData.thisLvMin), 0, mindLvData.thisLvMax - mindLvData.thisLvMin, Mathf.FloorToInt(character.mind - mindLvData.thisLvMin) + "/" + (mindLvData.thisLvMax - mindLvData.thisLvMin));
 
 		cardTexture.active = true;
 		string path = "cards_chars/C" + character.typeid;
 		Resources.UnloadAsset(cardTexture.mainTexture);
-		Texture2D texture2D = Resources.Load(path) as Texture2D;
-		cardTexture.mainTexture = texture2D;
-        cardTexture.transform.localScale = new Vector3(texture2D.width * 798 / texture2D.height, 798, 1);
+		Texture2D texture = Resources.Load(path) as Texture2D;
+		cardTexture.mainTexture = texture;
+        cardTexture.transform.localScale = new Vector3(texture.width * 798 / texture.height, 798, 1);
 
         currentTrumps.Clear();
 		foreach (string trumpUid in character.trumpsUidList)
@@ -426,14 +426,14 @@ public class TeamInfoDlg : DlgBase
 		}
 		for (int j = 0; j < currentEquips.Count; j++)
 		{
-			Thumbnail thumbnail2 = equips[j];
+			Thumbnail thumbnail = equips[j];
 			if (currentEquips[j] != null)
 			{
-				thumbnail2.showInfo(currentEquips[j].getIconName(), currentEquips[j].name, currentEquips[j].rare);
+				thumbnail.showInfo(currentEquips[j].getIconName(), currentEquips[j].name, currentEquips[j].rare);
 			}
 			else
 			{
-				thumbnail2.hideInfo();
+				thumbnail.hideInfo();
 			}
 		}
 	}
@@ -444,14 +444,12 @@ public class TeamInfoDlg : DlgBase
 		currentTrumps.Clear();
 		for (int i = 0; i < 3; i++)
 		{
-			Thumbnail thumbnail = trumps[i];
-			thumbnail.hideInfo();
+			trumps[i].hideInfo();
 		}
 		currentEquips.Clear();
         for (int j = 0; j < 3; j++)
         {
-            Thumbnail thumbnail2 = equips[j];
-            thumbnail2.hideInfo();
+            equips[j].hideInfo();
         }
 	}
 
