@@ -167,19 +167,19 @@ public class TrumpFuseDlg : DlgBase
 			int	provide = 0;
 			for (int i= 0; i <selectTrumps.Count;i++)
 			{
-				UISprite trBg = table.GetChild(i).GetChild(1).GetComponent<UISprite>();
-				trBg.transform.localScale = new Vector3(131f,113f,1);
+				UISprite iconSp = table.GetChild(i).GetChild(1).GetComponent<UISprite>();
+				iconSp.transform.localScale = new Vector3(131f,113f,1);
 				
-				UISprite tr = table.GetChild(i).GetChild(0).GetComponent<UISprite>();
-				tr.transform.localPosition = new Vector3(7.06f,-4.49f,0f);
-				tr.transform.localScale = new Vector3(189f,187f,1f);
+				UISprite bgSp = table.GetChild(i).GetChild(0).GetComponent<UISprite>();
+				bgSp.transform.localPosition = new Vector3(7.06f,-4.49f,0f);
+				bgSp.transform.localScale = new Vector3(189f,187f,1f);
 				
 				borderList[i].SetActive(true);
 				UISprite tb = borderList[i].GetComponent<UISprite>();
 				
-				trBg.atlas = trumpSprite.atlas;
-				trBg.spriteName = selectTrumps[i].getIconName();
-				tr.spriteName = "Rare_bg_" + selectTrumps[i].rare;
+				iconSp.atlas = trumpSprite.atlas;
+				iconSp.spriteName = selectTrumps[i].getIconName();
+				bgSp.spriteName = "Rare_bg_" + selectTrumps[i].rare;
 				tb.color = Common.getBorderColor(selectTrumps[i].rare);
 				
 				provide += StaticData.getTrumpFuseProvideXp(selectTrumps[i]);
@@ -223,12 +223,12 @@ public class TrumpFuseDlg : DlgBase
 		Transform table = beforeFuse.transform.FindChild("Table");
 		for (int j = 0; j < table.childCount; j++)
 		{
-			UISprite trBg = table.GetChild(j).GetChild(1).GetComponent<UISprite>();
-			UISprite tr = table.GetChild(j).GetChild(0).GetComponent<UISprite>();
-			trBg.atlas = trumpRareSp.atlas;
-			trBg.spriteName = "homepage_add";
-			tr.spriteName = "teamBarCell";
-			tr.transform.localPosition = Vector3.zero;
+			UISprite iconSp = table.GetChild(j).GetChild(1).GetComponent<UISprite>();
+			UISprite bgSp = table.GetChild(j).GetChild(0).GetComponent<UISprite>();
+			iconSp.atlas = trumpRareSp.atlas;
+			iconSp.spriteName = "homepage_add";
+			bgSp.spriteName = "teamBarCell";
+			bgSp.transform.localPosition = Vector3.zero;
 		}
 		
 		
