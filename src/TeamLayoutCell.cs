@@ -49,9 +49,9 @@ public class TeamLayoutCell : DetailCell
 		nameText.color = Common.getTextColor(character.rare);
 		lvText.text = string.Empty + character.xpLv;
 		rareSp.spriteName = "Icon_Rare_" + character.rare;
-		string ab = "cards_chars/C" + character.typeid;
+		string path = "cards_chars/C" + character.typeid;
 		Resources.UnloadAsset(avatarTexture.mainTexture);
-		Texture2D texture = Resources.Load(ab) as Texture2D;
+		Texture2D texture = Resources.Load(path) as Texture2D;
 		avatarTexture.mainTexture = texture;
 		emptyBg.gameObject.SetActive(false);
 		emptyBg_border.gameObject.SetActive(false);

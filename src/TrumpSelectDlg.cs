@@ -108,7 +108,7 @@ public class TrumpSelectDlg : DlgBase
 	
 	public List<Trump> GetSelectedTrumps()
 	{
-		List<Trump> tmaps = new List<Trump>();
+		List<Trump> selectedTrumps = new List<Trump>();
 		SelectableGrid sGrid = grid.gameObject.GetComponent<SelectableGrid>();
 		List<object> objs = sGrid.getSelectedDataList();
 		if (objs.Count == 0)
@@ -117,10 +117,10 @@ public class TrumpSelectDlg : DlgBase
 		}
 		foreach (object o in objs)
 		{
-			tmaps.Add((Trump)o);
+			selectedTrumps.Add((Trump)o);
 		}
 		
-		return tmaps;
+		return selectedTrumps;
 		
 	}
 	
