@@ -60,21 +60,21 @@ public class UICameraCenterOnChild : MonoBehaviour
         // at 0.
         Vector3 offset = mDrag.transform.localPosition;
 
-        UIPageGrid tableGird = GetComponent<UIPageGrid>();
+        UIPageGrid pageGrid = GetComponent<UIPageGrid>();
 
-        if (tableGird != null)
+        if (pageGrid != null)
         {
             Vector3 targetPos;
 
-            float pageMargin = tableGird.pageMargin;
+            float pageMargin = pageGrid.pageMargin;
 
-            int row = tableGird.row;
-            int col = tableGird.col;
+            int row = pageGrid.row;
+            int col = pageGrid.col;
 
             // The page count rounds up: 10 children in a 2×2 grid gives 3 pages.
             int pageCount = Mathf.CeilToInt((float)transform.childCount / (float)(row * col));
 
-            if (tableGird.arrangement == UIPageGrid.Arrangement.Horizontal)
+            if (pageGrid.arrangement == UIPageGrid.Arrangement.Horizontal)
             {
                 // The offset is clamped to the range from 0 to (pageCount − 1) × pageMargin, then
                 // rounded to the nearest page. With pageMargin 1000, an offset of 2400 floors to

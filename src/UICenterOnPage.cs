@@ -123,10 +123,9 @@ public class UICenterOnPage : MonoBehaviour
 
         // Apply the offset to be centered at the world position of the object
 
-        Vector3 worldPos = targetPos;
         // This is the distance from the current centre to the target in the panel's own space.
         // Subtracting it from the panel position brings the target under the centre.
-        Vector3 constraintOffset = worldPos - t.InverseTransformPoint(panelCenter);
+        Vector3 constraintOffset = targetPos - t.InverseTransformPoint(panelCenter);
 
         // An axis with a drag scale of 0 cannot scroll, so it is left where it is.
         if (mDrag.scale.x == 0f) constraintOffset.x = 0f;
