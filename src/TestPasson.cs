@@ -4,7 +4,7 @@ public class TestPasson : MonoBehaviour {
 
 
 	void Start () {
-		CharacterListDlg dlg = DlgManager.instance.ShowCharacterListDlg ();
+		DlgManager.instance.ShowCharacterListDlg ();
 
 
 
