@@ -66,8 +66,8 @@ public class TutorialCenter : MonoBehaviour
     {
         if (instance == null)
         {
-            GameObject obj = (GameObject)GameObject.Instantiate(Resources.Load("Tutorial"));
-            instance = obj.GetComponent<TutorialCenter>();
+            GameObject tutorial = (GameObject)GameObject.Instantiate(Resources.Load("Tutorial"));
+            instance = tutorial.GetComponent<TutorialCenter>();
         }
 
         return instance;
