@@ -72,11 +72,10 @@ public class TestDlg : MonoBehaviour
 	{
 		GUILayout.BeginHorizontal();
 		
-		string aaa = string.Empty;
-		aaa = LocalData.Instance.lastUserName;
-		GUILayout.Label("servers:"+aaa,GUILayout.Width(900));
+		string lastUserName = LocalData.Instance.lastUserName;
+		GUILayout.Label("servers:"+lastUserName,GUILayout.Width(900));
 		if(GUILayout.Button("localData")) {
-			aaa = LocalData.Instance.lastUserName;
+			lastUserName = LocalData.Instance.lastUserName;
 		}
 		
 		GUILayout.EndHorizontal();
