@@ -9,9 +9,9 @@ public class TaskScript : Task {
 
     public override void run()
     {
-        StartCoroutine(hideActivityView());
+        StartCoroutine(completeAfterASecond());
     }
-    public IEnumerator hideActivityView()
+    public IEnumerator completeAfterASecond()
     {
         yield return new WaitForSeconds(1.0f);
         complete();

@@ -57,13 +57,13 @@ public class TestDlg : MonoBehaviour
 	
 	private void ff()
 	{
-		List<Character> b = Singleton<GameData>.Instance.myLeague.readonlyCharacterList.FindAll(OnlyLargerThanFive);
+		List<Character> b = Singleton<GameData>.Instance.myLeague.readonlyCharacterList.FindAll(isRareAOrB);
 		foreach (var item in b) {
 			Debug.LogError("c= "+item.name);
 		}
 	}
 	
-	public bool OnlyLargerThanFive(Character c)
+	public bool isRareAOrB(Character c)
 	{
 		return c.rare.ToString() == "A" || c.rare.ToString() == "B";
 	}
