@@ -16,8 +16,8 @@ public class AnnouncementDetailCell : DetailCell
 
 	public override void OnIn(object data){
 		message = (GameMessage)data;
-		msgTitle.text = message.title;
-		desc.text = message.desc;
+		msgTitle.Text = message.title;
+		desc.Text = message.desc;
 
 		if(message.use == GameMessage.Use.Notice)
 		{

@@ -74,7 +74,7 @@ public class CarpenterDetailCell : DetailCell
 		cpdata = (CarpenterDynamicData)data;
 
 		CarpenterData cp = cpdata.cp;
-		equipName.text = cp.targetEquipDef.name;
+		equipName.Text = cp.targetEquipDef.name;
 		equipName.FontColor = Common.getTextColor(cp.targetEquipDef.rare);
 		sprite.spriteName = Equip.getIconName(cp.targetEquipTypeid);
 		sprite_bg.spriteName = "Rare_bg_" + cp.targetEquipDef.rare;
@@ -91,11 +91,11 @@ public class CarpenterDetailCell : DetailCell
 
 			Mat3Obj.transform.localPosition = new Vector3(-122.6f, -268.83f,0);
 			
-			mat3_CrystalName.text = cp.mat3_crystalName;
+			mat3_CrystalName.Text = cp.mat3_crystalName;
 			if(EquipClips.getCountByType(cp.mat3_crystalTypeid) > 99)
-				mat3_CrystalCount.text = string.Empty + 99 + "+" + "/" + cp.mat3_crystalCount;
+				mat3_CrystalCount.Text = string.Empty + 99 + "+" + "/" + cp.mat3_crystalCount;
 			else
-				mat3_CrystalCount.text = string.Empty + EquipClips.getCountByType(cp.mat3_crystalTypeid)+ "/" + cp.mat3_crystalCount;
+				mat3_CrystalCount.Text = string.Empty + EquipClips.getCountByType(cp.mat3_crystalTypeid)+ "/" + cp.mat3_crystalCount;
 			
 			if(EquipClips.getCountByType(cp.mat3_crystalTypeid) < cp.mat3_crystalCount)
 				mat3_CrystalCount.FontColor = Color.red;
@@ -111,14 +111,14 @@ public class CarpenterDetailCell : DetailCell
 				mat1_Sprite.spriteName = cpdata.tempMat1.getIconName();
 				mat1_bg.spriteName = "Rare_bg_" + cpdata.tempMat1.rare;
 				mat1_border.color = Common.getBorderColor(cpdata.tempMat1.rare);
-				mat1_Name.text = (EquipDef.all[mat1_typeid] as EquipDef).name;
+				mat1_Name.Text = (EquipDef.all[mat1_typeid] as EquipDef).name;
 				mat1_Name.FontColor = Common.getTextColor(cpdata.tempMat1.rare);
 			}
 			else
 			{
 				Mat1EmptyObj.SetActive(true);
 				Mat1Obj.SetActive(false);
-				mat1_EmptyName.text = (EquipDef.all[mat1_typeid] as EquipDef).name;
+				mat1_EmptyName.Text = (EquipDef.all[mat1_typeid] as EquipDef).name;
 			}
 		}
 		else if(cp.forgeType == CarpenterData.ForgeType.TwoCrystal)
@@ -130,11 +130,11 @@ public class CarpenterDetailCell : DetailCell
 			Mat3Obj.SetActive(true);
 			Mat4Obj.SetActive(true);
 			Mat3Obj.transform.localPosition = new Vector3(-122.6f, -6.7f,0);
-			mat3_CrystalName.text = cp.mat3_crystalName;
+			mat3_CrystalName.Text = cp.mat3_crystalName;
 			if(EquipClips.getCountByType(cp.mat3_crystalTypeid) > 99)
-				mat3_CrystalCount.text = string.Empty + 99 + "+" + "/" + cp.mat3_crystalCount;
+				mat3_CrystalCount.Text = string.Empty + 99 + "+" + "/" + cp.mat3_crystalCount;
 			else
-				mat3_CrystalCount.text = string.Empty + EquipClips.getCountByType(cp.mat3_crystalTypeid)+ "/" + cp.mat3_crystalCount;
+				mat3_CrystalCount.Text = string.Empty + EquipClips.getCountByType(cp.mat3_crystalTypeid)+ "/" + cp.mat3_crystalCount;
 			
 			if(EquipClips.getCountByType(cp.mat3_crystalTypeid) < cp.mat3_crystalCount)
 				mat3_CrystalCount.FontColor = Color.red;
@@ -144,11 +144,11 @@ public class CarpenterDetailCell : DetailCell
 			mat3_CrystalName.FontColor = EquipClips.getColorByType(cp.mat3_crystalTypeid);
 			
 			Mat4Obj.transform.localPosition = new Vector3(-122.6f, -111.2f,0);
-			mat4_CrystalName.text = cp.mat4_crystalName;
+			mat4_CrystalName.Text = cp.mat4_crystalName;
 			if(EquipClips.getCountByType(cp.mat4_crystalTypeid) > 99)
-				mat4_CrystalCount.text = string.Empty + 99 + "+" + "/" + cp.mat4_crystalCount;
+				mat4_CrystalCount.Text = string.Empty + 99 + "+" + "/" + cp.mat4_crystalCount;
 			else
-				mat4_CrystalCount.text = string.Empty + EquipClips.getCountByType(cp.mat4_crystalTypeid)+ "/" + cp.mat4_crystalCount;
+				mat4_CrystalCount.Text = string.Empty + EquipClips.getCountByType(cp.mat4_crystalTypeid)+ "/" + cp.mat4_crystalCount;
 			
 			if(EquipClips.getCountByType(cp.mat4_crystalTypeid) < cp.mat4_crystalCount)
 				mat4_CrystalCount.FontColor = Color.red;
@@ -168,11 +168,11 @@ public class CarpenterDetailCell : DetailCell
 
 			Mat3Obj.transform.localPosition = new Vector3(-122.6f, -268.83f,0);
 			
-			mat3_CrystalName.text = cp.mat3_crystalName;
+			mat3_CrystalName.Text = cp.mat3_crystalName;
 			if(EquipClips.getCountByType(cp.mat3_crystalTypeid) > 99)
-				mat3_CrystalCount.text = string.Empty + 99 + "+" + "/" + cp.mat3_crystalCount;
+				mat3_CrystalCount.Text = string.Empty + 99 + "+" + "/" + cp.mat3_crystalCount;
 			else
-				mat3_CrystalCount.text = string.Empty + EquipClips.getCountByType(cp.mat3_crystalTypeid)+ "/" + cp.mat3_crystalCount;
+				mat3_CrystalCount.Text = string.Empty + EquipClips.getCountByType(cp.mat3_crystalTypeid)+ "/" + cp.mat3_crystalCount;
 			
 			if(EquipClips.getCountByType(cp.mat3_crystalTypeid) < cp.mat3_crystalCount)
 				mat3_CrystalCount.FontColor = Color.red;
@@ -189,14 +189,14 @@ public class CarpenterDetailCell : DetailCell
 				mat1_Sprite.spriteName = cpdata.tempMat1.getIconName();
 				mat1_bg.spriteName = "Rare_bg_" + cpdata.tempMat1.rare;
 				mat1_border.color = Common.getBorderColor(cpdata.tempMat1.rare);
-				mat1_Name.text = (EquipDef.all[mat1_typeid] as EquipDef).name;
+				mat1_Name.Text = (EquipDef.all[mat1_typeid] as EquipDef).name;
 				mat1_Name.FontColor = Common.getTextColor(cpdata.tempMat1.rare);
 			}
 			else
 			{
 				Mat1EmptyObj.SetActive(true);
 				Mat1Obj.SetActive(false);
-				mat1_EmptyName.text = (EquipDef.all[mat1_typeid] as EquipDef).name;
+				mat1_EmptyName.Text = (EquipDef.all[mat1_typeid] as EquipDef).name;
 			}
 
 			//build equip sprite2
@@ -207,14 +207,14 @@ public class CarpenterDetailCell : DetailCell
 				mat2_Sprite.spriteName = cpdata.tempMat2.getIconName();
 				mat2_bg.spriteName = "Rare_bg_" + cpdata.tempMat2.rare;
 				mat2_border.color = Common.getBorderColor(cpdata.tempMat2.rare);
-				mat2_Name.text = (EquipDef.all[mat2_typeid] as EquipDef).name;
+				mat2_Name.Text = (EquipDef.all[mat2_typeid] as EquipDef).name;
 				mat2_Name.FontColor = Common.getTextColor(cpdata.tempMat2.rare);
 			}
 			else
 			{
 				Mat2EmptyObj.SetActive(true);
 				Mat2Obj.SetActive(false);
-				mat2_EmptyName.text = (EquipDef.all[mat2_typeid] as EquipDef).name;
+				mat2_EmptyName.Text = (EquipDef.all[mat2_typeid] as EquipDef).name;
 			}
 		}
 	}
@@ -246,7 +246,7 @@ public class CarpenterDetailCell : DetailCell
 				mat1_Sprite.spriteName = equip.getIconName();
 				mat1_bg.spriteName = "Rare_bg_" + equip.rare;
 				mat1_border.color = Common.getBorderColor(equip.rare);
-				mat1_Name.text = (EquipDef.all[mat1_typeid] as EquipDef).name;
+				mat1_Name.Text = (EquipDef.all[mat1_typeid] as EquipDef).name;
 				mat1_Name.FontColor = Common.getTextColor(equip.rare);
 				
 				NotifyOtherCells(equip);
@@ -269,7 +269,7 @@ public class CarpenterDetailCell : DetailCell
 				mat2_Sprite.spriteName = equip.getIconName();
 				mat2_bg.spriteName = "Rare_bg_" + equip.rare;
 				mat2_border.color = Common.getBorderColor(equip.rare);
-				mat2_Name.text = (EquipDef.all[mat2_typeid] as EquipDef).name;
+				mat2_Name.Text = (EquipDef.all[mat2_typeid] as EquipDef).name;
 				mat2_Name.FontColor = Common.getTextColor(equip.rare);
 				NotifyOtherCells(equip);
 			}
@@ -298,7 +298,7 @@ public class CarpenterDetailCell : DetailCell
 	//卡槽顯示一致性
 	private void KickedSelectedmats(Equip equip)
 	{
-		Debug.Log("KickedSelected....." + equipName.text);
+		Debug.Log("KickedSelected....." + equipName.Text);
 		if(mat1_Sprite.spriteName != string.Empty && mat1_typeid == equip.typeid)
 		{
 			mat1_Sprite.spriteName = string.Empty;

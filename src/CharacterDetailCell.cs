@@ -31,12 +31,12 @@ public class CharacterDetailCell : DetailCell
     public override void OnIn(object data)
     {        
         charactor = (Character)data;
-        nameText.text = charactor.name;
+        nameText.Text = charactor.name;
         nameText.FontColor = Common.getTextColor(charactor.rare);
-        lvText.text = "" + charactor.xpLv;
+        lvText.Text = "" + charactor.xpLv;
         rareSp.spriteName = "Icon_Rare_" + charactor.rare;
-        priceText.text = "" + charactor.price;
-        mindText.text = "" + charactor.mindLv;
+        priceText.Text = "" + charactor.price;
+        mindText.Text = "" + charactor.mindLv;
 
         if (equipState != null)
         {
@@ -64,13 +64,13 @@ public class CharacterDetailCell : DetailCell
 
     public void OnBtnPassonClicked()
     {
-        Debug.Log("Clicked on....." + nameText.text);
+        Debug.Log("Clicked on....." + nameText.Text);
         NGUITools.FindInParents<CharacterListDlg>(gameObject).OnBtnPassonClicked(charactor);
     }
 
     public void OnBtnPracticeClicked()
     {
-        Debug.Log("Clicked on...." + nameText.text);
+        Debug.Log("Clicked on...." + nameText.Text);
         NGUITools.FindInParents<CharacterListDlg>(gameObject).OnBtnPracticeClicked(charactor);
     }
 
@@ -82,7 +82,7 @@ public class CharacterDetailCell : DetailCell
 
     public void cellClicked()
     {
-        Debug.Log(nameText.text + " cellClicked");
+        Debug.Log(nameText.Text + " cellClicked");
 
         if (this.isSelected)
         {
@@ -94,24 +94,24 @@ public class CharacterDetailCell : DetailCell
 
     public override void OnSelected()
     {
-        Debug.Log(nameText.text + " OnSelected");
+        Debug.Log(nameText.Text + " OnSelected");
         checkSprite.enabled = true;
     }
 
     public override void OnUnselected()
     {
-        Debug.Log(nameText.text + " OnUnselected");
+        Debug.Log(nameText.Text + " OnUnselected");
         checkSprite.enabled = false;
     }
 
     public override void OnSelectForbided()
     {
-        Debug.Log(nameText.text + " OnSelectForbided");
+        Debug.Log(nameText.Text + " OnSelectForbided");
     }
 
     public override void OnKicked()
     {
-        Debug.Log(nameText.text + " OnKicked");
+        Debug.Log(nameText.Text + " OnKicked");
         checkSprite.enabled = false;
     }
 

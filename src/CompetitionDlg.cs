@@ -64,8 +64,8 @@ public class CompetitionDlg : DlgBase
                 enemyList[i].gameObject.SetActive(false);
             }
         }
-        enemySumText.text = "" + enemySum;
-        mySumText.text = "" + mySum;
+        enemySumText.Text = "" + enemySum;
+        mySumText.Text = "" + mySum;
 
         if (mySum >= enemySum)
         {
@@ -125,8 +125,8 @@ public class CompetitionDlg : DlgBase
 
             myBar.updateBar(mySum, "" + mySum);
             enemyBar.updateBar(enemySum, "" + enemySum);
-            enemySumText.text = "" + enemySum;
-            mySumText.text = "" + mySum;
+            enemySumText.Text = "" + enemySum;
+            mySumText.Text = "" + mySum;
         }
 
         yield return new WaitForSeconds(1f);

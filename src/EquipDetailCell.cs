@@ -26,10 +26,10 @@ public class EquipDetailCell : DetailCell {
 
 	public override void OnIn(object data){
 		equip = (Equip)data;
-		name.text = equip.name;
+		name.Text = equip.name;
 		name.FontColor = Common.getTextColor(equip.rare);
-		lv.text = string.Empty + equip.forgeLv;
-		price.text = string.Empty+ equip.price;
+		lv.Text = string.Empty + equip.forgeLv;
+		price.Text = string.Empty+ equip.price;
 		rareSp.spriteName = "Icon_Rare_" + equip.rare.ToString();
 		if(equipedState != null)
 		{
@@ -56,7 +56,7 @@ public class EquipDetailCell : DetailCell {
 	
 	public void OnBtnForgeClicked()
 	{
-		Debug.Log("Clicked On...." + name.text);
+		Debug.Log("Clicked On...." + name.Text);
 		
 		EquipListDlg dlg = NGUITools.FindInParents<EquipListDlg>(gameObject);
 		dlg.OnBtnForgeClicked(equip);
@@ -71,7 +71,7 @@ public class EquipDetailCell : DetailCell {
 	
 	public void cellClicked()
 	{
-		Debug.Log(name.text	+ " cellClicked");
+		Debug.Log(name.Text	+ " cellClicked");
 		
 		if(isSelected == true)
 		{
@@ -86,7 +86,7 @@ public class EquipDetailCell : DetailCell {
 	//cell common status
 	public override void OnSelected()
 	{
-		Debug.Log(name.text	+ " OnSelected");
+		Debug.Log(name.Text	+ " OnSelected");
 		
 		if(selectCheckSprite != null)
 			selectCheckSprite.enabled = true;
@@ -97,7 +97,7 @@ public class EquipDetailCell : DetailCell {
 	
 	public override void OnUnselected()
 	{
-		Debug.Log(name.text	+ " OnUnselected");
+		Debug.Log(name.Text	+ " OnUnselected");
 		
 		if(selectCheckSprite != null)
 			selectCheckSprite.enabled = false;
@@ -108,12 +108,12 @@ public class EquipDetailCell : DetailCell {
 	
 	public override void OnSelectForbided()
 	{
-		Debug.Log(name.text	+ " OnSelectForbided");
+		Debug.Log(name.Text	+ " OnSelectForbided");
 	}
 	
 	public override void OnKicked()
 	{
-		Debug.Log(name.text	+ " OnKicked");
+		Debug.Log(name.Text	+ " OnKicked");
 		
 		if(selectCheckSprite != null)
 			selectCheckSprite.enabled = false;

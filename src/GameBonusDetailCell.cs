@@ -31,7 +31,7 @@ public class GameBonusDetailCell : DetailCell
 	{
 		item = (GameBonusItem)data;
 		
-		nameText.text = item.name;
+		nameText.Text = item.name;
 		
 		if(item.lv == -1)
 		{
@@ -39,7 +39,7 @@ public class GameBonusDetailCell : DetailCell
 		}
 		else
 		{
-			lvText.text = ""+item.lv;
+			lvText.Text = ""+item.lv;
 		}
 		
 		if(item.price == -1)
@@ -48,7 +48,7 @@ public class GameBonusDetailCell : DetailCell
 		}
 		else
 		{
-			priceText.text = ""+item.price;
+			priceText.Text = ""+item.price;
 		}
 		
 		if(item.type == GameBonusItem.BonusType.Character)

@@ -61,16 +61,16 @@ public class LeagueDlg : DlgBase {
 
     public void initLeagueSkillData()
     {
-        leagueHpLv.text = "" + Singleton<GameData>.Instance.myLeague.leagueHpLv;
-        leagueAtkLv.text = "" + Singleton<GameData>.Instance.myLeague.leagueAtkLv;
-        leagueDefLv.text = "" + Singleton<GameData>.Instance.myLeague.leagueDefLv;
-        leagueSpLv.text = "" + Singleton<GameData>.Instance.myLeague.leagueSpLv;
+        leagueHpLv.Text = "" + Singleton<GameData>.Instance.myLeague.leagueHpLv;
+        leagueAtkLv.Text = "" + Singleton<GameData>.Instance.myLeague.leagueAtkLv;
+        leagueDefLv.Text = "" + Singleton<GameData>.Instance.myLeague.leagueDefLv;
+        leagueSpLv.Text = "" + Singleton<GameData>.Instance.myLeague.leagueSpLv;
 
 
-        leagueHp.text = "+" + StaticData.getLeagueSkillHpAdd(Singleton<GameData>.Instance.myLeague.leagueHpLv);
-        leagueAtk.text = "+" + StaticData.getLeagueSkillAtkAdd(Singleton<GameData>.Instance.myLeague.leagueAtkLv);
-        leagueDef.text = "+" + StaticData.getLeagueSkillDefAdd(Singleton<GameData>.Instance.myLeague.leagueDefLv);
-        leagueSp.text = "+" + StaticData.getLeagueSkillSpAdd(Singleton<GameData>.Instance.myLeague.leagueSpLv);
+        leagueHp.Text = "+" + StaticData.getLeagueSkillHpAdd(Singleton<GameData>.Instance.myLeague.leagueHpLv);
+        leagueAtk.Text = "+" + StaticData.getLeagueSkillAtkAdd(Singleton<GameData>.Instance.myLeague.leagueAtkLv);
+        leagueDef.Text = "+" + StaticData.getLeagueSkillDefAdd(Singleton<GameData>.Instance.myLeague.leagueDefLv);
+        leagueSp.Text = "+" + StaticData.getLeagueSkillSpAdd(Singleton<GameData>.Instance.myLeague.leagueSpLv);
 
         if (Singleton<GameData>.Instance.myLeague.leagueHpLv >= StaticData.getLeagueSkillLvLimit())
         {

@@ -22,9 +22,9 @@ public class MessageDetailCell : DetailCell
     public override void OnIn(object data)
     {
         message = (GameMessage)data;
-        msgName.text = message.title;
+        msgName.Text = message.title;
 
-        this.desc.text = message.desc;
+        this.desc.Text = message.desc;
         if (message.use == GameMessage.Use.Notice)
         {
             noticeLabel.transform.parent.gameObject.SetActive(false);

@@ -40,7 +40,7 @@ public class MissionCell : DetailCell
 	public override void OnIn(object data)
 	{
 		mission =(Mission) data;
-		nameText.text = mission.name;
+		nameText.Text = mission.name;
 
 		
 		if(mission.stars >=  3)
@@ -86,12 +86,12 @@ public class MissionCell : DetailCell
 			battleBtn.transform.localPosition = new Vector3(260,0,-1);
 		}
 				
-		desc.text = mission.def.desc;
+		desc.Text = mission.def.desc;
 
-		costEnergyText.text = "" +  mission.def.costEnergy;
+		costEnergyText.Text = "" +  mission.def.costEnergy;
 
-		sugestedLv.text = "" +  mission.def.sugestedLv;
-		bonusXp.text = ""+mission.def.bonusXp; 
+		sugestedLv.Text = "" +  mission.def.sugestedLv;
+		bonusXp.Text = ""+mission.def.bonusXp; 
 
         if (mission.def.type == MissionDef.Type.BOSS)
         {
@@ -115,8 +115,8 @@ public class MissionCell : DetailCell
             BossDecor.SetActive(true);
 			bgSprite.color = new Color(71f/255.0f, 17f/255.0f, 47.0f/255.0f, 1f);
             
-            remaiderCount.text = ""+(mission.def.dailyMax - mission.todayChallengeCount);
-            dailyMax.text = "/ " + mission.def.dailyMax;
+            remaiderCount.Text = ""+(mission.def.dailyMax - mission.todayChallengeCount);
+            dailyMax.Text = "/ " + mission.def.dailyMax;
 		}
 		else if(mission.def.type == MissionDef.Type.HEADER)
 		{
@@ -139,8 +139,8 @@ public class MissionCell : DetailCell
             BossDecor.SetActive(true);
 			bgSprite.color = new Color(8f/255.0f, 41f/255.0f, 51f/255.0f, 1f);
             
-            remaiderCount.text = ""+(mission.def.dailyMax - mission.todayChallengeCount);
-            dailyMax.text = "/ " + mission.def.dailyMax;
+            remaiderCount.Text = ""+(mission.def.dailyMax - mission.todayChallengeCount);
+            dailyMax.Text = "/ " + mission.def.dailyMax;
 		}
 		else
 		{
@@ -152,8 +152,8 @@ public class MissionCell : DetailCell
 			bgSprite.color = new Color(42f/255.0f, 10f/255.0f, 0, 1f);
 			
 			costCashSprite.SetActive(false);
-            remaiderCount.text = Localization.Localize("Unlimited");
-            dailyMax.text = ""; 
+            remaiderCount.Text = Localization.Localize("Unlimited");
+            dailyMax.Text = ""; 
 		}
         bgScaleSprite.color = bgSprite.color;
         
@@ -217,7 +217,7 @@ public class MissionCell : DetailCell
 			return;
 		}
 		
-        Debug.Log("cellClicked: " + nameText.text);
+        Debug.Log("cellClicked: " + nameText.Text);
 
         if (this.isSelected)
         {
@@ -302,12 +302,12 @@ public class MissionCell : DetailCell
             {
                 isCostCash = true;
 
-                remaiderCount.text = "" + (0);
+                remaiderCount.Text = "" + (0);
                 
             }
             else
             {
-                remaiderCount.text = "" + (mission.def.dailyMax - mission.todayChallengeCount);
+                remaiderCount.Text = "" + (mission.def.dailyMax - mission.todayChallengeCount);
                 isCostCash = false;
             }
             if (isCostCash)
@@ -324,7 +324,7 @@ public class MissionCell : DetailCell
 
 	public override void OnSelected()
 	{
-		Debug.Log("OnSelected: " + nameText.text);
+		Debug.Log("OnSelected: " + nameText.Text);
 		tweenScale.SetActive(true);
 		
 		GridExtendCell cell = transform.parent.GetComponent<GridExtendCell>();
@@ -336,14 +336,14 @@ public class MissionCell : DetailCell
 
 	public override void OnUnselected()
 	{
-		Debug.Log("OnUnSelected: " + nameText.text);
+		Debug.Log("OnUnSelected: " + nameText.Text);
 
 		tweenScale.SetActive(false);
 	}
 
 	public override void OnKicked()
 	{
-		Debug.Log("OnKicked: " + nameText.text);
+		Debug.Log("OnKicked: " + nameText.Text);
 		tweenScale.SetActive(false);
 	}
 

@@ -10,7 +10,7 @@ public class PurchaseDetailCell : DetailCell {
 	{
 		item = (PurchaseItem)data;
 		
-		text.text = item.price + " RMB = " + item.name;
+		text.Text = item.price + " RMB = " + item.name;
 	}
 	
 	public void onPurchaseBtnClicked()

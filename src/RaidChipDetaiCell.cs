@@ -34,9 +34,9 @@ public class RaidChipDetaiCell : DetailCell {
 	{
 		enemyLeague = (EnemyLeague)data;
 		Debug.Log("enemyLeague:"+enemyLeague);
-		name.text = enemyLeague.name;
+		name.Text = enemyLeague.name;
 		
-		lv.text = "" + enemyLeague.xplv;
+		lv.Text = "" + enemyLeague.xplv;
 		if(enemyLeague.enemyChar[0] == null)
 		{
 			nailList[0].hideInfo();
@@ -61,7 +61,7 @@ public class RaidChipDetaiCell : DetailCell {
 
 	public void OnRaidClicked()
 	{
-		Debug.Log("Clicked on ......" +name.text);
+		Debug.Log("Clicked on ......" +name.Text);
 		if(!Singleton<GameData>.Instance.isClicked)
 		{
 			

@@ -15,7 +15,7 @@ public class ServerMessage : MonoBehaviour {
 
 
 	void Start () {
-        lastMessageLabel.text = currentMessageLabel.text;
+        lastMessageLabel.Text = currentMessageLabel.Text;
         showALine();
     }
 
@@ -36,9 +36,9 @@ public class ServerMessage : MonoBehaviour {
         if (Singleton<GameData>.Instance.notifyMsgList == null || Singleton<GameData>.Instance.notifyMsgList.Count == 0) return;
 
         if (currentLine >= Singleton<GameData>.Instance.notifyMsgList.Count) currentLine = 0;
-        currentMessageLabel.text = Singleton<GameData>.Instance.notifyMsgList[currentLine];
+        currentMessageLabel.Text = Singleton<GameData>.Instance.notifyMsgList[currentLine];
         currentLine++;
-        lastMessageLabel.text = currentMessageLabel.text;
+        lastMessageLabel.Text = currentMessageLabel.Text;
         currentMessageLabel.transform.localPosition = new Vector3(1500f, 0f, 0f);
         lastMessageLabel.transform.localPosition = new Vector3(0f, 0f, 0f);
 

@@ -21,7 +21,7 @@ public class SessonBarCell : DetailCell
 	{
 		sesson = (Sesson)data;
 
-		sessonName.text = sesson.def.name;
+		sessonName.Text = sesson.def.name;
 
 		if (isSelected) 
 		{

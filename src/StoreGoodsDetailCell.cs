@@ -31,10 +31,10 @@ public class StoreGoodsDetailCell : DetailCell
 	{
 		sg = (StoreGoods)data;
 
-		name.text = sg.name;
-		price.text = "" + sg.price;
-		count.text = "" + sg.count;
-		desc.text = sg.desc;
+		name.Text = sg.name;
+		price.Text = "" + sg.price;
+		count.Text = "" + sg.count;
+		desc.Text = sg.desc;
 
 		if (sg.useCash ) {
 			priceIcon_Cash.SetActive(true);

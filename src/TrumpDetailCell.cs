@@ -45,9 +45,9 @@ public class TrumpDetailCell : DetailCell {
 	{	
 		trump = (Trump)data;
 		
-		name.text = trump.name;
+		name.Text = trump.name;
 		name.FontColor = Common.getTextColor(trump.rare);
-		level.text =  ""+trump.xplevel;
+		level.Text =  ""+trump.xplevel;
 		rareSp.spriteName = "Icon_Rare_"+trump.rare;
 		if(equipState != null)
 		{
@@ -63,7 +63,7 @@ public class TrumpDetailCell : DetailCell {
 		
 		if(skillPower != null)
 		{
-			skillPower.text = ""+trump.skillPower;
+			skillPower.Text = ""+trump.skillPower;
 		}
 		
 		if(skillType != null)
@@ -71,19 +71,19 @@ public class TrumpDetailCell : DetailCell {
 			if(trump.skillType == Trump.SkillType.PASSIVE)
 			{
 				if(trump.skillAddDesc != null)
-				skillType.text = Localization.Localize(""+trump.skillType) +"("+trump.skillAddDesc+")";
+				skillType.Text = Localization.Localize(""+trump.skillType) +"("+trump.skillAddDesc+")";
 			}else{
-			skillType.text = Localization.Localize(""+trump.skillType);
+			skillType.Text = Localization.Localize(""+trump.skillType);
 			}
 			
 		}
 
 		if(aoe != null)
 		{
-			aoe.text = Localization.Localize(""+trump.aoe);
+			aoe.Text = Localization.Localize(""+trump.aoe);
 		}
 		
-		price.text = ""+trump.price;
+		price.Text = ""+trump.price;
 		
 		if(checkSprite != null)
 		{
@@ -124,7 +124,7 @@ public class TrumpDetailCell : DetailCell {
 	
 	public void cellClicked()
 	{
-		Debug.Log(name.text+" cellClicked");
+		Debug.Log(name.Text+" cellClicked");
 		if(isSelected)
 		{
 			tryToUnselect(); 
@@ -137,24 +137,24 @@ public class TrumpDetailCell : DetailCell {
 	
 	public override void OnSelected ()
 	{
-		Debug.Log(name.text+" OnSelected");
+		Debug.Log(name.Text+" OnSelected");
 		checkSprite.enabled = true;
 	}	
 
 	public override void OnUnselected ()
 	{
-		Debug.Log(name.text+" OnSelected");
+		Debug.Log(name.Text+" OnSelected");
 		checkSprite.enabled = false;
 	}
 	
 	public override void OnSelectForbided ()
 	{
-		Debug.Log(name.text+" OnSelectForbided");
+		Debug.Log(name.Text+" OnSelectForbided");
 	}
 	
 	public override void OnKicked ()
 	{
-		Debug.Log(name.text+" OnKicked");
+		Debug.Log(name.Text+" OnKicked");
 		
 		checkSprite.enabled = false;
 	}

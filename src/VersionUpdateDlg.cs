@@ -20,7 +20,7 @@ public class VersionUpdateDlg : DlgBase {
 		case "disconnected":
 			break;
 		case "downloading":
-			version.text = Singleton<VersionManager>.Instance.AppVersion;
+			version.Text = Singleton<VersionManager>.Instance.AppVersion;
 			updatePromptBar.updateBar(float.Parse(reciver.p), reciver.p + "%");
 			break;
 		case "installed":

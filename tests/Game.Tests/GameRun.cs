@@ -154,7 +154,7 @@ public static class GameRun
 	public static string Label (string path)
 	{
 		UILabel label = Find<UILabel> (path);
-		return label != null ? label.text : Find<SysFontText> (path).text;
+		return label != null ? label.text : Find<SysFontText> (path).Text;
 	}
 
 	public static bool IsShown (string path) { return Host.Resolve (path) != null; }

@@ -55,7 +55,7 @@ public class HomeJobsTests
 		GameRun.Start ("1001");
 		GameRun.Console ("wait 8");
 		Assert.Equal (Data.gameMsgList.Count, GameRun.Find<DynamicGrid> ("AnnouncementDlg(Clone)/grid").transform.childCount);
-		Assert.Equal ("Welcome", GameRun.Find<AnnouncementDetailCell> ("AnnouncementDetailCell(Clone)").msgTitle.text);
+		Assert.Equal ("Welcome", GameRun.Find<AnnouncementDetailCell> ("AnnouncementDetailCell(Clone)").msgTitle.Text);
 		Assert.False (Data.isEnterGame);
 		GameRun.Console ("send AnnouncementDlg(Clone) onCloseClicked\nwait 1");
 		Assert.True (Data.isEnterGame);

@@ -48,8 +48,8 @@ public class MissionBattleJobsTests
 		Assert.False (Cell (3).battleBtn.isEnabled);
 		Assert.Null (GameRun.Find<MissionCell> (Missions + "004/MissionCell(Clone)"));
 		Assert.True (Cell (2).tweenScale.activeSelf);
-		Assert.Equal (new[] { "Knight of Gloom", "4", "3", "40", "3", "/ 3" }, new[] { Cell (2).nameText.text, Cell (2).costEnergyText.text,
-			Cell (2).sugestedLv.text, Cell (2).bonusXp.text, Cell (2).remaiderCount.text, Cell (2).dailyMax.text });
+		Assert.Equal (new[] { "Knight of Gloom", "4", "3", "40", "3", "/ 3" }, new[] { Cell (2).nameText.Text, Cell (2).costEnergyText.Text,
+			Cell (2).sugestedLv.Text, Cell (2).bonusXp.Text, Cell (2).remaiderCount.Text, Cell (2).dailyMax.Text });
 	}
 
 	[Fact]
@@ -62,7 +62,7 @@ public class MissionBattleJobsTests
 		Assert.Contains (sent, s => s.StartsWith ("mission?") && s.Contains ("s=1&e=3&p=0"));
 		Assert.Contains (sent, s => s.StartsWith ("loadPlayer?"));
 		Assert.Equal (3, Cell (2).mission.stars);
-		Assert.Equal ("2", Cell (2).remaiderCount.text);
+		Assert.Equal ("2", Cell (2).remaiderCount.Text);
 		Assert.True (Cell (3).battleBtn.isEnabled);
 		Assert.Equal ("26/30", GameRun.Label ("LeagueInfo/energyText"));
 
@@ -70,7 +70,7 @@ public class MissionBattleJobsTests
 		GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
 		Assert.Equal (2, MissionDlg.currentSesson.se);
 		Assert.True (GameRun.Find<SessonBarCell> ("MissionDlgPrefab(Clone)/sessonBar/grid/001/SessonBarCell(Clone)").sessonCellMsg.enabled);
-		Assert.Equal ("Smoking Pass", Cell (0).nameText.text);
+		Assert.Equal ("Smoking Pass", Cell (0).nameText.Text);
 		Assert.False (Cell (1).battleBtn.isEnabled);
 
 		// a win in the last chapter while the first map's tip is still due: the rewards close and the tip shows
@@ -108,7 +108,7 @@ public class MissionBattleJobsTests
 			Fight (2, i > 0);
 			GameRun.Console ("send GameBonusDlg(Clone) OnOkBtnClicked\nwait 1\nsend MissionRandomEventDlg(Clone) OnBtnOkClicked\nwait 1");
 		}
-		Assert.Equal ("0", Cell (2).remaiderCount.text);
+		Assert.Equal ("0", Cell (2).remaiderCount.Text);
 		GameRun.Console ("click " + Missions + "002/MissionCell(Clone)/battleBtn\nwait 1");
 		Assert.Equal ("5", GameRun.Label ("MissionCostCashPromptDlg(Clone)/cashValue"));
 
@@ -265,7 +265,7 @@ public class MissionBattleJobsTests
 		GameRun.Console ("click " + Ranking);		// rank 920: ten rounds, and both sides stand
 		CompetitionDlg tally = null;
 		for (int s = 0; s < 120 && (tally = GameRun.Find<CompetitionDlg> ("CompetitionDlg(Clone)")) == null; s++) GameRun.Console ("wait 1");
-		Assert.True (int.Parse (tally.mySumText.text) > 0 && int.Parse (tally.enemySumText.text) > 0);
+		Assert.True (int.Parse (tally.mySumText.Text) > 0 && int.Parse (tally.enemySumText.Text) > 0);
 		GameRun.Console ("wait 20");
 		Assert.Null (GameRun.Find<CompetitionDlg> ("CompetitionDlg(Clone)"));
 		Assert.Equal ("Icon_Battle_Win_Title", GameRun.Find<BattleResultDlg> ("BattleResultDlgPrefab(Clone)").Title.spriteName);

@@ -157,8 +157,9 @@ namespace UnityEngine
 		{
 			switch (c.GetType ().Name) {
 			case "UILabel":
-			case "SysFontText":
 				return "label=\"" + Get (c, "text") + "\"";
+			case "SysFontText":
+				return "label=\"" + Get (c, "Text") + "\"";
 			case "UIInput":
 				return "input=\"" + Get (c, "text") + "\"";
 			case "UISprite":

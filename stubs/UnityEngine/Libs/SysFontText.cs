@@ -1,5 +1,5 @@
-// Stand-in for the SysFont plugin's SysFontText (system-font label), written from the game's calls: the project's
-// copy had a lower-case text beside Text; both read and write the same string. FontColor is the text colour.
+// Stand-in for the SysFont plugin's SysFontText (system-font label), written from the game's calls: Text is the
+// shown string, FontColor its colour.
 using UnityEngine;
 
 public class SysFontText : MonoBehaviour
@@ -7,11 +7,6 @@ public class SysFontText : MonoBehaviour
 	string mText = string.Empty;
 
 	public Color FontColor = Color.white;
-
-	public string text {
-		get { return mText; }
-		set { mText = value; }
-	}
 
 	public string Text {
 		get { return mText; }
