@@ -4,7 +4,6 @@
  * TweenScale. ExecuteInEditMode makes Start size the bar in the editor too.
  */
 using UnityEngine;
-using UVector3 = UnityEngine.Vector3;
 
 [ExecuteInEditMode]
 public class ProgressBar : MonoBehaviour
@@ -22,7 +21,7 @@ public class ProgressBar : MonoBehaviour
     public float frameOffset;
     public float minScale = 0.001f;
     
-    UVector3 barscale;
+    Vector3 barscale;
     void Start()
     {
         updateBarScale(0f);
@@ -58,7 +57,7 @@ public class ProgressBar : MonoBehaviour
         
         if (barFrame != null)
         {
-            UVector3 s = barFrame.transform.localScale; ;
+            Vector3 s = barFrame.transform.localScale; ;
             if (tweenTime == 0f) { barFrame.transform.localScale = s;}
             else {
                 TweenScale.Begin(barFrame.gameObject, tweenTime, s);
